@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BounsGameOPenOver : StateMachineBehaviour {
+
+	public override void OnStateMachineExit(Animator animator, int stateMachinePathHash){
+		GameObject.Find ("MainGame").GetComponent<MainGameInterface> ().EnterBouns ();
+	}
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace G49
+{
+    public class SPBonusEvent : MonoBehaviour
+    {
+        public void playChoseSound()
+        {
+            Audio.inst.ChosePromptSound();
+        }
+    }
+}

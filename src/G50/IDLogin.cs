@@ -1,0 +1,10 @@
+using System;
+namespace G50
+{
+    [Serializable]
+    public class IDLogin
+    {
+        public string ID;
+        public string PW;
+    }
+}

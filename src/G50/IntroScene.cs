@@ -1,0 +1,31 @@
+/*
+ * Intro state: on entry it shows the intro view and plays the intro audio. Unless the game runs in
+ * NoNetwork mode, it also starts the loading bar.
+ */
+using UnityEngine;
+
+namespace G50
+{
+	public class IntroScene : IState
+	{
+		public IntroScene()
+		{
+		}
+
+		public void OnEnter(string prevState)
+		{
+			Control.inst.StateShow("IntroScene");
+			Audio.inst.Intro();
+			if(!G50Network.instance.isNoNetwork()) G50Network.instance.LoadingPa();
+		}
+
+		public void OnExit(string nextState)
+		{
+		}
+
+		public void OnUpdate()
+		{
+		}
+	}
+
+}

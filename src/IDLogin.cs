@@ -1,0 +1,8 @@
+using System;
+[Serializable]
+public class IDLogin
+{
+	public string ID;
+	public string PW;
+
+}

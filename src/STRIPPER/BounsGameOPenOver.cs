@@ -1,0 +1,5 @@
+using UnityEngine;
+namespace STRIPPER{
+	public class BounsGameOPenOver : StateMachineBehaviour {
+	}
+}

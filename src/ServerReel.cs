@@ -1,0 +1,6 @@
+using System;
+[Serializable]
+public class ServerReel
+{
+	public int[] MyPrize = new int[3];
+}

@@ -1,0 +1,6 @@
+using System;
+[Serializable]
+public class Slot
+{
+	public short ImgSelector;
+}

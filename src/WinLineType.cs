@@ -1,0 +1,7 @@
+using System;
+[Serializable]
+public class WinLineType
+{
+	public int[] Type = new int[5];
+	
+}
