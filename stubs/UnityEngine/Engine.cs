@@ -55,7 +55,9 @@ namespace UnityEngine
         public static Action<string> Log = Console.WriteLine;
         public static bool QuitRequested { get; internal set; }
 
-        static Engine()
+        /// <summary>Unity's runtime has code page 950 (Big5); register it as the assembly loads.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void RegisterCodePages()
         {
             System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
         }
