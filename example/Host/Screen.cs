@@ -1,0 +1,87 @@
+/*
+ * The screen and input of the start: the visible UI printed as text, typed commands turned into
+ * clicks, input-field text and key presses.
+ */
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public sealed class Screen
+    {
+        public Action<string> Print = Console.WriteLine;
+
+        /// <summary>Runs one typed command; returns the seconds to wait before the next, or -1 to quit.</summary>
+        public double Run(string line)
+        {
+            string[] p = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (p.Length == 0) return 0;
+            switch (p[0].ToLowerInvariant())
+            {
+                case "show": Show(p.Length > 1 ? line.Trim().Substring(5).Trim() : ""); return 0;
+                case "click": Click(p.Length > 1 ? line.Trim().Substring(6).Trim() : ""); return 0;
+                case "type":
+                    if (p.Length < 2) { Print("usage: type NAME TEXT"); return 0; }
+                    Type(p[1], p.Length > 2 ? p[2] : "");
+                    return 0;
+                case "key":
+                    KeyCode k;
+                    if (p.Length > 1 && Enum.TryParse(p[1], true, out k)) Input.Press(k); else Print("unknown key");
+                    return 0;
+                case "wait":
+                    double s;
+                    return p.Length > 1 && double.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out s) ? s : 1;
+                case "quit": return -1;
+                default: Print("commands: show [path] | click NAME | type NAME TEXT | key KEY | wait SECONDS | quit"); return 0;
+            }
+        }
+
+        static bool Under(GameObject go, string path)
+        {
+            return path.Length == 0 || ("/" + Engine.PathOf(go) + "/").Contains("/" + path.Trim('/') + "/");
+        }
+        static bool EndsWith(GameObject go, string name)
+        {
+            string path = "/" + Engine.PathOf(go);
+            return path.EndsWith("/" + name.Trim('/'), StringComparison.Ordinal);
+        }
+
+        public void Show(string path)
+        {
+            foreach (var go in Engine.Objects.Where(g => g.activeInHierarchy && Under(g, path)))
+            {
+                string where = Engine.PathOf(go);
+                var input = go.GetComponents<InputField>().FirstOrDefault(f => f.enabled);
+                var text = go.GetComponents<Text>().FirstOrDefault(t => t.enabled);
+                var toggle = go.GetComponents<Toggle>().FirstOrDefault(t => t.enabled);
+                var button = go.GetComponents<Button>().FirstOrDefault(b => b.enabled);
+                if (input != null) Print(where + " [input] " + input.text);
+                else if (text != null && text.text.Length > 0) Print(where + ": " + text.text.Replace("\n", " / "));
+                if (toggle != null) Print(where + (toggle.isOn ? " [x]" : " [ ]"));
+                else if (button != null && button.interactable && path.Length > 0) Print(where + " [button]");
+            }
+        }
+
+        public bool Click(string name)
+        {
+            var go = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g, name)
+                && g.GetComponents<IPointerClickHandler>().Length > 0);
+            if (go == null) { Print("no active button or toggle named " + name); return false; }
+            ExecuteEvents.Click(go);
+            return true;
+        }
+
+        public bool Type(string name, string text)
+        {
+            var field = Engine.Objects.Where(g => g.activeInHierarchy && EndsWith(g, name))
+                .Select(g => g.GetComponents<InputField>().FirstOrDefault()).FirstOrDefault(f => f != null);
+            if (field == null) { Print("no active input field named " + name); return false; }
+            field.Type(text);
+            return true;
+        }
+    }
+}
