@@ -128,7 +128,11 @@ internal class GenericConnector : IConnector
 				}
 				
 			}
-			if(gameType == -1)
+			if(encryptor == null)
+            {
+				recieved_bytes_buffer.AddRange(new ArraySegment<byte>(conn.recievingBuffer, 0, bytesRead));
+			}
+			else if(gameType == -1)
             {
 				recieved_bytes_buffer.AddRange(encryptor.ChatDecrypt(
                     conn.recievingBuffer, bytesRead));
@@ -202,7 +206,9 @@ internal class GenericConnector : IConnector
     /// </summary>
     public void Quit()
 	{
-        conn.socket.Shutdown(SocketShutdown.Both);
+        if (conn.socket == null)
+            return;
+        try { conn.socket.Shutdown(SocketShutdown.Both); } catch (Exception) { }
         conn.socket.Close();
 	}
 
@@ -225,10 +231,7 @@ internal class GenericConnector : IConnector
     public void C2S_Command(int cmmd_num, ArrayList parameters)
     {
         Debuger.Log (" 送出的  cmmd_num  :" + cmmd_num);
-		byte[] outputData = new byte[0];
-
-        if (parameters != null)
-			outputData = dataPacker.PackingPackage(cmmd_num, parameters);
+		byte[] outputData = dataPacker.PackingPackage(cmmd_num, parameters ?? new ArrayList());
 
         if (this.encryptor != null)
         {
@@ -1295,7 +1298,7 @@ internal class GenericConnector : IConnector
         commandPop[1026] = new func(G50_S2C_AwardMessage_Inner);
         commandPop[1027] = new func(G50_S2C_ConfirmTable);
         commandPop[1028] = new func(G50_S2C_TodayBet_Inner);
-        commandPop[1023] = new func(G50_S2C_SubGameRunBAR_Inner);
+        commandPop[1023] = new func(G50_S2C_LEDMessage_Inner);
         commandPop[1029] = new func(G50_S2C_LastBonusHistory_Inner);
         commandPop[1030] = new func(G50_S2C_SetWebCheck);
     }

@@ -163,6 +163,8 @@ public class GenericDataParser : IServerDataParser
 
 	public Hashtable S2C_Command( List<Byte> Package )
 	{
+        if (Package.Count < 19)
+            return null;
 
         byte[] bytesRead = Package.ToArray();
         Set_GF_StartIndex( bytesRead, bytesRead.Length );
