@@ -1,0 +1,7 @@
+/// <summary>A state of FiniteStateMachine: OnEnter when entered, OnExit when left, OnUpdate every frame.</summary>
+public interface IState
+{
+	void OnEnter(string prevState);
+	void OnExit(string nextState);
+	void OnUpdate();
+}
