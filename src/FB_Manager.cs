@@ -37,7 +37,7 @@ public class FB_Manager : MonoBehaviour {
     }
 
     void Start() {
-        if (P_GameCtrl.instance.state == P_GameCtrl.PlayState.Welcome)
+        if (P_GameCtrl.instance.state == P_GameCtrl.PlatformState.inLogin)
         {
             pgLogin = GameObject.Find("Login").GetComponent<PGLogin>();
         }

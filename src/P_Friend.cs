@@ -25,7 +25,7 @@ public class P_Friend : MonoBehaviour {
         GetComponent<Button>().onClick.AddListener(onClickBtn);
         isInited = true;
     }
-    public void setFriendData(string _name, string _accout, Sprite _isOnline)
+    public void setFriendData(string _name, string _accout, Sprite _isOnline = null)
     {
         if (!isInited)
         {

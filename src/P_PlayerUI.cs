@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System;
 using UnityEngine.Purchasing;
 
+public delegate void P_PlayerUIBtn();
 
 public class P_PlayerUI : MonoBehaviour {
 
@@ -820,7 +821,7 @@ public class P_PlayerUI : MonoBehaviour {
 	#endregion
 	#region 改變jp與金錢數字
 	//JP
-	public void upDataJP(string _Money,int _type)
+	public void upDataJP(string _Money,int _type = 0)
 	{
 		JPtxtArry [_type].text = _Money;
 		if(_type == 0 || _type == 1)
@@ -889,7 +890,6 @@ public class P_PlayerUI : MonoBehaviour {
 	}
 		
 	#region 主畫面操作
-	public delegate void P_PlayerUIBtn();
 	//button on click event
 	private P_PlayerUIBtn homeOnClick;
 	//主畫面回大廳

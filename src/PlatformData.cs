@@ -448,6 +448,14 @@ public class DailySigninData
 
 }
 
+/// <summary>
+/// 累積禮物表(accumulategift)，與簽到表同格式
+/// </summary>
+[System.Serializable]
+public class AccumulateGift : DailySigninData
+{
+}
+
 [System.Serializable]
 public class GameFlag
 {

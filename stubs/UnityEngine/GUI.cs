@@ -8,4 +8,10 @@ namespace UnityEngine
         public static void Label(Rect position, string text) { }
         public static bool Button(Rect position, string text) { return false; }
     }
+
+    /// <summary>The clipboard is kept in memory.</summary>
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer { get; set; } = "";
+    }
 }

@@ -123,6 +123,8 @@ namespace UnityEngine
                     if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Engine.CallByName(mb, "OnApplicationQuit", null, false);
             Engine.QuitRequested = true;
         }
+        /// <summary>True for a scene the host registered (Unity: in the build or in a loaded bundle).</summary>
+        public static bool CanStreamedLevelBeLoaded(string levelName) { return Engine.HasScene(levelName); }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
         public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
