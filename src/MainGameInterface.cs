@@ -31,6 +31,8 @@ public class MainGameInterface : MonoBehaviour
 
     public GameObject BigPicTarget;
     public BigPicObject[] BigPic;
+    public GameObject WildBrustObject;  // STRIPPER: the big wild that walks across the reels in a Wild Burst
+    public GameObject JackpotGame;      // STRIPPER: the jackpot flop game prefab (FlopGamePrefabs)
 
     
 

@@ -3375,7 +3375,7 @@ namespace STRIPPER
 			int TotalPage = ServerModel.inst._TableList.TotalPage;
 			for (int i = 0; i < TableCount; i++)
 			{
-				TableListData _data = ServerModel.inst._TableList._data[i + ShowPage * TableCount];
+				SHTableListData _data = ServerModel.inst._TableList._data[i + ShowPage * TableCount];
 				int TableNo = _data.TableNo + 1;
 				string Nickname = _data.Nickname;
 				int MyHour = _data.MyHour;

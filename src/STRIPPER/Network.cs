@@ -214,7 +214,7 @@ public class Network : MonoBehaviour {
 
 	public void C2S_getBARList() {
 		if(bool_isToken() == true && ServerModel.inst._TableList.isInTable == false) {
-			var NodeA = 0,
+			int NodeA = 0,
 				NodeB = ServerModel.inst._TableList.ShowPage / Model.inst.MachineMagnify,
 				NodeC = ServerModel.inst._TableList.Code;
 

@@ -16,7 +16,7 @@ namespace STRIPPER
         public AutoSpin _Auto;							//自動遊玩設定
         public MachineState _States;					//機台狀態
         public ServerMessage _ServerMessage;			//錯誤訊息
-        public TableList _TableList;					//機台選單資訊
+        public SHTableList _TableList;					//機台選單資訊
         public MachineBonus _machineBonus;				//機台最高金額資訊
         public InitGame _InitGame;						//小遊戲資訊
         public PlayerInfo _playerInfo;					//玩家資訊

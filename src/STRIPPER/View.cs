@@ -417,7 +417,7 @@ namespace STRIPPER
 			}
 		}
 		//count screen...
-		public float DoCountScreen(string CountName, bool SetAct, long CountNumber = 0,
+		public float DoCountScreen(string CountName, bool SetAct = false, long CountNumber = 0,
 		                          float CountupStartTime = 0, int MovieNum = 0)
 		{
 			return Singleton<MainGameResultWindow>.inst.CommCountScreen(CountName,SetAct,CountNumber,CountupStartTime,MovieNum);
