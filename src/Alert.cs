@@ -11,7 +11,7 @@ using System.Collections;
 public class Alert : MonoBehaviour
 {
     public static Alert inst;
-    public Transform BG;
+    Transform BG;
     public Transform Parent;
 
     // Texts for the next confirm box; null leaves the prefab's own text. The _Func strings name

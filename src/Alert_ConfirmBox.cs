@@ -9,11 +9,11 @@ using UnityEngine.UI;
 public class Alert_ConfirmBox : MonoBehaviour
 {
     public static Alert_ConfirmBox inst;
-    public Transform H1;
-    public Transform P;
-    public Transform BTN_0;
-    public Transform BTN_1;
-    public Button CloseWindow;
+    Transform H1;
+    Transform P;
+    Transform BTN_0;
+    Transform BTN_1;
+    Button CloseWindow;
 
     void Awake()
     {

@@ -8,10 +8,10 @@ using UnityEngine.UI;
 
 public class Alert_TablePW : MonoBehaviour
 {
-    public InputField PW;
-    public Button GoTable;
-    public Button CancelTable;
-    public Button CloseBtn;
+    InputField PW;
+    Button GoTable;
+    Button CancelTable;
+    Button CloseBtn;
 
     void Awake()
     {

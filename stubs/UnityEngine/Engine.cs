@@ -254,8 +254,9 @@ namespace UnityEngine
                         if (c is MonoBehaviour mb && mb.enabledFlag && mb.awoken && mb.go.activeInHierarchy) CallByName(mb, "OnDisable", null, false);
                 foreach (var c in Self(go, true).ToArray())
                     if (c is MonoBehaviour mb && mb.awoken) CallByName(mb, "OnDestroy", null, false);
+                var tree = go.GetComponentsInChildren<Transform>(true);
                 foreach (var c in Self(go, true).ToArray()) Kill(c);
-                foreach (var t in go.GetComponentsInChildren<Transform>(true)) { t.go.destroyed = true; objects.Remove(t.go); }
+                foreach (var t in tree) { t.go.destroyed = true; objects.Remove(t.go); }
                 if (go.transform.parentT != null) go.transform.parentT.children.Remove(go.transform);
             }
             else if (o is Transform) return;
