@@ -81,6 +81,7 @@ public class GamesATests
             var go = new GameObject("Panel_ConfirmBox");
             go.AddComponent<Alert_ConfirmBox>();
             foreach (string b in new[] { "BTN_0", "BTN_1", "BTN_CLose" }) Child(go, b).AddComponent<Button>();
+            Child(go, "BTN_0").transform.localPosition = new Vector3(-150f, 0f, 0f);
             return go;
         });
         var controlObject = new GameObject("Control");
