@@ -1129,7 +1129,7 @@ namespace G49
       int TotalPage = SPServerModel.inst._TableList.TotalPage;
       for (int i = 0; i < TableCount; i++)
       {
-        TableListData TableData = SPServerModel.inst._TableList._data[i + (ShowPage * TableCount)];
+        G50.TableListData TableData = SPServerModel.inst._TableList._data[i + (ShowPage * TableCount)];
         int No = TableData.TableNo + 1;
         string Nickname = TableData.Nickname;
         int hour = TableData.MyHour;

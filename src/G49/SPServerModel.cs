@@ -32,7 +32,7 @@ namespace G49
         public MachineState _States;
 
         public ServerMessage _ServerMessage;
-        public TableList _TableList;
+        public G50.TableList _TableList;
         public MachineBonus _machineBonus;
 
         [HideInInspector]
@@ -45,7 +45,7 @@ namespace G49
         public int[] _BetTypes = new int[1];    //遊戲region中所有押注的measure，需依遊戲開發設定
 
         public InitGame _InitGame;
-        public PlayerInfo _playerInfo;
+        public G50.PlayerInfo _playerInfo;
         public PlayerItem _playerItem;
     }
 }

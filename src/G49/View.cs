@@ -93,7 +93,7 @@ namespace G49{
 
         public void LobbyLinkBonus(string LinkBonus)
         {
-            P_GameCtrl.instance.playerUI.upDataJP(LinkBonus);
+            P_GameCtrl.instance.playerUI.upDataJP(LinkBonus, 0);
         }
         /// <summary>
         /// 設置玩家身上的錢
@@ -122,7 +122,7 @@ namespace G49{
 
         //MainGame
         public void MainGameJackpot(string JackpotText) {
-            P_GameCtrl.instance.playerUI.upDataJP(JackpotText);
+            P_GameCtrl.instance.playerUI.upDataJP(JackpotText, 0);
         }
 
         public void MainGamePlayerMoney(string PlayerMONEYText)
