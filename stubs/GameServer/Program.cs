@@ -1,0 +1,154 @@
+// Stand-in server (not the product's server): a plain stand-in, on 127.0.0.1, for the servers the
+// client in src/ talks to, which cannot be had: the platform server (game type 0, src/Network.cs),
+// the chat server (-1, src/ChatNetwork.cs), the game servers 40 (src/SHNetWork.cs), 47
+// (src/STRIPPER/Network.cs), 49 (the G49 SPNetwork table of shared/notes/analysis-G49.md 5.2) and 50
+// (src/G50/G50Network.cs), and the HTTP sign-in look-up / ranking / marquee. Wire format and cipher:
+// brief/PROTOCOL.md, written here with its own small codec (Wire.cs).
+//
+// Usage:  dotnet run --project stubs/GameServer [-- options]
+//   --ip 127.0.0.1   --platform 20000   --chat 20001   --http 20080
+//   --g40 20040   --g47 20047   --g49 20049   --g50 20050
+//   --assets DIR     files served over HTTP (default: the repo's assets/ when found)
+//   --marquee FILE   served at /game_client/in_game_marquee.xml (default: ASSETS/game_client/in_game_marquee.xml)
+//   --keepalive S    seconds of silence on a link before a keep-alive frame (default 10)
+//   --gold N         starting balance of a new account (default 1000000)
+//   --seed N         fixed random seed
+// Standard input:
+//   next GAME MODE   the next spin of GAME (40, 47, 49, 50) ends in MODE (`help` lists the modes)
+//   msg TEXT         a system message to every game client (1001) and platform client (1017)
+//   status           connections and balances
+//   help
+// Accounts: any account logs in (created on first use) except "baduser" or the password "badpass"
+// (login result -1) and "dupuser" (-2). Tables: see Slots.cs (t%10==7 taken, t%10==3 password 1234,
+// t%30==29 full). Every frame received and sent is logged as one line: id and fields.
+using System.Net;
+using System.Net.Sockets;
+
+namespace GameServer;
+
+static class Program
+{
+    static readonly Dictionary<int, (string[] help, Func<string, bool> valid)> GameModes = new()
+    {
+    };
+
+    static int Main(string[] args)
+    {
+        var s = World.Set;
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            string k = args[i].TrimStart('-'), v = args[i + 1];
+            switch (k)
+            {
+                case "ip": s.Ip = v; break;
+                case "platform": s.Platform = int.Parse(v); break;
+                case "chat": s.Chat = int.Parse(v); break;
+                case "http": s.Http = int.Parse(v); break;
+                case "g40": case "g47": case "g49": case "g50": s.GamePorts[int.Parse(k.Substring(1))] = int.Parse(v); break;
+                case "assets": s.Assets = v; break;
+                case "marquee": s.Marquee = v; break;
+                case "keepalive": s.KeepAlive = int.Parse(v); break;
+                case "gold": s.StartGold = long.Parse(v); break;
+                case "seed": s.Seed = int.Parse(v); break;
+                default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+            }
+        }
+        s.Assets ??= FindAssets();
+        s.Marquee ??= s.Assets != null ? Path.Combine(s.Assets, "game_client", "in_game_marquee.xml") : null;
+        World.Init();
+
+        Listen(s.Platform, "platform", so => new PlatformConn(so));
+        Listen(s.Chat, "chat", so => new ChatConn(so));
+        new Thread(() => Http.Run(s.Http)) { IsBackground = true }.Start();
+        new Thread(KeepAlive) { IsBackground = true }.Start();
+        Log.Line("assets " + (s.Assets ?? "(none)") + ", marquee " + (s.Marquee ?? "(none)") + "; type `help` for commands");
+
+        string line;
+        while ((line = Console.ReadLine()) != null) Command(line.Trim());
+        Thread.Sleep(Timeout.Infinite);                                  // stdin closed: keep serving
+        return 0;
+    }
+
+    static void Listen(int port, string name, Func<Socket, Conn> make)
+    {
+        var l = new TcpListener(IPAddress.Parse(World.Set.Ip), port);
+        l.Start();
+        Log.Line("[" + name + "] listening on " + World.Set.Ip + ":" + port);
+        new Thread(() =>
+        {
+            while (true)
+            {
+                var so = l.AcceptSocket();
+                so.NoDelay = true;
+                var c = make(so);
+                Log.Line(c.Tag + " connected from " + so.RemoteEndPoint);
+                new Thread(c.Run) { IsBackground = true }.Start();
+            }
+        }) { IsBackground = true }.Start();
+    }
+
+    /// <summary>A frame on every link that was silent for KeepAlive seconds (the client's watchdog closes it after 45 s).</summary>
+    static void KeepAlive()
+    {
+        while (true)
+        {
+            Thread.Sleep(1000);
+            lock (World.Gate)
+            {
+                var due = DateTime.UtcNow.AddSeconds(-World.Set.KeepAlive);
+                foreach (var p in World.Platform.Where(c => c.Open && c.LastSent < due).ToList()) p.Send(new Msg(1018));
+                foreach (var c in World.Chat.Where(c => c.Open && c.LastSent < due).ToList()) c.Send(new Msg(1001).I(0));
+            }
+        }
+    }
+
+    static void Command(string line)
+    {
+        var w = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return;
+        lock (World.Gate)
+        {
+            switch (w[0].ToLowerInvariant())
+            {
+                case "next":
+                    if (w.Length < 3 || !int.TryParse(w[1], out int g) || !GameModes.ContainsKey(g) || !GameModes[g].valid(w[2].ToLowerInvariant()))
+                    { Console.WriteLine("usage: next GAME MODE (see help)"); break; }
+                    World.NextMode[g] = w[2].ToLowerInvariant();
+                    Log.Line("next spin of game " + g + ": " + w[2]);
+                    break;
+                case "msg":
+                    string text = line.Substring(3).Trim();
+                    foreach (var p in World.Platform.Where(c => c.Open).ToList()) p.Send(new Msg(1017).S("系統訊息").S("公告").S(text));
+                    break;
+                case "status":
+                    foreach (var p in World.Platform) Console.WriteLine(p.Tag + " gold " + p.Acc?.Gold);
+                    foreach (var c in World.Chat) Console.WriteLine(c.Tag);
+                    Console.WriteLine("pools " + string.Join(", ", World.Pools.Select(p => p.Key + ":" + string.Join("/", p.Value.Select(v => (long)v)))));
+                    break;
+                case "help":
+                    Console.WriteLine("next GAME MODE | msg TEXT | status | help");
+                    foreach (var kv in GameModes)
+                    {
+                        Console.WriteLine("modes of game " + kv.Key + ":");
+                        foreach (var h in kv.Value.help) Console.WriteLine("  " + h);
+                    }
+                    break;
+                default:
+                    Console.WriteLine("unknown command (help lists them)");
+                    break;
+            }
+        }
+    }
+
+    /// <summary>The repo's assets/ directory: walk up from the working and program directories.</summary>
+    static string FindAssets()
+    {
+        foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+        {
+            for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, "assets")) && Directory.Exists(Path.Combine(d.FullName, "src")))
+                    return Path.Combine(d.FullName, "assets");
+        }
+        return null;
+    }
+}
