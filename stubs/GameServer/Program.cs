@@ -30,6 +30,7 @@ static class Program
 {
     static readonly Dictionary<int, (string[] help, Func<string, bool> valid)> GameModes = new()
     {
+        { 40, (Game40.Modes, Game40.Valid) },
     };
 
     static int Main(string[] args)
@@ -59,6 +60,7 @@ static class Program
 
         Listen(s.Platform, "platform", so => new PlatformConn(so));
         Listen(s.Chat, "chat", so => new ChatConn(so));
+        Listen(s.GamePorts[40], "game 40", so => new Game40(so));
         new Thread(() => Http.Run(s.Http)) { IsBackground = true }.Start();
         new Thread(KeepAlive) { IsBackground = true }.Start();
         Log.Line("assets " + (s.Assets ?? "(none)") + ", marquee " + (s.Marquee ?? "(none)") + "; type `help` for commands");
@@ -98,6 +100,7 @@ static class Program
                 var due = DateTime.UtcNow.AddSeconds(-World.Set.KeepAlive);
                 foreach (var p in World.Platform.Where(c => c.Open && c.LastSent < due).ToList()) p.Send(new Msg(1018));
                 foreach (var c in World.Chat.Where(c => c.Open && c.LastSent < due).ToList()) c.Send(new Msg(1001).I(0));
+                foreach (var g in World.Games.Where(c => c.Open && c.LastSent < due).ToList()) g.PushPools();
             }
         }
     }
@@ -118,11 +121,13 @@ static class Program
                     break;
                 case "msg":
                     string text = line.Substring(3).Trim();
+                    foreach (var c in World.Games.Where(c => c.Open).ToList()) c.Send(new Msg(1001).S(text));
                     foreach (var p in World.Platform.Where(c => c.Open).ToList()) p.Send(new Msg(1017).S("系統訊息").S("公告").S(text));
                     break;
                 case "status":
                     foreach (var p in World.Platform) Console.WriteLine(p.Tag + " gold " + p.Acc?.Gold);
                     foreach (var c in World.Chat) Console.WriteLine(c.Tag);
+                    foreach (var c in World.Games) Console.WriteLine(c.Tag + " gold " + c.Acc?.Gold);
                     Console.WriteLine("pools " + string.Join(", ", World.Pools.Select(p => p.Key + ":" + string.Join("/", p.Value.Select(v => (long)v)))));
                     break;
                 case "help":

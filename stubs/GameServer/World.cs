@@ -83,6 +83,7 @@ static class World
     public static readonly Dictionary<string, Account> Tokens = new Dictionary<string, Account>();
     public static readonly List<PlatformConn> Platform = new List<PlatformConn>();
     public static readonly List<ChatConn> Chat = new List<ChatConn>();
+    public static readonly List<GameConn> Games = new List<GameConn>();
     /// <summary>Jackpot pools per game (47 has three).</summary>
     public static readonly Dictionary<int, double[]> Pools = new Dictionary<int, double[]>
     {
