@@ -31,6 +31,7 @@ static class Program
     static readonly Dictionary<int, (string[] help, Func<string, bool> valid)> GameModes = new()
     {
         { 40, (Game40.Modes, Game40.Valid) },
+        { 47, (Game47.Modes, Game47.Valid) },
     };
 
     static int Main(string[] args)
@@ -61,6 +62,7 @@ static class Program
         Listen(s.Platform, "platform", so => new PlatformConn(so));
         Listen(s.Chat, "chat", so => new ChatConn(so));
         Listen(s.GamePorts[40], "game 40", so => new Game40(so));
+        Listen(s.GamePorts[47], "game 47", so => new Game47(so));
         new Thread(() => Http.Run(s.Http)) { IsBackground = true }.Start();
         new Thread(KeepAlive) { IsBackground = true }.Start();
         Log.Line("assets " + (s.Assets ?? "(none)") + ", marquee " + (s.Marquee ?? "(none)") + "; type `help` for commands");
