@@ -33,6 +33,7 @@ static class Program
         { 40, (Game40.Modes, Game40.Valid) },
         { 47, (Game47.Modes, Game47.Valid) },
         { 49, (Game49.Modes, Game49.Valid) },
+        { 50, (Game50.Modes, Game50.Valid) },
     };
 
     static int Main(string[] args)
@@ -65,6 +66,7 @@ static class Program
         Listen(s.GamePorts[40], "game 40", so => new Game40(so));
         Listen(s.GamePorts[47], "game 47", so => new Game47(so));
         Listen(s.GamePorts[49], "game 49", so => new Game49(so));
+        Listen(s.GamePorts[50], "game 50", so => new Game50(so));
         new Thread(() => Http.Run(s.Http)) { IsBackground = true }.Start();
         new Thread(KeepAlive) { IsBackground = true }.Start();
         Log.Line("assets " + (s.Assets ?? "(none)") + ", marquee " + (s.Marquee ?? "(none)") + "; type `help` for commands");
