@@ -12,6 +12,7 @@ static class Http
     {
         var l = new HttpListener();
         l.Prefixes.Add("http://" + World.Set.Ip + ":" + port + "/");
+        if (World.Set.Ip == "127.0.0.1") l.Prefixes.Add("http://localhost:" + port + "/");
         l.Start();
         Log.Line("[http] listening on " + World.Set.Ip + ":" + port);
         while (true)

@@ -88,6 +88,7 @@ static class Program
             {
                 var so = l.AcceptSocket();
                 so.NoDelay = true;
+                so.SendTimeout = 5000;                                   // a client that stops reading cannot stall the others
                 var c = make(so);
                 Log.Line(c.Tag + " connected from " + so.RemoteEndPoint);
                 new Thread(c.Run) { IsBackground = true }.Start();

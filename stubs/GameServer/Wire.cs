@@ -187,7 +187,7 @@ abstract class Conn
         {
             lock (sendLock) sock.Send(f);
         }
-        catch (Exception e) { Log.Line(Tag + " send failed: " + e.Message); }
+        catch (Exception e) { Log.Line(Tag + " send failed: " + e.Message); Close(); return; }
         LastSent = DateTime.UtcNow;
         string line = Tag + " -> " + m.Cmd + " " + m;
         if (pending != null) pending.Add(line); else Log.Line(line);
