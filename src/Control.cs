@@ -2060,7 +2060,7 @@ public class Control : MonoBehaviour {
 		StopCoroutine ("DoSysMessage");
 		StopCoroutine ("ReadMarqueeXml");
 		StopCoroutine ("DoReadMarqueeXml");
-		string url = "http://marquee.example//game_client/in_game_marquee.xml";
+		string url = ServerModel.inst.marqueeURL;
 		XmlDocument xml = new XmlDocument();
 		xml.XmlResolver = null;
 		xml.Load(url);

@@ -10,6 +10,7 @@ public class P_GameItem : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         btn = transform.GetComponent<Button>();
+        btn.onClick.AddListener(() => GameObject.Find("Lobby").GetComponent<P_Lobby>().computeEvent("5", gameObject.name));
         JPtxt = transform.FindChild("JP0").GetComponentInChildren<Text>();
         P_GameCtrl.JackEventUpdate += udateJackPoint;
         JPtxt.text = PlatformData.instance.getJackpoint(int.Parse(this.gameObject.name));

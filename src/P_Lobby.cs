@@ -1149,7 +1149,7 @@ public class P_Lobby : MonoBehaviour
         Debug.Log("onClickActivityEventBtn3");
         computeEvent(activityEvent[2], activityEventContent[2]);
     }
-    void computeEvent(string _index, string _value = "")
+    public void computeEvent(string _index, string _value = "")
     {
 
         switch (_index)

@@ -41,6 +41,11 @@ public class ServerModel : MonoBehaviour
     [System.NonSerialized]
     public string GoldenURL = "http://www.park.example";
     /// <summary>
+    /// 遊戲內跑馬燈XML的地址 (the four game Controls read it)
+    /// </summary>
+    [System.NonSerialized]
+    public string marqueeURL = "http://marquee.example//game_client/in_game_marquee.xml";
+    /// <summary>
     /// 是否网络登录
     /// </summary>
     public bool isNetwork = true;

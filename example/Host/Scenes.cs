@@ -1,7 +1,8 @@
 /*
  * The scene builders the start registers: in Unity the engine loads the scenes that hold these
  * scripts; here each builder creates the objects a scene holds, with the project's components on
- * them, the inspector values the code needs and the button bindings the scene makes.
+ * them, the inspector values the code needs and the button bindings the scene makes. One file a
+ * scene under Scenes/; the scene names of the games are those of assets' gamedata table.
  */
 using UnityEngine;
 
@@ -22,6 +23,25 @@ namespace Host
         {
             Settings = settings;
             Engine.AssetsPath = settings.Assets;
+            RegisterPlatform();
+            RegisterGame40();
+            RegisterStripper();
+            RegisterG49();
+            RegisterG50();
+        }
+
+        static partial void RegisterGame40();
+        static partial void RegisterStripper();
+        static partial void RegisterG49();
+        static partial void RegisterG50();
+
+        /// <summary>A new object under a parent (or at the root), with the given components added.</summary>
+        public static GameObject Make(string name, Transform parent = null, params System.Type[] components)
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent, false);
+            foreach (var t in components) go.AddComponent(t);
+            return go;
         }
     }
 }

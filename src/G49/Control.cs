@@ -701,7 +701,7 @@ namespace G49
       StopCoroutine("DoSysMessage");
       StopCoroutine("ReadMarqueeXml");
       StopCoroutine("DoReadMarqueeXml");
-      var url = "http://marquee.example//game_client/in_game_marquee.xml";
+      var url = ServerModel.inst.marqueeURL;
 
       XmlDocument xmlDoc = new XmlDocument();
       XmlReaderSettings settings = new XmlReaderSettings();

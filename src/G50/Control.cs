@@ -582,7 +582,7 @@ namespace G50{
 			StopCoroutine("ReadMarqueeXml");
 			StopCoroutine("DoReadMarqueeXml");
 			//定義Xml位址
-			string sUrl = "http://www.gameportal.example/game_client/in_game_marquee.xml";    
+			string sUrl = global::ServerModel.inst.marqueeURL;    
 		    //開啟讀取
 			XmlDocument Xmldoc = new XmlDocument(); 
 			Xmldoc.XmlResolver = null;

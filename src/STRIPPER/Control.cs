@@ -2591,7 +2591,7 @@ namespace STRIPPER
 			StopCoroutine("ReadMarqueeXml");
 			StopCoroutine("DoReadMarqueeXml");
 
-			string testXml_Url = "http://marquee.example//game_client/in_game_marquee.xml";
+			string testXml_Url = global::ServerModel.inst.marqueeURL;
 			XmlDocument xmlDoc = new XmlDocument();//創建xml解析器對象
 			XmlReaderSettings xmlSettings = new XmlReaderSettings();
 			xmlSettings.ProhibitDtd = true;

@@ -1,0 +1,92 @@
+/*
+ * Runs the program as a player does: the stand-in server in its own process (ports of its own,
+ * next-result commands on its standard input) and the start's scene builders with the engine
+ * stand-in, its clock ten times faster than real time.
+ */
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+public static class Harness
+{
+    static Process server;
+    static readonly List<string> serverLog = new List<string>();
+    public static readonly List<string> Log = new List<string>();
+    public static readonly Host.Screen Screen = new Host.Screen { Print = s => { lock (Log) Log.Add(s); } };
+
+    public static Host.Settings Settings
+    {
+        get { return new Host.Settings { Ip = "127.0.0.1", Port = "21000", HttpPort = 21080 }; }
+    }
+
+    static string Root()
+    {
+        var d = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(d.FullName, "Platform.slnx"))) d = d.Parent;
+        return d.FullName;
+    }
+
+    /// <summary>Starts the stand-in server once for the whole run.</summary>
+    public static void Server()
+    {
+        if (server != null) return;
+        string config = AppContext.BaseDirectory.Contains("/Release/") ? "Release" : "Debug";
+        string dll = Path.Combine(Root(), "stubs", "GameServer", "bin", config, "net10.0", "GameServer.dll");
+        var psi = new ProcessStartInfo("dotnet", "\"" + dll + "\" --platform 21000 --chat 21001 --http 21080 --g40 21040 --g47 21047 --g49 21049 --g50 21050")
+        { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+        server = Process.Start(psi);
+        server.OutputDataReceived += (s, e) => { if (e.Data != null) lock (serverLog) serverLog.Add(e.Data); };
+        server.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (serverLog) serverLog.Add(e.Data); };
+        server.BeginOutputReadLine();
+        server.BeginErrorReadLine();
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
+        var until = DateTime.Now.AddSeconds(30);
+        while (DateTime.Now < until && !ServerSaid("listening on 127.0.0.1:21050")) Thread.Sleep(50);
+    }
+
+    public static bool ServerSaid(string text) { lock (serverLog) return serverLog.Any(l => l.Contains(text)); }
+
+    /// <summary>A line on the server's standard input, such as "next 40 free".</summary>
+    public static void Tell(string line) { server.StandardInput.WriteLine(line); server.StandardInput.Flush(); }
+
+    /// <summary>A fresh engine with the start's scenes registered and the Login scene loaded.</summary>
+    public static void Start()
+    {
+        Server();
+        Engine.Reset();
+        lock (Log) Log.Clear();
+        Engine.Log = s => { lock (Log) Log.Add(s); };
+        Host.Scenes.Register(Settings);
+        Engine.LoadScene("Login");
+    }
+
+    /// <summary>Runs frames of 0.05 s game time (5 ms real) until the condition holds.</summary>
+    public static bool Until(Func<bool> done, float seconds = 60f)
+    {
+        for (float t = 0; t < seconds; t += 0.05f)
+        {
+            if (done()) return true;
+            Engine.Frame(0.05f);
+            Thread.Sleep(5);
+        }
+        return done();
+    }
+
+    public static void Run(float seconds) { Until(() => false, seconds); }
+
+    public static bool Logged(string text) { lock (Log) return Log.Any(l => l.Contains(text)); }
+
+    /// <summary>Types an account and password into the Login form and waits for the lobby.</summary>
+    public static void Login(string account, string password = "pw")
+    {
+        Run(1f);
+        Screen.Type("accountInput", account);
+        Screen.Type("passwordInput", password);
+        Screen.Click("loginBtn");
+        Until(() => Engine.Objects.Any(g => g.name == "Lobby" && g.activeInHierarchy));
+    }
+}
