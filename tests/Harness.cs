@@ -18,9 +18,12 @@ public static class Harness
     public static readonly List<string> Log = new List<string>();
     public static readonly Host.Screen Screen = new Host.Screen { Print = s => { lock (Log) Log.Add(s); } };
 
+    /// <summary>The server's ports: 21000 and up, or from TEST_PORT_BASE (runs side by side).</summary>
+    static readonly int Base = int.Parse(Environment.GetEnvironmentVariable("TEST_PORT_BASE") ?? "21000");
+
     public static Host.Settings Settings
     {
-        get { return new Host.Settings { Ip = "127.0.0.1", Port = "21000", HttpPort = 21080 }; }
+        get { return new Host.Settings { Ip = "127.0.0.1", Port = Base.ToString(), HttpPort = Base + 80 }; }
     }
 
     static string Root()
@@ -36,7 +39,8 @@ public static class Harness
         if (server != null) return;
         string config = AppContext.BaseDirectory.Contains("/Release/") ? "Release" : "Debug";
         string dll = Path.Combine(Root(), "stubs", "GameServer", "bin", config, "net10.0", "GameServer.dll");
-        var psi = new ProcessStartInfo("dotnet", "\"" + dll + "\" --platform 21000 --chat 21001 --http 21080 --g40 21040 --g47 21047 --g49 21049 --g50 21050")
+        var psi = new ProcessStartInfo("dotnet", "\"" + dll + "\" --platform " + Base + " --chat " + (Base + 1) + " --http " + (Base + 80)
+            + " --g40 " + (Base + 40) + " --g47 " + (Base + 47) + " --g49 " + (Base + 49) + " --g50 " + (Base + 50))
         { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
         server = Process.Start(psi);
         server.OutputDataReceived += (s, e) => { if (e.Data != null) lock (serverLog) serverLog.Add(e.Data); };
@@ -45,7 +49,7 @@ public static class Harness
         server.BeginErrorReadLine();
         AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch { } };
         var until = DateTime.Now.AddSeconds(30);
-        while (DateTime.Now < until && !ServerSaid("listening on 127.0.0.1:21050")) Thread.Sleep(50);
+        while (DateTime.Now < until && !ServerSaid("listening on 127.0.0.1:" + (Base + 50))) Thread.Sleep(50);
     }
 
     public static bool ServerSaid(string text) { lock (serverLog) return serverLog.Any(l => l.Contains(text)); }
@@ -88,5 +92,14 @@ public static class Harness
         Screen.Type("passwordInput", password);
         Screen.Click("loginBtn");
         Until(() => Engine.Objects.Any(g => g.name == "Lobby" && g.activeInHierarchy));
+    }
+
+    /// <summary>Clicks a game's tile in the lobby and waits until its scene is loaded.</summary>
+    public static bool EnterGame(int gameNo, float seconds = 60f)
+    {
+        Run(1f);
+        Screen.Click(gameNo.ToString());
+        string scene = PlatformData.instance.gamescene.Scene[PlatformData.instance.gamescene.GameNo.IndexOf(gameNo)];
+        return Until(() => Application.loadedLevelName == scene, seconds);
     }
 }

@@ -107,7 +107,8 @@ namespace UnityEngine
         /// <summary>
         /// Host: when `parameter` is set on an Animator (trigger, bool true, int, float, or Play of
         /// that state) whose object is named `objectName` (null: any), `then` runs `delay` seconds
-        /// later: the clip event or StateMachineBehaviour that the clip would have fired.
+        /// later: the clip event or StateMachineBehaviour that the clip would have fired. The
+        /// parameter "Entry" stands for the entry state, which starts when the object becomes active.
         /// </summary>
         public static void Declare(string objectName, string parameter, float delay, Action<Animator> then)
         {
@@ -122,6 +123,9 @@ namespace UnityEngine
                 try { d.Value(); } catch (Exception e) { Engine.LogException(e); }
             }
         }
+
+        /// <summary>The object became active (or the Animator enabled): its entry state starts; rules on "Entry" fire.</summary>
+        internal void Entered() { state = ""; stateStart = Time.time; Fire("Entry"); }
 
         void Fire(string parameter)
         {

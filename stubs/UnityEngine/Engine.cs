@@ -188,6 +188,7 @@ namespace UnityEngine
 
         static void Activate(Component c)
         {
+            if (c is Animator an && an.enabledFlag) an.Entered();
             var mb = c as MonoBehaviour;
             if (mb == null) return;
             if (!mb.awoken)
@@ -203,6 +204,7 @@ namespace UnityEngine
             if (building > 0 || go.isAsset) return;
             foreach (var c in Self(go, true).ToArray())
             {
+                if (active && c is Animator an && an.enabledFlag && an.go.activeInHierarchy) an.Entered();
                 var mb = c as MonoBehaviour;
                 if (mb == null || mb.destroyed || mb.go.activeInHierarchy != active) continue;
                 if (active) Activate(mb);
@@ -216,6 +218,7 @@ namespace UnityEngine
 
         internal static void EnabledChanged(Behaviour b, bool on)
         {
+            if (on && b is Animator an && building == 0) an.Entered();
             var mb = b as MonoBehaviour;
             if (mb == null || building > 0) return;
             if (on) Activate(mb);

@@ -44,7 +44,10 @@ namespace Host
 
         static void BuildLobby()
         {
-            Make("Lobby", null, typeof(P_Lobby));
+            var lobby = Make("Lobby", null, typeof(P_Lobby));
+            // one tile a game of the gamedata table, named by its game number
+            foreach (int no in new[] { 40, 47, 49, 50 })
+                Make(no.ToString(), lobby.transform, typeof(Button), typeof(P_GameItem));
         }
     }
 }
