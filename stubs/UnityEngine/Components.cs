@@ -234,12 +234,57 @@ namespace UnityEngine
     }
     public sealed class Light : Behaviour { public Color color { get; set; } = Color.white; public float intensity { get; set; } = 1f; }
 
+    /// <summary>
+    /// 2D colliders. The stand-in's physics step only finds triggers: each frame, pairs of active
+    /// colliders that overlap (bounding boxes), one of them a trigger and one with a Rigidbody2D,
+    /// get OnTriggerEnter2D when they start to overlap, as Unity sends it.
+    /// </summary>
     public class Collider2D : Behaviour
     {
+        static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         public bool isTrigger { get; set; }
+        public Vector2 offset { get; set; }
+        internal virtual Vector2 Extent { get { return Vector2.zero; } }
+        Rect Bounds
+        {
+            get
+            {
+                Vector3 c = transform.TransformPoint(offset), s = transform.lossyScale;
+                Vector2 e = new Vector2(Extent.x * Math.Abs(s.x), Extent.y * Math.Abs(s.y));
+                return new Rect(c.x - e.x, c.y - e.y, e.x * 2, e.y * 2);
+            }
+        }
+        internal static void Step()
+        {
+            var all = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
+                .OfType<Collider2D>().Where(c => c.enabled && !c.destroyed).ToList();
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < all.Count; i++)
+                for (int j = i + 1; j < all.Count; j++)
+                {
+                    Collider2D a = all[i], b = all[j];
+                    if (!(a.isTrigger || b.isTrigger) || (a.GetComponentInParent<Rigidbody2D>() == null && b.GetComponentInParent<Rigidbody2D>() == null)) continue;
+                    Rect ra = a.Bounds, rb = b.Bounds;
+                    if (ra.xMin > rb.xMax || rb.xMin > ra.xMax || ra.yMin > rb.yMax || rb.yMin > ra.yMax) continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b))) continue;
+                    a.gameObject.SendMessage("OnTriggerEnter2D", b, SendMessageOptions.DontRequireReceiver);
+                    b.gameObject.SendMessage("OnTriggerEnter2D", a, SendMessageOptions.DontRequireReceiver);
+                }
+            touching.Clear();
+            touching.UnionWith(now);
+        }
     }
-    public sealed class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; public Vector2 offset { get; set; } }
-    public sealed class CircleCollider2D : Collider2D { public float radius { get; set; } = 0.5f; }
+    public sealed class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+        internal override Vector2 Extent { get { return size / 2; } }
+    }
+    public sealed class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+        internal override Vector2 Extent { get { return new Vector2(radius, radius); } }
+    }
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
     public sealed class Rigidbody2D : Component
     {

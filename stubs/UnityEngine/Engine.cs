@@ -139,6 +139,7 @@ namespace UnityEngine
         {
             Time.Advance(dt);
             Input.BeginFrame();
+            Collider2D.Step();
             foreach (var mb in Behaviours().ToArray())
                 if (!mb.started && mb.awoken && Live(mb)) { mb.started = true; CallStart(mb); }
             foreach (var mb in Behaviours().ToArray())
