@@ -23,6 +23,7 @@ namespace UnityEngine
         internal object waitFor;
         internal float waitUntil;
         internal bool done, endOfFrame;
+        internal int frame;
     }
 
     public static class Engine
@@ -391,7 +392,7 @@ namespace UnityEngine
         static bool Ready(Coroutine c, bool endOfFrame)
         {
             if (c.endOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
+            if (endOfFrame || Time.frameCount <= c.frame) return false;
             var w = c.waitFor;
             if (w == null) return Time.time >= c.waitUntil;
             if (w is Coroutine other) return other.done;
@@ -414,7 +415,7 @@ namespace UnityEngine
         /// <summary>Runs a coroutine up to its next yield (nested IEnumerators run inside it).</summary>
         static void Step(Coroutine c)
         {
-            c.waitFor = null; c.waitUntil = 0; c.endOfFrame = false;
+            c.waitFor = null; c.waitUntil = 0; c.endOfFrame = false; c.frame = Time.frameCount;
             while (c.stack.Count > 0 && !c.done)
             {
                 var e = c.stack.Peek();
