@@ -692,6 +692,7 @@ namespace G50{
 				G50ServerModel.inst._playerInfo.TPOINT = (NowPoint).ToString();
 			}
 			G50ServerModel.inst._machineBonus.NowPoint = (long)NowPoint;
+			G50ServerModel.inst._machineBonus.WinPoint += (long)WinPoint;
 		}
 		//子遊戲結果控制
 		public void S2C_SubGameRunBAR_Inner (double WinPoint = 0, double NowPoint = 0 , int IntoJP = 0, string NewSymbol = "", string WinSymbol = ""){

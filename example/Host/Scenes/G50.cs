@@ -31,6 +31,7 @@ namespace Host
                     var ev = a.GetComponent<G50BearAnimEvent>();
                     if (ev != null && a.enabled && bombed.Add(a)) ev.bearBomb();
                 });
+            Animator.Declare("BonusGameAnim", "Entry", 3.5f, a => a.GetComponent<G50BearAnimEvent>().closeSelf());
             // Until the lobby's HUD prefab lands: a bare PlayerUI (P_PlayerUI makes its own parts).
             var hud = Resources.Load("PlayerUI") as GameObject;
             if (hud == null || hud.GetComponent<P_PlayerUI>() == null)
@@ -140,8 +141,11 @@ namespace Host
             return Engine.BuildAsset(() =>
             {
                 var p = Make("Panel_TablePw", null, typeof(Alert_TablePW));
-                Make("InputField", Make("Password", Make("Hud", p.transform).transform).transform, typeof(InputField));
-                foreach (var b in new[] { "ConfirmExit", "CancelExit", "returnGame" }) Btn(b, p.transform);
+                var pw = p.GetComponent<Alert_TablePW>();
+                pw.PW = Make("InputField", Make("Password", Make("Hud", p.transform).transform).transform, typeof(InputField)).GetComponent<InputField>();
+                pw.GoTable = Btn("ConfirmExit", p.transform).GetComponent<Button>();
+                pw.CancelTable = Btn("CancelExit", p.transform).GetComponent<Button>();
+                pw.CloseBtn = Btn("returnGame", p.transform).GetComponent<Button>();
                 return p;
             });
         }
@@ -208,6 +212,8 @@ namespace Host
             for (int i = 0; i < 7; i++) ui.HistoryTextList[i] = Label("H" + i, history);
 
             ui.BonusGameAnim = Off(Label("BonusGameAnim", main, "BONUS GAME").gameObject);
+            ui.BonusGameAnim.AddComponent<Animator>();
+            ui.BonusGameAnim.AddComponent<G50BearAnimEvent>();                  // its clip ends with closeSelf
             var combo = Off(Make("NormalCombo", main, typeof(Animator)));
             Label("BoomNum", combo.transform);
             ui.NormalCombo = combo;
@@ -216,7 +222,7 @@ namespace Host
             for (int i = 0; i < 5; i++) Off(Make("Effect", Make("JP" + i, hudBears, typeof(Image)).transform));
             ui.BonusGameJackPot = bonusJp;
             ui.NormalJackPot = Make("NormalJackPot", main);
-            ui.JackPotDraw = Off(Label("JackPotDraw", main, "JACKPOT DRAW").gameObject);
+            ui.JackPotDraw = Off(Label("JackPotDraw", bonusJp.transform, "JACKPOT DRAW").gameObject);
             ui.JackPotWinAnim = Banner("JackPotWinAnim", main);
             ui.BigWinAnim = Banner("BigWinAnim", main);
             ui.MegaWinAnim = Banner("MegaWinAnim", main);
