@@ -25,11 +25,12 @@ sealed class Game50 : GameConn
         "cascade   at least two cascade steps",
         "bonus     bonus game (3 bonus bears; entered at step 1), no jackpot",
         "jackpot   bonus game that collects all 5 colours (1021 jackpot)",
-        "bigwin    a row of 6 of one colour and a cascade",
+        "bigwin    a cascade worth 8 to 19 x the bet (Big Win; a row of 6 of one colour)",
+        "megawin   a cascade worth 20 x the bet or more (Mega Win)",
         "lose      no line",
     };
 
-    static readonly string[] Names = { "normal", "cascade", "bonus", "jackpot", "bigwin", "lose" };
+    static readonly string[] Names = { "normal", "cascade", "bonus", "jackpot", "bigwin", "megawin", "lose" };
     public static bool Valid(string m) => Names.Contains(m);
 
     const int Empty = -1, Wild = 5, Bonus = 6;
@@ -80,7 +81,9 @@ sealed class Game50 : GameConn
             bool ok = mode switch
             {
                 "lose" => steps.Count == 0,
-                "cascade" or "bigwin" => steps.Count >= 2,
+                "cascade" => steps.Count >= 2,
+                "bigwin" => steps.Count >= 2 && steps.Sum(s => (long)s.Point) / tb is >= 8 and < 20,
+                "megawin" => steps.Count >= 2 && steps.Sum(s => (long)s.Point) >= 20 * tb,
                 "bonus" or "jackpot" => bonusStep > 0,
                 _ => bonusStep == 0,
             };
@@ -125,7 +128,8 @@ sealed class Game50 : GameConn
         if (mode == "bonus" || mode == "jackpot")
             foreach (int p in Enumerable.Range(0, 36).Where(p => b[p] != Wild).OrderBy(_ => World.Rng.Next()).Take(3)) b[p] = Bonus;
         bool inject = mode switch { "lose" => false, "normal" => World.Chance(0.45), _ => true };
-        if (inject) InjectLine(b, mode == "bigwin" ? 6 : 3 + World.R(3), mode == "bigwin");
+        bool big = mode == "bigwin" || mode == "megawin";
+        if (inject) InjectLine(b, big ? 6 : 3 + World.R(3), big);
     }
 
     /// <summary>Writes a line of one colour over random cells (length 3-6; a full row for bigwin).</summary>

@@ -31,7 +31,7 @@ namespace Host
                     var ev = a.GetComponent<G50BearAnimEvent>();
                     if (ev != null && a.enabled && bombed.Add(a)) ev.bearBomb();
                 });
-            Animator.Declare("BonusGameAnim", "Entry", 3.5f, a => a.GetComponent<G50BearAnimEvent>().closeSelf());
+            Animator.Declare("BonusGameAnim", "Entry", 3f, a => a.GetComponent<G50BearAnimEvent>().closeSelf());
             // Until the lobby's HUD prefab lands: a bare PlayerUI (P_PlayerUI makes its own parts).
             var hud = Resources.Load("PlayerUI") as GameObject;
             if (hud == null || hud.GetComponent<P_PlayerUI>() == null)
@@ -239,10 +239,12 @@ namespace Host
 
             var marquee = Make("MarqueeBackground", main, typeof(Image), typeof(LedMessage));
             marquee.tag = "LedMessageText";
-            marquee.GetComponent<LedMessage>().LedMessageText = Label("LedMessageText", marquee.transform);
+            var led = marquee.GetComponent<LedMessage>();
+            led.LedMessageText = Label("LedMessageText", marquee.transform);
+            led.RunSpeed = 100;                                                 // slides 50 units in half a second
             var mute = Btn("MuteBtn", main).AddComponent<MuteBtn>();
-            mute.audioOn = Make("audioOn", mute.transform);
-            mute.audioOff = Make("audioOff", mute.transform);
+            mute.audioOn = Label("audioOn", mute.transform, "音效開").gameObject;
+            mute.audioOff = Label("audioOff", mute.transform, "音效關").gameObject;
 
             var buttons = Make("Buttons", main).transform;
             foreach (var b in new[] { "MainGameExitBtn", "MainGameDepositBtn", "MainGameRankBtn", "MainGameCompetitionBtn", "Auto",
