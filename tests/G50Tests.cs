@@ -71,7 +71,7 @@ public class G50Tests
         Assert.Equal("1/3", Txt("PageTxt"));                              // B2
         Assert.Equal("30", Txt("Table/LobbyMachine29/NO"));
         Assert.True(Shown("LobbyMachine7/Occupied"));                     // the server's taken table
-        Assert.False(Shown("LobbyMachine0/Occupied") || Shown("LobbyMachine0/Hold") || Shown("LobbyMachine7/Name"));
+        Assert.False(Shown("LobbyMachine28/Occupied") || Shown("LobbyMachine28/Hold") || Shown("LobbyMachine7/Name"));
         Assert.Equal(N(Bonus.LinkBonus), P_GameCtrl.instance.playerUI.transform.Find("JP/JP0/Text").GetComponent<Text>().text);
 
         Click("LobbyPageLastBtn");                                        // B3: page 1 back wraps to the last page
@@ -122,11 +122,11 @@ public class G50Tests
         Wait(() => G50FakeSceneMgr.instance.sceneName == "Lobby" && Shown("LobbyMachine3/Hold"));
         Assert.StartsWith("0:", Txt("LobbyMachine3/Hold/Time"));
 
-        Click("LobbyMachine5");                                           // 1027: back to the kept table, or the new one
+        Click("LobbyMachine28");                                           // 1027: back to the kept table, or the new one
         Wait(() => Shown("Embed_Panel_IntoTable"));
         Assert.Equal("4", Txt("Embed_Panel_IntoTable/machineTxt"));
         Click("Embed_Panel_IntoTable/CancelExit");
-        Wait(() => G50FakeSceneMgr.instance.sceneName == "MainGame" && Txt("machine_num/Text") == "6");
+        Wait(() => G50FakeSceneMgr.instance.sceneName == "MainGame" && Txt("machine_num/Text") == "29");
     }
 
     [Fact]
