@@ -66,7 +66,7 @@ public class LedMessage : MonoBehaviour
     }
     void LedMsgDownState()
     {
-        if (saveLedMessageText.Count != 0 && Control.inst.state != Control.GameState.MainGame)
+        if (saveLedMessageText.Count != 0 && Control.inst != null && Control.inst.state != Control.GameState.MainGame)
         {
             saveLedMessageText.Clear();
             setLedMessage.Clear();

@@ -39,7 +39,6 @@ public class GamesATests
             model = new GameObject("Model").AddComponent<STRIPPER.ServerModel>();
             new GameObject("Control").AddComponent<STRIPPER.Control>();
             new GameObject("Audio").AddComponent<STRIPPER.Audio>();
-            STRIPPER.View.inst = new GameObject("View").AddComponent<STRIPPER.View>();
             new GameObject("MainGame").AddComponent<MainGameInterface>().JackpotGame = prefab;
             Child(new GameObject("SlotRun"), "Mask");
             GameObject board = Child(new GameObject("InFocus"), "Count_Jackpot");

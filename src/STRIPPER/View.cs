@@ -8,7 +8,7 @@ namespace STRIPPER
 {
 	public class View : MonoBehaviour {
 
-		public static View inst;
+		public static View inst { get { return Singleton<View>.inst; } }
 		SlotRun slots;
 		GameObject SuperSpinObject;
 		GameObject BigWildTemp;

@@ -93,6 +93,9 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>The host built all of this object's children: Find/FindChild on it answer null for a missing one (code that tests for a child).</summary>
+        public static void Complete(GameObject go) { go.complete = true; }
+
         /// <summary>Loads a scene now (the host's first scene); the code's own loads happen at frame end.</summary>
         public static void LoadScene(string name) { pendingScene = name; DoSceneLoad(); }
         internal static void RequestScene(string name) { pendingScene = name; }
@@ -478,6 +481,7 @@ namespace UnityEngine
             {
                 var v = f.GetValue(o);
                 var ft = f.FieldType;
+                if (ft.IsArray && ft.GetArrayRank() > 1) continue;             // not serialized (GameObject[,])
                 if (v != null && !(v is Object uo && uo.destroyed))
                 {
                     if (v is Array arr && IsSerializableClass(ft.GetElementType()))
@@ -554,7 +558,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<Component> created)
         {
             var go = new GameObject(src.name);
-            go.tag = src.tag; go.layer = src.layer; go.activeSelfFlag = src.activeSelfFlag;
+            go.tag = src.tag; go.layer = src.layer; go.complete = src.complete; go.activeSelfFlag = src.activeSelfFlag;
             map[src] = go; map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
