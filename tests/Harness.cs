@@ -53,6 +53,9 @@ public static class Harness
     }
 
     public static bool ServerSaid(string text) { lock (serverLog) return serverLog.Any(l => l.Contains(text)); }
+    /// <summary>The last line of the server's log that holds the text (null: none).</summary>
+    public static string ServerLine(string text) { lock (serverLog) return serverLog.LastOrDefault(l => l.Contains(text)); }
+    public static int ServerCount(string text) { lock (serverLog) return serverLog.Count(l => l.Contains(text)); }
 
     /// <summary>A line on the server's standard input, such as "next 40 free".</summary>
     public static void Tell(string line) { server.StandardInput.WriteLine(line); server.StandardInput.Flush(); }

@@ -634,7 +634,7 @@ namespace STRIPPER
 
 			Debug.Log("ExitPanel");
 
-			StopCoroutine("WinLineLoop");
+			StopCoroutine("DoWinLineLoop");
 			MainGameAuto(true);
 
 			SaveLastPoint();
@@ -2066,7 +2066,7 @@ namespace STRIPPER
 			{
 				NotEnoughPoint();
 
-				StopCoroutine("WinLineLoop");
+				StopCoroutine("DoWinLineLoop");
 				MainGameAuto(true);
 
 				return;
@@ -2172,7 +2172,7 @@ namespace STRIPPER
 				yield return null;
 			}
 
-			View.inst.ProclaimSuperSpin();
+			View.inst.ProclaimSuperSpin(false);
 			ShowList(-1);
 		}
 
@@ -2548,8 +2548,8 @@ namespace STRIPPER
 				ShowList(3);
 			}
 
-			StopCoroutine("WinLineLoop");
-			StartCoroutine("WinLineLoop");
+			StopCoroutine("DoWinLineLoop");
+			StartCoroutine("DoWinLineLoop");
 		}
 		#endregion
 

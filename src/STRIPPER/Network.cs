@@ -85,11 +85,16 @@ public class Network : MonoBehaviour {
 
 	void Start () {
 		net = GameNet.instance;
+		net.onGameNetDisconnet += Info_Disconnected;
 		DoEngineerLogin();
 	}
 
 	void Update () {
 
+	}
+
+	void OnDestroy () {
+		GameNet.instance.onGameNetDisconnet -= Info_Disconnected;
 	}
 
 	internal IEnumerator StandaloneConnect() {

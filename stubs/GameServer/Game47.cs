@@ -22,6 +22,7 @@ sealed class Game47 : GameConn
         "wildburst   Wild Burst, mode 30 + mask (reel 5 all wild, a random set of reels 1-4 wild)",
         "bigwin      reels 1-3 all one high symbol",
         "lose        no line win",
+        "smallwin    a line win below 8 x the bet (the win-line carousel)",
         "(numbers 0, 10, 20, 21, 22, 30..45 work too)",
     };
 
@@ -47,6 +48,7 @@ sealed class Game47 : GameConn
             case "wildburst": return 30;
             case "bigwin": return 100;
             case "lose": return 101;
+            case "smallwin": return 102;
         }
         return int.TryParse(m, out int n) && (n == 0 || n == 10 || (n >= 20 && n <= 22) || (n >= 30 && n <= 45)) ? n : -1;
     }
@@ -73,7 +75,7 @@ sealed class Game47 : GameConn
         (int[] syms, int[] counts, int[] wins, long total) res;
         int tries = 0;
         do { grid = Draw(mode); res = Lines.All(grid, L, 8, Pay, lineBet); }
-        while (mode == 101 && res.total > 0 && ++tries < 200);
+        while ((mode == 101 && res.total > 0 || mode == 102 && (res.total == 0 || res.total >= 8 * tb)) && ++tries < 500);
         int wireMode = mode >= 100 ? 0 : mode;
 
         double jp = mode >= 20 && mode <= 22 ? World.TakePool(47, mode - 20) : 0;

@@ -38,6 +38,8 @@ namespace UnityEngine
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methodCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         internal static int buildingAsset;
         static int building;
+        /// <summary>The host is building a scene or prefab (or the engine a copy).</summary>
+        internal static bool Building { get { return building > 0; } }
         static readonly List<Component> builtComponents = new List<Component>();
         static string pendingScene;
         internal static string sceneName = "";
@@ -613,7 +615,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) l.Add(CopyValue(e, map, allFields));
                 return l;
             }
-            if (v is Events.UnityEventBase) return Create(t);
+            if (v is Events.UnityEventBase ev) return ev.CopyTo((Events.UnityEventBase)Create(t));
             if (IsSerializableClass(t))
             {
                 var n = Create(t);

@@ -16,17 +16,26 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
+    /// <summary>
+    /// Listeners the host adds while it builds a scene or prefab are the persistent calls the scene
+    /// holds: a copy (Instantiate) keeps them and RemoveAllListeners leaves them; others are runtime ones.
+    /// </summary>
     public abstract class UnityEventBase
     {
-        public int GetPersistentEventCount() { return 0; }
+        internal readonly List<Delegate> persistent = new List<Delegate>();
+        public int GetPersistentEventCount() { return persistent.Count; }
+        internal void Added(Delegate d) { if (Engine.Building) persistent.Add(d); }
+        internal abstract void Add(Delegate d);
+        internal UnityEventBase CopyTo(UnityEventBase to) { foreach (var d in persistent) { to.persistent.Add(d); to.Add(d); } return to; }
     }
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) { calls.Add(call); }
+        internal override void Add(Delegate d) { calls.Add((UnityAction)d); }
+        public void AddListener(UnityAction call) { calls.Add(call); Added(call); }
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
+        public void RemoveAllListeners() { calls.RemoveAll(c => !persistent.Contains(c)); }
         public void Invoke()
         {
             foreach (var c in calls.ToArray())
@@ -37,9 +46,10 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        internal override void Add(Delegate d) { calls.Add((UnityAction<T0>)d); }
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); Added(call); }
         public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
+        public void RemoveAllListeners() { calls.RemoveAll(c => !persistent.Contains(c)); }
         public void Invoke(T0 a)
         {
             foreach (var c in calls.ToArray())
