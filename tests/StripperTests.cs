@@ -288,6 +288,7 @@ public class StripperTests
         Spin("superspin");
         Assert.True(Harness.Until(ResultIn, 5f));
         Assert.Equal(72, S.Model.inst._ReelList[4].RandomReel.Length);
+        Assert.True(Harness.Until(() => Go("STRIPPER/BonusPrize") != null, 10f));           // reel 1 stops on a bonus
         Assert.True(Harness.Until(() => Go("Boxes/Reel4/2").transform.childCount > 0, 10f));
         var visual = Go("InFocus/EFF_SuperSpin").transform.GetChild(0);
         var banner = Go("LinkBonusBanner").GetComponent<RectTransform>();
@@ -335,13 +336,17 @@ public class StripperTests
         Assert.False(Go("InFocus/EFF_WildBrust").transform.GetChild(0).gameObject.activeSelf);
     }
 
-    // T17 (C3 StripperMovieCtrl): jackpot 1 opens the flop game; the cards play the drama ending on
+    // T14 T17 (C3 StripperMovieCtrl): jackpots on reels 3 and 4 hold reel 5 back with its box; jackpot 1 opens the flop game; the cards play the drama ending on
     // JP1's third match; the jackpot board counts the pool that 1031 gave.
     [Fact]
     public void JackpotPlaysTheFlopGame()
     {
         ToTable("g47jp", 26);
         Spin("jp1");
+        Assert.True(Harness.Until(ResultIn, 5f));
+        Assert.Equal(72, S.Model.inst._ReelList[4].RandomReel.Length);                  // 2+ jackpots before reel 5
+        Assert.True(Harness.Until(() => Go("STRIPPER/JP_Prize") != null, 10f));
+        Assert.True(Harness.Until(() => Go("Boxes/Reel4/2").transform.childCount > 0, 10f));
         Assert.True(Harness.Until(() => Go("JackpotGame") != null, 30f));
         long jp = Sent("g47jp t26", 1031)[1][0];
         Assert.Equal(jp, MB.MyJP_WinPoint);
@@ -361,24 +366,25 @@ public class StripperTests
         Assert.Null(Go("JackpotGame"));
     }
 
-    // T18 T19: the pool meters follow the pushes; the marquee shows the XML messages, an award (1001)
-    // comes in yellow; a lost link (GameNet's watchdog) shows the disconnect box.
+    // T18 T19: the marquee shows the XML messages, an award (1001) comes in yellow, also when the
+    // queue is empty; the pool meters follow the pushes; a lost link (GameNet's watchdog) shows the disconnect box.
     [Fact]
     public void MetersMarqueeAwardsAndDisconnect()
     {
         ToTable("g47msg", 28);
-        var first = System.Xml.Linq.XDocument.Load(Path.Combine(Harness.Settings.Assets, "game_client", "in_game_marquee.xml")).Root.Elements().First().Value;
-        Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == first, 5f));
+        var xml = System.Xml.Linq.XDocument.Load(Path.Combine(Harness.Settings.Assets, "game_client", "in_game_marquee.xml")).Root.Elements().Select(e => e.Value).ToList();
+        foreach (var m in xml) Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == m, 10f));
+        Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == "", 5f));          // all shown: an award comes alone
+        Harness.Tell("msg 恭喜 測試員 贏得 1,000,000 金幣！");
+        Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == "恭喜 測試員 贏得 1,000,000 金幣！", 5f));
+        Assert.Equal(Color.yellow, Go("Marquee/LedMessageText").GetComponent<Text>().color);
+
         long real = MB.LinkBonusPool[0].Real;
         Spin("lose");
         Assert.True(Harness.Until(() => MB.LinkBonusPool[0].Real > real, 20f));
         Assert.Equal(real, MB.LinkBonusPool[0].Last);
         Assert.True(Harness.Until(() => MB.LinkBonusPool[0].Show == MB.LinkBonusPool[0].Real
             && Txt("PlayerUI/JP/JP1/Text") == pipe.GetStringFromNumber(MB.LinkBonusPool[0].Real), 5f));
-
-        Harness.Tell("msg 恭喜 測試員 贏得 1,000,000 金幣！");
-        Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == "恭喜 測試員 贏得 1,000,000 金幣！", 30f));
-        Assert.Equal(Color.yellow, Go("Marquee/LedMessageText").GetComponent<Text>().color);
 
         GameNet.instance.Info_Disconnected();
         Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "你斷線了", 3f));

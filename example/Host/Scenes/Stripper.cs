@@ -52,6 +52,7 @@ namespace Host
         static GameObject Effect(string name, float seconds)
         {
             var go = Asset(name, typeof(Image), typeof(Animator));
+            Add<Text>("Text", go.transform).text = name;
             go.GetComponent<Animator>().runtimeAnimatorController.animationClips = new[]
             {
                 new AnimationClip { name = name + "_Long", length = seconds },
@@ -89,7 +90,7 @@ namespace Host
                 Add<Text>("NO", slot);
                 Add<Text>("Time", Make("Hold", slot).transform);
                 Add<Text>("Name", slot);
-                Make("Occupied", slot);
+                Add<Text>("Text", Make("Occupied", slot).transform).text = "有人";
             }
             foreach (var n in new[] { "LobbyPageNextBtn", "LobbyPageLastBtn", "LobbyInfoBtn", "LobbyAutopickBtn", "LobbyExitBtn" })
                 Btn(n, lobby.transform);
@@ -124,7 +125,8 @@ namespace Host
             }
             var lines = Make("Lines", main.transform);
             lines.tag = "Lines";
-            for (int l = 1; l <= 100; l++) Make("Line" + l, lines.transform).SetActive(false);
+            for (int l = 1; l <= 100; l++) Add<Text>("Line" + l, lines.transform).text = "Line " + l;
+            foreach (Transform line in lines.transform) line.gameObject.SetActive(false);
             var led = Make("Marquee", main.transform, typeof(LedMessage), typeof(Image));
             led.tag = "LedMessageText";
             led.GetComponent<LedMessage>().LedMessageText = Add<Text>("LedMessageText", led.transform);
