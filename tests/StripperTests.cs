@@ -52,15 +52,6 @@ public class StripperTests
         Assert.Equal("OnRotate", State);
     }
 
-    internal static void Dump(string account)
-    {
-        var f = typeof(Harness).GetField("serverLog", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        var log = (List<string>)f.GetValue(null);
-        lock (log) foreach (var l in log.Where(l => l.Contains(account))) Console.WriteLine("SRV " + l);
-        lock (Harness.Log) foreach (var l in Harness.Log.Where(l => !l.StartsWith("Lobby/"))) Console.WriteLine("CLI " + l);
-        Console.WriteLine("STATE " + State + " carousel " + SM._States.isCarousel + " shows " + SM._States.WinLineShowTimes + " board " + SM._States.isCountBoard);
-    }
-
     static bool ResultIn() { return S.Model.inst._ReelList.All(r => r.RandomReel.Length > 0); }
 
     /// <summary>The fields of the last frame the server logged as "TAG -> cmd [...]": the A(...) lists, then the numbers.</summary>
@@ -87,6 +78,7 @@ public class StripperTests
         Assert.Equal(1f, P_GameCtrl.instance.loadingBar.bar.fillAmount);
 
         Assert.Equal("g47lobby", SM._playerInfo.ID);
+        Assert.Equal("g47lobby", SM._InitGame.ID);
         Assert.Equal(long.Parse(SM._playerInfo.PPOINT), MB.NowPoint);
         Assert.Equal(new[] { 2, 5, 10, 20, 40, 80, 100, 300, 600 }, SM._BetTypes);     // VIP 1: 100 x bet <= 100,000
         Assert.Equal(2, SM._playerItem.KeepCount);
@@ -424,11 +416,18 @@ public class StripperTests
         Assert.True(Harness.Until(() => State == "OnRotate", 1f));
     }
 
-    // 1.21: no spin without the bet in hand; the no-money box.
+    // T7 in the game and 1.21: no spin while the description is open, nor without the bet in hand
+    // (the no-money box).
     [Fact]
-    public void NoSpinWithoutTheBet()
+    public void NoSpinUnderTheInfoPanelOrWithoutTheBet()
     {
         ToTable("g47poor", 20);
+        Click("MainGameDescriptionBtn");
+        Assert.True(Harness.Until(() => S.Alert.inst.isInfo(), 2f));
+        Click("SPIN/Button");
+        Assert.Equal("MainGameScene", State);
+        Click("Embed_Panel_Info/BTN_Close");
+        Assert.True(Harness.Until(() => !S.Alert.inst.isInfo(), 2f));
         MB.RealNowPoint = 199;
         Click("SPIN/Button");
         Assert.Equal("MainGameScene", State);

@@ -27,7 +27,12 @@ namespace Host
 
         static GameObject Asset(string name, params Type[] components)
         {
-            return Engine.BuildAsset(() => Make(name, null, components));
+            return Engine.BuildAsset(() =>
+            {
+                var go = Make(name, null, components);
+                if (Array.IndexOf(components, typeof(Text)) >= 0) go.GetComponent<Text>().text = name;
+                return go;
+            });
         }
 
         static T Add<T>(string name, Transform parent) where T : Component
@@ -77,7 +82,7 @@ namespace Host
             var dbg = Add<S.SeeMyBigTestButton>("TestButton", null);   // Delete key: "the host answers"
             dbg.m_MyEvent_pressDeleteTriggers = new UnityEngine.Events.UnityEvent();
             dbg.m_MyEvent_pressDeleteTriggers.AddListener(dbg.testEvent);
-            if (StripperNoNetwork) Add<S.Loading>("Loading", null);
+            if (StripperNoNetwork) Add<Text>("Title", Make("Wrap", Add<S.Loading>("Loading", null).transform).transform).text = "Loading… (])";
 
             // ---- machine lobby
             var lobby = Make("Lobby", null);
@@ -142,7 +147,7 @@ namespace Host
             {
                 mgi.BigPic[k] = new BigPicObject { ItemImage = new GameObject[9] };
                 for (int s = 0; s < 9; s++)
-                    mgi.BigPic[k].ItemImage[s] = Asset("Big" + (5 - k) + "x" + s, typeof(Image), typeof(S.MainGame_BigPicRun));
+                    mgi.BigPic[k].ItemImage[s] = Asset("Big" + (5 - k) + "x" + s, typeof(Text), typeof(S.MainGame_BigPicRun));
             }
             mgi.FreeSpinUI = Make("FreeSpinUI", main.transform);
             mgi.FreeSpinUI.SetActive(false);
@@ -150,7 +155,7 @@ namespace Host
             mgi.Effs = Make("Effs", main.transform);
             Add<Animator>("EFF_JP", mgi.Effs.transform).gameObject.SetActive(false);
             Make("EFFCamera", mgi.Effs.transform).SetActive(false);
-            mgi.WildBrustObject = Asset("BigWild", typeof(Image), typeof(Animator), typeof(CanvasGroup));
+            mgi.WildBrustObject = Asset("BigWild", typeof(Text), typeof(Animator), typeof(CanvasGroup));
             mgi.JackpotGame = Engine.BuildAsset(() =>
             {
                 var go = Make("FlopGame", null, typeof(S.FlopGamePrefabs));
@@ -210,12 +215,16 @@ namespace Host
         {
             return Engine.BuildAsset(() =>
             {
-                var t = Make("Panel_ConfirmBox", null, typeof(S.Alert_ConfirmBox)).transform;
-                Add<Text>("H1", t);
-                Add<Text>("Span", Make("P", t).transform);
-                Make("BTN_Close", t);
-                foreach (var b in new[] { "BTN_0", "BTN_1" }) Add<Text>("Text", Make(b, t, typeof(Button)).transform);
-                Make("BTN_CLose", t, typeof(Button));
+                var box = Add<S.Alert_ConfirmBox>("Panel_ConfirmBox", null);   // its fields are set in Awake
+                var t = box.transform;
+                box.H1 = Add<Text>("H1", t).transform;
+                box.P = Make("P", t).transform;
+                Add<Text>("Span", box.P);
+                box.BTN_Close = Make("BTN_Close", t).transform;
+                box.BTN_0 = Make("BTN_0", t, typeof(Button)).transform;
+                box.BTN_1 = Make("BTN_1", t, typeof(Button)).transform;
+                foreach (var b in new[] { box.BTN_0, box.BTN_1 }) Add<Text>("Text", b);
+                box.CloseWindow = Add<Button>("BTN_CLose", t);
                 return t.gameObject;
             });
         }
@@ -224,11 +233,12 @@ namespace Host
         {
             return Engine.BuildAsset(() =>
             {
-                var t = Make("Panel_IDLogin", null, typeof(S.Alert_IDLogin)).transform;
-                Add<InputField>("InputField", Make("ID", t).transform);
-                Add<InputField>("InputField", Make("PW", t).transform);
-                Make("BTN_0", t, typeof(Button));
-                Make("BTN_1", t, typeof(Button));
+                var form = Add<S.Alert_IDLogin>("Panel_IDLogin", null);
+                var t = form.transform;
+                form.ID = Add<InputField>("InputField", Make("ID", t).transform);
+                form.PW = Add<InputField>("InputField", Make("PW", t).transform);
+                form.DoSignup = Add<Button>("BTN_0", t);
+                form.DoLogin = Add<Button>("BTN_1", t);
                 return t.gameObject;
             });
         }
