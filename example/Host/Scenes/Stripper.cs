@@ -56,8 +56,12 @@ namespace Host
         /// <summary>An effect copy with an Animator whose clips last `seconds` ("Long"/"Short" for JP and Bonus).</summary>
         static GameObject Effect(string name, float seconds)
         {
-            var go = Asset(name, typeof(Image), typeof(Animator));
-            Add<Text>("Text", go.transform).text = name;
+            var go = Engine.BuildAsset(() =>
+            {
+                var e = Make(name, null, typeof(Image), typeof(Animator));
+                Add<Text>("Text", e.transform).text = name;
+                return e;
+            });
             go.GetComponent<Animator>().runtimeAnimatorController.animationClips = new[]
             {
                 new AnimationClip { name = name + "_Long", length = seconds },
