@@ -39,6 +39,8 @@ namespace UnityEngine
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methodCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         internal static int buildingAsset;
         static int building;
+        /// <summary>The host is building a scene or prefab (or the engine a copy).</summary>
+        internal static bool Building { get { return building > 0; } }
         static readonly List<Component> builtComponents = new List<Component>();
         static string pendingScene;
         internal static string sceneName = "";
@@ -93,6 +95,9 @@ namespace UnityEngine
             prefabs[name] = go;
             return go;
         }
+
+        /// <summary>The host built all of this object's children: Find/FindChild on it answer null for a missing one (code that tests for a child).</summary>
+        public static void Complete(GameObject go) { go.complete = true; }
 
         /// <summary>Loads a scene now (the host's first scene); the code's own loads happen at frame end.</summary>
         public static void LoadScene(string name) { pendingScene = name; DoSceneLoad(); }
@@ -480,6 +485,7 @@ namespace UnityEngine
             {
                 var v = f.GetValue(o);
                 var ft = f.FieldType;
+                if (ft.IsArray && ft.GetArrayRank() > 1) continue;             // not serialized (GameObject[,])
                 if (v != null && !(v is Object uo && uo.destroyed))
                 {
                     if (v is Array arr && IsSerializableClass(ft.GetElementType()))
@@ -556,7 +562,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<Component> created)
         {
             var go = new GameObject(src.name);
-            go.tag = src.tag; go.layer = src.layer; go.activeSelfFlag = src.activeSelfFlag;
+            go.tag = src.tag; go.layer = src.layer; go.complete = src.complete; go.activeSelfFlag = src.activeSelfFlag;
             map[src] = go; map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
@@ -611,7 +617,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) l.Add(CopyValue(e, map, allFields));
                 return l;
             }
-            if (v is Events.UnityEventBase) return Create(t);
+            if (v is Events.UnityEventBase ev) return ev.CopyTo((Events.UnityEventBase)Create(t));
             if (IsSerializableClass(t))
             {
                 var n = Create(t);

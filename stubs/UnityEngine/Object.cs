@@ -90,6 +90,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
         internal bool keep;
+        internal bool complete;                                         // Engine.Complete: Find answers null for a missing child
         Transform _transform;
 
         public GameObject() : this("New Game Object") { }
