@@ -210,7 +210,7 @@ namespace Host
             ctrl.WinLineCount = Asset("EFF_WinLineCount", typeof(Text));
             ctrl.Alerts = new[]
             {
-                Asset("Panel_BackSave"), ConfirmBox(), IdLogin(), InfoPanel(), Asset("Panel_KeepTable"),
+                Asset("Panel_BackSave"), ConfirmBox(), IdLogin(), StripperInfoPanel(), Asset("Panel_KeepTable"),
                 Asset("Panel_LoginBox"), Asset("Panel_NoMoney"), Asset("Panel_OffLine"), TablePassword(),
             };
         }
@@ -248,7 +248,7 @@ namespace Host
         }
 
         /// <summary>The game description; its close button is bound in the panel (no script of the project has one).</summary>
-        static GameObject InfoPanel()
+        static GameObject StripperInfoPanel()
         {
             return Engine.BuildAsset(() =>
             {
