@@ -838,6 +838,7 @@ namespace G49
       long SpriteCount = Model.inst.CountUpTimes;
 
       if (SpriteCount > Math.Abs(LinkBonusDifference)) SpriteCount = Math.Abs(LinkBonusDifference) / 2;
+      if (SpriteCount < 1) SpriteCount = 1;
       long MySprite = LinkBonusDifference / SpriteCount * 95 / 100;
 
       for (int i = 0; i < SpriteCount; i++)

@@ -1,8 +1,8 @@
-// Stand-in server (not the product's server): game server 49, G49 (src/G49, table of
-// shared/notes/analysis-G49.md 5.2, every "IntArr" sent as IntArrayType). 5 reels x 4 rows, 40 lines
+// Stand-in server (not the product's server): game server 49, G49 (src/G49, the S2C table of
+// G49/SPNetwork.cs: the small-valued arrays as ArrayType, LineWin as IntArrayType). 5 reels x 4 rows, 40 lines
 // (SPGameDefine.lineSite), symbols 0-3 low, 4-7 high, 8 wild (reel 3 only: it turns reel 3 wild and
 // brings two re-spins), 9 jackpot (reels 3-5), 10 feature (reels 1, 3, 5). Spin 1012 [40, lineBet]
-// -> 1024 [IA BarNo 60 = 3 layers x 20 (255 = no layer), IA LineSymbols 120, IA LineCount 120,
+// -> 1024 [A BarNo 60 = 3 layers x 20 (255 = no layer), A LineSymbols 120, A LineCount 120,
 // IA LineWin 120, D win, D balance, I mode]; 3 jackpots -> 1021 with the player's id; 3 features ->
 // one of 1025 (instant prize), 1026 (5 free spins), 1027 (card list).
 using System.Net.Sockets;
@@ -89,7 +89,7 @@ sealed class Game49 : GameConn
         Book(tb, lineWin + (long)jp);
         var (bar, syms, counts, wins) = Pack(layers);
         int wireMode = mode == "wild" ? 1 : mode == "jackpot" ? 2 : mode.StartsWith("bonus") ? 3 : 0;
-        Send(new Msg(1024).IA(bar).IA(syms).IA(counts).IA(wins).D(lineWin).D(Acc.Gold).I(wireMode));
+        Send(new Msg(1024).A(bar).A(syms).A(counts).IA(wins).D(lineWin).D(Acc.Gold).I(wireMode));
         if (jp > 0) JackpotNotice(0, jp);
 
         if (mode == "bonus1")
@@ -112,8 +112,8 @@ sealed class Game49 : GameConn
                 all.Add(Pack(new List<Layer> { l }));
             }
             Acc.Gold += total;
-            Send(new Msg(1026).IA(all.SelectMany(a => a.Item1).ToArray()).IA(all.SelectMany(a => a.Item2).ToArray())
-                .IA(all.SelectMany(a => a.Item3).ToArray()).IA(all.SelectMany(a => a.Item4).ToArray()).D(total).D(Acc.Gold));
+            Send(new Msg(1026).A(all.SelectMany(a => a.Item1).ToArray()).A(all.SelectMany(a => a.Item2).ToArray())
+                .A(all.SelectMany(a => a.Item3).ToArray()).IA(all.SelectMany(a => a.Item4).ToArray()).D(total).D(Acc.Gold));
         }
         else if (mode == "bonus3")
         {
@@ -129,7 +129,7 @@ sealed class Game49 : GameConn
             }
             long w = (long)number * multi * tb;
             Acc.Gold += w;
-            Send(new Msg(1027).IA(cards).D(w).D(Acc.Gold));
+            Send(new Msg(1027).A(cards).D(w).D(Acc.Gold));
         }
         Finish(tb, Acc.Gold - before + tb);
     }

@@ -87,6 +87,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
         internal bool keep;
+        internal bool findOnly;
         Transform _transform;
 
         public GameObject() : this("New Game Object") { }
