@@ -111,6 +111,7 @@ namespace G49
     {
       if (SPFakeSceneMgr.instance.sceneName == "Lobby")
       {
+        LobbyKeyBlinding();
         LobbyLinkBonus();
         LobbyNowPoint();
       }
@@ -206,6 +207,8 @@ namespace G49
 
       if (SPFakeSceneMgr.instance.sceneName == "MainGame")
       {
+        MainGameKeyBlinding();
+        WholeGameKeyBlinding();
         MainGameLinkBonus();
       }
 
@@ -552,7 +555,7 @@ namespace G49
     }
     void MainGameSpinBtn()
     {
-      if (isBtnEnable())
+      if (isBtnEnable() && SPMainGame.instance.totalWildCount == 0 && !SPMainGame.instance.isFretureGame && !SPMainGame.instance.isJackPot)
         RunBar();
     }
 

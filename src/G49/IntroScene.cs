@@ -6,6 +6,7 @@ namespace G49{
 			Control.inst.StateShow("IntroScene");
 			Audio.inst.Intro();
 			if(!SPNetwork.instance.isNoNetwork()) SPNetwork.instance.LoadingPa();
+			else Control.inst.FSM.Enter("Lobby");
 		}
 		//clear the data when exit the state
 		public void OnExit (string nextState){ //跳下一個 scene 前會動作的

@@ -314,7 +314,7 @@ namespace G49
                 }
                 else if (SPServerModel.inst._Auto.isAutoAndPlay)
                 {
-                    if (SPServerModel.inst._machineBonus.WinPoint > 0 || SPMainGame.instance.isFretureGame || SPMainGame.instance.isJackPot)
+                    if (SPServerModel.inst._machineBonus.WinPoint > 0 || SPMainGame.instance.isFretureGame || SPMainGame.instance.isJackPot || SPMainGame.instance.totalWildCount > 0)
                     {
                         SPMainGame.instance.showLineAllOnce();
                     }
@@ -330,7 +330,7 @@ namespace G49
                 }
                 else
                 {
-                    if (SPServerModel.inst._machineBonus.WinPoint > 0 || SPMainGame.instance.isFretureGame || SPMainGame.instance.isJackPot)
+                    if (SPServerModel.inst._machineBonus.WinPoint > 0 || SPMainGame.instance.isFretureGame || SPMainGame.instance.isJackPot || SPMainGame.instance.totalWildCount > 0)
                     {
                         StartCoroutine(SPMainGame.instance.showLineAll());
                     }

@@ -718,7 +718,7 @@ namespace G49
                     colum.endCount = define.ColumnSpintCount[i];
                 }
 
-            } else if( nowWildCount > 0 && totalWildCount == 0 ||  SPWildEffect.instance.isHasWildEffect() ) {
+            } else if( nowWildCount > 0 && totalWildCount == 0 ||  SPWildEffect.instance.isHasWildEffect() || isFreeSpin ) {
 
                 // 關閉Wild效果
                 SPWildEffect.instance.closeColumnWildEffect();
@@ -901,6 +901,9 @@ namespace G49
                 isJackPot = false;
             }
             
+            Audio.inst.BGM.BGMax = 0.65f;
+            Audio.inst.MainGame();
+
             if(  SPServerModel.inst._Auto.isAutoAndPlay)
             {
                 StartCoroutine(autoSpin(1.5f));
@@ -913,9 +916,6 @@ namespace G49
                 }
                 lineCtrl.showLineAll();
             }
-
-            Audio.inst.BGM.BGMax = 0.65f;
-            Audio.inst.MainGame();
         }
 
         /// <summary>

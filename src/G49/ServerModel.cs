@@ -103,7 +103,7 @@ namespace G49
 				#region 處理ＢＵＧ
 				if (value == 0) {
 					View.inst.resetBtnState ();
-
+					Control.inst.SpinBtn (0);	// 空白鍵可再轉
 				} else if (value == 1) {
 					View.inst.clickSpinBtnState ();
 

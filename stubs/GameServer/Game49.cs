@@ -100,14 +100,12 @@ sealed class Game49 : GameConn
         }
         else if (mode == "bonus2")
         {
-            // five free spins; reel 3 is wild in each (the client opens wild effect 0), and each one wins
+            // five free spins; reel 3 is wild in each (the client opens wild effect 0); some win nothing
             var all = new List<(int[], int[], int[], int[])>();
             long total = 0;
             for (int i = 0; i < 5; i++)
             {
-                Layer l;
-                int n = 0;
-                do l = Eval(Respin(2), lineBet); while (l.R.total == 0 && ++n < 100);
+                Layer l = Eval(Respin(2), lineBet);
                 total += l.R.total;
                 all.Add(Pack(new List<Layer> { l }));
             }

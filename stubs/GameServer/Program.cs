@@ -17,6 +17,7 @@
 //   next GAME MODE   the next spin of GAME (40, 47, 49, 50) ends in MODE (`help` lists the modes)
 //   msg TEXT         a system message to every game client (1001) and platform client (1017)
 //   status           connections and balances
+//   drop GAME        closes the links of GAME's clients (they see a disconnect)
 //   help
 // Accounts: any account logs in (created on first use) except "baduser" or the password "badpass"
 // (login result -1) and "dupuser" (-2). Tables: see Slots.cs (t%10==7 taken, t%10==3 password 1234,
@@ -131,6 +132,9 @@ static class Program
                     foreach (var c in World.Games.Where(c => c.Open).ToList()) c.Send(new Msg(1001).S(text));
                     foreach (var p in World.Platform.Where(c => c.Open).ToList()) p.Send(new Msg(1017).S("系統訊息").S("公告").S(text));
                     break;
+                case "drop":
+                    foreach (var c in World.Games.Where(c => c.Open && w.Length > 1 && c.Game.ToString() == w[1]).ToList()) c.Close();
+                    break;
                 case "status":
                     foreach (var p in World.Platform) Console.WriteLine(p.Tag + " gold " + p.Acc?.Gold);
                     foreach (var c in World.Chat) Console.WriteLine(c.Tag);
@@ -138,7 +142,7 @@ static class Program
                     Console.WriteLine("pools " + string.Join(", ", World.Pools.Select(p => p.Key + ":" + string.Join("/", p.Value.Select(v => (long)v)))));
                     break;
                 case "help":
-                    Console.WriteLine("next GAME MODE | msg TEXT | status | help");
+                    Console.WriteLine("next GAME MODE | msg TEXT | status | drop GAME | help");
                     foreach (var kv in GameModes)
                     {
                         Console.WriteLine("modes of game " + kv.Key + ":");

@@ -74,7 +74,14 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
         public static bool GetKey(KeyCode k) { return down.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return false; }
-        public static bool GetKeyDown(string name) { KeyCode k; return Enum.TryParse(name, true, out k) && down.Contains(k); }
+        /// <summary>By Unity's key names: "up"/"down"/"left"/"right" are the arrows, "0".."9" the digit row, "left shift" LeftShift.</summary>
+        public static bool GetKeyDown(string name)
+        {
+            int arrow = Array.IndexOf(new[] { "up", "down", "right", "left" }, name);
+            if (arrow >= 0) return down.Contains(KeyCode.UpArrow + arrow);
+            if (name.Length == 1 && char.IsDigit(name[0])) return down.Contains(KeyCode.Alpha0 + (name[0] - '0'));
+            KeyCode k; return Enum.TryParse(name.Replace(" ", ""), true, out k) && down.Contains(k);
+        }
         public static bool GetKey(string name) { return GetKeyDown(name); }
         public static bool GetMouseButtonDown(int b) { return down.Contains(KeyCode.Mouse0 + b); }
         public static bool GetMouseButton(int b) { return down.Contains(KeyCode.Mouse0 + b); }

@@ -298,7 +298,7 @@ namespace Host
             bonus.featureDoorAnim = Off(Make("FeatureDoor", b, typeof(Animator))).AddComponent<G49.SPFeatureDoor>();
 
             var chose = Off(Make("BoxPick", b));
-            var pick = chose.AddComponent<G49.SPBonusChose>();
+            var pick = bonus.choseAnim = chose.AddComponent<G49.SPBonusChose>();
             pick.pickAbox = Label("pickAbox", chose.transform, "選一個寶箱");
             for (int i = 0; i < 3; i++)
             {
