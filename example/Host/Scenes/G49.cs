@@ -251,7 +251,9 @@ namespace Host
 
             var marquee = Make("MarqueeBackground", root.transform, typeof(Image));
             marquee.tag = "LedMessageText";
-            marquee.AddComponent<G49.LedMessage>().LedMessageText = Get<Text>(Label("LedMessageText", marquee.transform));
+            var led = marquee.AddComponent<G49.LedMessage>();
+            led.LedMessageText = Get<Text>(Label("LedMessageText", marquee.transform));
+            led.RunSpeed = 100;                                             // drops in 0.5 s, holds 3 s, leaves in 0.5 s
             foreach (var b in new[] { "MainGameExitBtn", "MainGameDepositBtn", "MainGameRankBtn", "MainGameCompetitionBtn", "Auto",
                                       "MainGameDepositPlusBtn", "MainGameDepositMinusBtn", "MaxBets", "MainGameBetsplusBtn",
                                       "MainGameBetsBetsMinusBtn", "MainGameSpinBtn", "MainGameStopBtn", "MainGameDescriptionBtn" })

@@ -1,0 +1,456 @@
+// Game 49 (G49, issue 10): each job through the program (login, the platform lobby's tile, the
+// game's lobby and main game against the stand-in server, `next 49 MODE` for the features), then the
+// rules of analysis-G49.md §0 and the faults mended.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using G = G49.SPMainGame;
+
+public class G49Tests
+{
+    static G49.SPServerModel M { get { return G49.SPServerModel.inst; } }
+    static G49.MachineBonus Bonus { get { return M._machineBonus; } }
+
+    static GameObject Find(string path)
+    {
+        return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + path));
+    }
+    static bool Shown(string path) { return Find(path) != null; }
+    static string Txt(string path) { var g = Find(path); return g == null ? null : g.GetComponent<Text>().text; }
+    static void Click(string path) { Assert.True(Harness.Screen.Click(path), path); }
+    static bool Until(Func<bool> f, float s = 30) { return Harness.Until(f, s); }
+    /// <summary>Until, then one more frame (a new dialog's Start wires its buttons).</summary>
+    static bool Wait(Func<bool> f, float s = 5) { bool ok = Harness.Until(f, s); Harness.Run(0.1f); return ok; }
+    static int Sent(int cmd) { lock (Harness.Log) return Harness.Log.Count(l => l.Trim() == "送出的  cmmd_num  :" + cmd); }
+    static bool Idle() { return M._States.RunbarSendTime == 0 && G.instance.isSlotOver; }
+    static string Money(long v) { return v == 0 ? "0" : v.ToString("#,###"); }
+
+    /// <summary>Logs in, clicks the platform lobby's game-49 tile and waits for the game's own lobby.</summary>
+    static void Lobby(string account)
+    {
+        Harness.Start();
+        Harness.Login(account);
+        Assert.True(Harness.EnterGame(49));
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance != null && G49.SPFakeSceneMgr.instance.sceneName == "Lobby"));
+        Harness.Run(0.5f);
+    }
+
+    /// <summary>... and sits at a table: each test its own from 10 up (the earlier tests' links still hold
+    /// theirs; the auto-pick test takes the first free one).</summary>
+    static void Table(string account, int table)
+    {
+        Lobby(account);
+        Click("LobbyMachine" + table);
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame", 10));
+        Harness.Run(0.5f);
+    }
+
+    static void Spin(string mode)
+    {
+        Harness.Tell("next 49 " + mode);
+        Harness.Run(0.3f);
+        int sent = Sent(1012);
+        Click("SPIN/Button");
+        Assert.True(Until(() => Sent(1012) > sent && Bonus.LastTotalBet > 0, 5));
+    }
+
+    // P1-P4, P6, P9-P12, P30 and the lobby keys: loading, token, pages, refused tables, the password,
+    // then the main game's texts, bets, web pages, help pages (no spin while open) and mute.
+    [Fact]
+    public void LobbyTablesPasswordAndMainGameControls()
+    {
+        Lobby("g49lobby");
+        Assert.True(G49.SPNetwork.instance.loadingYet);
+        Assert.Equal(PlatformData.instance.gameToken, M.Token);
+        Assert.Equal("G49LOBBY", M._playerInfo.ID.ToUpperInvariant());
+        Assert.Equal("1", Txt("Table/LobbyMachine0/NO"));
+        Assert.True(Shown("LobbyMachine7/Occupied"));                  // the stand-in's table 8 is taken
+
+        Input.Press(KeyCode.RightArrow);                                // page 2 (tables 31-60)
+        Assert.True(Until(() => Txt("LobbyMachine30/NO") == "31", 5));
+        Click("LobbyPageLastBtn");
+        Click("LobbyPageLastBtn");                                      // wraps round to page 4
+        Assert.True(Until(() => Txt("LobbyMachine119/NO") == "120", 5));
+
+        Click("LobbyMachine97");
+        Assert.True(Until(() => Shown("Embed_ConfirmBox/Msg/TablePlaying"), 5));
+        Click("CancelExit");
+        Click("LobbyMachine119");
+        Assert.True(Until(() => Shown("Embed_ConfirmBox/Msg/TableFull"), 5));
+        Click("CloseBtn");
+        Click("LobbyMachine93");
+        Assert.True(Wait(() => Shown("Embed_TablePW/Hud/Password/InputField")));
+        Harness.Screen.Type("Hud/Password/InputField", "1111");
+        Click("Embed_TablePW/ConfirmExit");
+        Assert.True(Wait(() => Shown("Embed_TablePW/ConfirmExit")));    // wrong: asked again
+        Harness.Screen.Type("Hud/Password/InputField", "1234");
+        Click("Embed_TablePW/ConfirmExit");
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame", 5));
+        Harness.Run(0.5f);
+
+        Assert.Equal("94", Txt("PLAY/machine_num/Text"));
+        Assert.Equal("80", Txt("PLAY/totalbet/Txt"));
+        Assert.Equal("0", Txt("PLAY/WIN/Text"));
+        Assert.Equal(Bonus.NowPoint.ToString("#,###"), Txt("BottonBG/coinTxt"));
+        Click("totalbet/up");
+        Assert.Equal("200", Txt("PLAY/totalbet/Txt"));
+        Input.Press(KeyCode.UpArrow);
+        Harness.Run(0.2f);
+        Assert.Equal("400", Txt("PLAY/totalbet/Txt"));
+        Click("MaxBets");
+        int top = M._BetTypes.Last();
+        Assert.Equal((top * 40L).ToString("#,###"), Txt("PLAY/totalbet/Txt"));
+        Assert.True(top * 40 <= PlatformData.instance.vipBetLimit.getBetLimit(int.Parse(M._playerInfo.VIPLV)));
+        Click("MainGameBetsplusBtn");                                   // past the top: back to the first bet
+        Assert.Equal("80", Txt("PLAY/totalbet/Txt"));
+
+        Click("MainGameRankBtn");
+        Assert.True(Harness.Logged("[OpenURL] http://portal.example/rank/rank_race.php"));
+
+        Click("MainGameDescriptionBtn");
+        Assert.True(Shown("Embed_Panel_Info/Page/Page1"));
+        Click("RightBtn");
+        Assert.True(Shown("Embed_Panel_Info/Page/Page2") && !Shown("Embed_Panel_Info/Page/Page1"));
+        int spins = Sent(1012);
+        Click("SPIN/Button");
+        Harness.Run(1);
+        Assert.Equal(spins, Sent(1012));
+        Click("Embed_Panel_Info/CloseBtn");
+        Harness.Run(0.1f);
+        Assert.False(Shown("Embed_Panel_Info"));
+
+        Click("MuteBtn");
+        Harness.Run(2);
+        Assert.True(AudioListener.volume == 0 && AudioListener.pause && !G49.Model.inst.isSound);
+        Click("MuteBtn");
+        Harness.Run(2);
+        Assert.True(AudioListener.volume > 0.9f && !AudioListener.pause && G49.Model.inst.isSound);
+    }
+
+    // P5, P7, P8, P27, P28: auto-pick, leave keeping the table, the return prompt, leave without
+    // keeping, the exit dialog and the platform home button.
+    [Fact]
+    public void AutoPickKeepTheTableComeBackAndLeave()
+    {
+        Lobby("g49keep");
+        Click("LobbyAutopickBtn");
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame", 5));
+        int kept = Bonus.TableNo;
+        Harness.Run(0.5f);
+
+        Click("PlayerUI/Home");
+        Assert.True(Until(() => Shown("savemachine_vip/Keep"), 5));
+        Click("savemachine_vip/Keep");
+        Assert.True(Wait(() => G49.SPFakeSceneMgr.instance.sceneName == "Lobby" && Shown("LobbyMachine" + kept + "/Hold")));
+        Assert.Equal(1, M._TableList.Keep);
+
+        int other = Enumerable.Range(0, 30).First(i => i != kept && i % 10 != 3 && i % 30 != 29
+            && !Shown("LobbyMachine" + i + "/Occupied") && !Shown("LobbyMachine" + i + "/Hold"));
+        Click("LobbyMachine" + other);
+        Assert.True(Until(() => Shown("Embed_IntoTable/machineTxt"), 5));
+        Assert.Equal((kept + 1).ToString(), Txt("Embed_IntoTable/machineTxt"));
+        Click("Embed_IntoTable/ConfirmExit");
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame", 5));
+        Assert.Equal(kept, Bonus.TableNo);
+        Harness.Run(0.5f);
+
+        Click("PlayerUI/Home");
+        Assert.True(Until(() => Shown("closeButton"), 5));
+        Click("closeButton");                                           // closing counts as not keeping
+        Assert.True(Wait(() => G49.SPFakeSceneMgr.instance.sceneName == "Lobby"));
+        Assert.False(Shown("LobbyMachine" + kept + "/Hold"));
+
+        Click("LobbyExitBtn");
+        Assert.True(Shown("Embed_ConfirmBox/Msg/Exit"));
+        Click("CancelExit");
+        Harness.Run(0.1f);
+        Assert.False(Engine.QuitRequested);
+        Click("LobbyExitBtn");
+        Click("ConfirmExit");
+        Assert.True(Engine.QuitRequested);
+
+        Click("PlayerUI/Home");                                         // the platform's home: its lobby
+        Assert.True(Until(() => Application.loadedLevelName == "Lobby", 10));
+    }
+
+    // P13-P15 and the space key: a spin swaps spin for stop and books the bet; the stop button ends a
+    // plain spin early; space spins again and again; auto spins on by itself until stopped.
+    [Fact]
+    public void SpinQuickStopSpaceAndAuto()
+    {
+        Table("g49spin", 10);
+        long coin = Bonus.NowPoint;
+        Spin("lose");
+        Assert.True(Until(() => Shown("SPIN/Button_stop") && !Shown("SPIN/Button"), 2));
+        float start = Time.time;
+        Assert.True(Until(Idle, 10));
+        float full = Time.time - start;
+        Assert.True(Shown("SPIN/Button") && !Shown("SPIN/Button_stop"));
+        Assert.Equal(coin - 80, Bonus.NowPoint);
+
+        Spin("lose");
+        start = Time.time;
+        Harness.Run(0.3f);
+        Click("SPIN/Button_stop");
+        Assert.True(Until(Idle, 10));
+        if (!G.instance.isListen) Assert.True(Time.time - start < full - 0.3f);
+
+        int sent = Sent(1012);
+        Input.Press(KeyCode.Space);
+        Assert.True(Until(() => Sent(1012) == sent + 1, 2) && Until(Idle, 10));
+        Input.Press(KeyCode.Space);
+        Assert.True(Until(() => Sent(1012) == sent + 2, 2) && Until(Idle, 10));
+
+        Harness.Tell("next 49 normal");
+        Click("Auto");
+        Assert.True(M._Auto.isAuto);
+        Click("SPIN/Button");
+        Assert.True(Until(() => Sent(1012) >= sent + 5, 60));           // no more clicks
+        Click("SPIN/Button_stop");
+        Assert.False(M._Auto.isAuto);
+    }
+
+    // P16, P17: a wild on reel 3 bursts, turns the reel wild and plays the two re-spin layers with
+    // reels 4 and then 2 added; each layer's lines are shown and their money reaches the win text.
+    [Fact]
+    public void WildRespinsPlayTheLaterLayersAndCountTheirLines()
+    {
+        Table("g49wild", 11);
+        Spin("wild");
+        Assert.True(Until(() => M._States.RunbarSendTime == 1 && G.instance.mainGameUI.WildBomb.activeSelf, 5));
+        var effect = G49.SPWildEffect.instance.m_effect;
+        Assert.True(Until(() => G.instance.lineCtrl.m_lines.Any(l => l.activeSelf), 10));
+        Assert.True(Until(() => G.instance.nowWildCount == 1 && effect.isOpen(0) && effect.isOpen(1) && !effect.isOpen(2), 30));
+        Assert.True(Until(() => G.instance.nowWildCount == 2 && effect.isOpen(2), 30));
+        Assert.Equal(0, G.instance.totalWildCount);
+        Assert.True(Until(() => Idle() && Txt("PLAY/WIN/Text") == Money(Bonus.WinPoint), 60));   // up to 40 lines, 1 s each
+        Assert.True(Bonus.WinPoint > 0);
+    }
+
+    // P19 jackpot and P25: three jackpot scatters take the pool (1021 with the player's id), the
+    // jackpot board counts it and hands it to the win text; the ticker shows the pool.
+    [Fact]
+    public void JackpotTakesThePoolThenTheTickerFollows()
+    {
+        Table("g49jp", 12);
+        Assert.True(Until(() => pipe.GetStringFromNumber(Bonus.LinkBonus) == Txt("PlayerUI/JP/JP0/Text"), 1));
+        Spin("jackpot");
+        Assert.True(Until(() => G.instance.mainGameUI.VIP_SpecialWin[2].activeSelf, 30));
+        Assert.True(Bonus.MyJP_WinPoint > 0);
+        Assert.True(Until(() => Txt("JackPotWin/WinMoney/moneyTxt") == Money(Bonus.MyJP_WinPoint), 10));
+        Assert.True(Until(() => !G.instance.mainGameUI.VIP_SpecialWin[2].activeSelf, 10));
+        Assert.True(Until(() => Txt("PLAY/WIN/Text") == Money(Bonus.WinPoint + Bonus.MyJP_WinPoint), 5));
+        Assert.True(Until(() => Bonus.LinkBonus < Bonus.MyJP_WinPoint, 10));   // the pool starts again
+        Assert.True(Until(() => pipe.GetStringFromNumber(Bonus.LinkBonus) == Txt("PlayerUI/JP/JP0/Text"), 1));
+    }
+
+    // P18, P20, P21, P24 (+ the HUD spin refused in a feature, the music level after its big win):
+    // feature scatters get listen overlays, the box pick shows the server's type under the box
+    // clicked, the instant prize counts 8 x the total bet, and the bonus ends with the big-win board.
+    [Fact]
+    public void FeatureBoxPickAndInstantPrize()
+    {
+        Table("g49prize", 14);
+        Spin("bonus1");
+        Assert.True(Until(() => G.instance.mainGameUI.listenEffect.activeSelf, 10));
+        Assert.True(Until(Idle, 10));
+        foreach (int pos in G.instance.fretureSlotPos)
+            Assert.Contains(G.instance.lineCtrl.m_slots[pos].transform.Cast<Transform>(), t => t.name.StartsWith("ScatterListen"));
+        Assert.True(Until(() => Shown("BoxPick/Box1"), 20));
+        Assert.True(G.instance.mainGameUI.maskPanel.activeSelf);
+        int sent = Sent(1012);
+        Click("SPIN/Button");
+        Click("BoxPick/Box1");
+        Assert.True(Shown("Prize1/text/即時獎金") && Shown("Prize1/youhavewon"));
+        Assert.Equal(sent, Sent(1012));
+        Assert.True(Until(() => Txt("Calculate8X/Win") == Money(8 * 80), 15));
+        Assert.True(Until(() => G.instance.mainGameUI.VIP_SpecialWin[0].activeSelf, 20));  // (8 x bet + line win) / bet >= 8
+        Assert.True(Until(() => !G.instance.isFretureGame, 20));
+        Assert.False(G.instance.mainGameUI.maskPanel.activeSelf);
+        Assert.Equal(0.65f, G49.Audio.inst.BGM.BGMax);
+    }
+
+    // P22: the box pick opens by itself after 15 s; five free spins are sliced from 1026, the counter
+    // runs down, and the result panel counts the server's free-spin total.
+    [Fact]
+    public void FreeSpinsPlayFiveSlicesAndShowTheTotal()
+    {
+        Table("g49free", 15);
+        Spin("bonus2");
+        Assert.True(Until(() => G.instance.mainGameUI.freeSpinBtn.activeSelf, 45));
+        var left = new HashSet<string>();
+        Assert.True(Until(() => { left.Add(Txt("freeSpinBtn/text1")); return !G.instance.isFreeSpin; }, 120));
+        Assert.Subset(left, new HashSet<string> { "4", "3", "2", "1", "0" });
+        Assert.Equal(Money(Bonus.MyFreeGame2_WinPoint), G.instance.bonusGame.calculate8X.winText.text);
+        Assert.True(Until(() => !G.instance.isFretureGame, 30));
+    }
+
+    // P23 and the card rule (1 +2, 2 +3, 3 +5, 4 +10 to the number; 5/6/7 +1/+2/+3 to the
+    // multiplier; 0 ends): each card opened shows the server's next card, the sums follow the rule.
+    [Fact]
+    public void CardPickFollowsTheCardRule()
+    {
+        Table("g49cards", 16);
+        Spin("bonus3");
+        Assert.True(Until(() => Shown("BoxPick/Box0"), 30));
+        Click("BoxPick/Box0");
+        Assert.True(Until(() => Shown("CardPick/Text_bet"), 10));
+        Harness.Run(5);                                                 // the cards flash first
+        int[] cards = Bonus.MyFreeGame3_CardList;
+        int number = 1, multiplier = 1;
+        for (int k = 0; k < 8; k++)
+        {
+            Click("card/Button_0" + (k + 1));
+            if (cards[k] == 0) break;
+            if (cards[k] <= 4) number += new[] { 2, 3, 5, 10 }[cards[k] - 1];
+            else multiplier += cards[k] - 4;
+            Assert.Equal(number.ToString(), Txt("CardPick/Text_bet"));
+            Assert.Equal(multiplier.ToString(), Txt("CardPick/Text_multiplier"));
+            Assert.Equal((number * multiplier).ToString(), Txt("CardPick/Text_score"));
+        }
+        Assert.True(Until(() => Txt("calculate/Total_win") == Money(Bonus.MyFreeGame3_WinPoint), 10));
+        Assert.Equal(Money(number * multiplier), Txt("calculate/Total_Multiplier"));
+        Assert.True(Until(() => !G.instance.isFretureGame, 40));
+    }
+
+    // P26, P32: the marquee runs the XML messages, a system message (1001) comes next, and the
+    // Delete key's debug hook queues its test lines.
+    [Fact]
+    public void MarqueeSystemMessageAndDebugHook()
+    {
+        Table("g49led", 18);
+        string[] xml = M._ServerMessage.XmlMessages;
+        Assert.Equal(3, xml.Length);
+        Assert.True(Until(() => xml.Contains(Txt("MarqueeBackground/LedMessageText")), 5));
+        Harness.Tell("msg 第八台開出大獎");
+        Assert.True(Until(() => Txt("MarqueeBackground/LedMessageText") == "第八台開出大獎", 20));
+        Input.Press(KeyCode.Delete);
+        Assert.True(Until(() => Txt("MarqueeBackground/LedMessageText") == "跑馬燈測試一", 60));
+    }
+
+    // P29, P31: player info and items from 1012/1005; too small a balance brings the no-money box
+    // and no spin; a dropped link brings the disconnect box, whose buttons all quit.
+    [Fact]
+    public void PlayerInfoItemsNoMoneyAndDisconnect()
+    {
+        Table("g49poor", 19);
+        Assert.Equal(2, M._playerItem.KeepCount);
+        Assert.Equal(1, M._playerItem.SuperKeepCount);
+        Assert.Equal(long.Parse(M._playerInfo.PPOINT), Bonus.NowPoint);
+        G49.Control.inst.S2C_LinkPlayerInfo_Inner(0, M._playerInfo.SID, M._playerInfo.Option.Replace("PPOINT=" + M._playerInfo.PPOINT, "PPOINT=79"));
+        Assert.Equal(79, Bonus.NowPoint);
+        int sent = Sent(1012);
+        Click("SPIN/Button");
+        Assert.True(Shown("Embed_ConfirmBox/Msg/NoMoney"));
+        Harness.Run(0.5f);
+        Assert.Equal(sent, Sent(1012));
+        Click("CloseBtn");
+
+        Harness.Tell("drop 49");
+        Assert.True(Until(() => Shown("Embed_ConfirmBox/Msg/Disconnected"), 60));   // the 45 s watchdog
+        Click("CloseBtn");
+        Assert.True(Engine.QuitRequested);
+    }
+
+    // §0.3, §0.4: re-spins from the 255 layers, jackpot / feature on 3 scatters of layer 0 only, the
+    // listen flag on two, and the big / mega class of win / total bet.
+    [Fact]
+    public void LayerZeroRulesRespinCountAndWinClass()
+    {
+        Table("g49rules", 20);
+        var c = G49.Control.inst;
+        foreach (var (empty, respins) in new[] { (40, 0), (20, 1), (0, 2) })
+        {
+            int[] bar = Enumerable.Range(0, 60).Select(i => i >= 60 - empty ? 255 : i % 4).ToArray();
+            c.S2C_RunBAR_Inner(bar, new int[120], new int[120], new int[120], 0, Bonus.NowPoint, 0);
+            Assert.Equal(respins, G.instance.totalWildCount);
+            Assert.Equal(respins > 0, G.instance.isHasWild);
+        }
+        var g = G.instance;
+        int[] Grid(params (int pos, int sym)[] set) { var b = Enumerable.Repeat(255, 60).ToArray(); for (int i = 0; i < 20; i++) b[i] = 1; foreach (var s in set) b[s.pos] = s.sym; return b; }
+        void Check(int[] bar, bool jp, bool fg, bool listen) { g.isListen = false; g.isJackPot = false; g.isFretureGame = false; g.chkIsJacrkPotAndFreturnGame(bar); Assert.Equal((jp, fg, listen), (g.isJackPot, g.isFretureGame, g.isListen)); }
+        Check(Grid((2, 9), (8, 9)), false, false, true);                // two jackpot scatters, the last not on reel 5
+        Check(Grid((2, 9), (14, 9)), false, false, false);              // ... the last on reel 5
+        Check(Grid((2, 9), (8, 9), (19, 9)), true, false, true);
+        Assert.Equal(3, g.winType);
+        Check(Grid((0, 10), (12, 10), (24, 10)), false, false, true);   // the third is in layer 1
+        Check(Grid((0, 10), (12, 10), (4, 10)), false, true, true);
+
+        Bonus.TotalBet = 80;
+        g.isJackPot = false;
+        foreach (var (win, type) in new[] { (80L * 8 - 1, 0), (80L * 8, 1), (80L * 20 - 1, 1), (80L * 20, 2) })
+        {
+            g.chkIsBigWinAndMegaWin(win);
+            Assert.Equal(type, g.winType);
+        }
+        g.winType = 3; g.isJackPot = true;
+        g.chkIsBigWinAndMegaWin(80L * 20);
+        Assert.Equal(3, g.winType);
+        g.isJackPot = false; g.winType = 0;
+    }
+
+    // §0.2: the cells each of the 40 lines animates (row per reel; cell = row * 5 + reel).
+    [Fact]
+    public void FortyLinesAnimateTheirCells()
+    {
+        Table("g49lines", 21);
+        string[] rows = ("00000 11111 22222 33333 01210 12321 21012 32123 01110 10001 23332 32223 00100 11011 22322 33233 "
+                       + "00012 11233 22100 33321 01233 10011 23322 32100 01000 10111 23222 32333 00123 11001 22332 33210 "
+                       + "01122 10000 23333 32211 01010 10101 23232 32323").Split(' ');
+        var lines = G.instance.lineCtrl;
+        G49.Control.inst.S2C_RunBAR_Inner(Enumerable.Range(0, 60).Select(i => i < 20 ? i % 8 : 255).ToArray(),
+            new int[120], new int[120], new int[120], 0, Bonus.NowPoint, 0);
+        Assert.True(Until(Idle, 10));
+        for (int l = 0; l < 40; l++)
+        {
+            lines.destroyBarAnim();
+            Harness.Run(0.05f);
+            lines.showWinCountSlotAnim(new Dictionary<string, int> { { "Line", l }, { "Money", 0 }, { "Count", 5 } }, 0);
+            var cells = Enumerable.Range(0, 20).Where(p => lines.m_slots[p].transform.childCount > 0);
+            Assert.Equal(Enumerable.Range(0, 5).Select(r => (rows[l][r] - '0') * 5 + r).OrderBy(p => p), cells);
+        }
+    }
+
+    // Faults: the link-bonus count-up on a rise of 1; a spin whose re-spin layers win nothing; a free
+    // spin with no wild and no win.
+    [Fact]
+    public void RiseOfOneZeroWinRespinsAndLosingFreeSpinsGoOn()
+    {
+        Table("g49faults", 22);
+        var c = G49.Control.inst;
+        c.S2C_LinkBonus_Inner(Bonus.RealLinkBonus + 1);
+        Harness.Run(1);
+        Assert.Equal(Bonus.RealLinkBonus, Bonus.LinkBonus);
+        Assert.False(Harness.Logged("DivideByZeroException"));
+
+        int[] bar = new int[60];
+        for (int i = 0; i < 60; i++) bar[i] = i % 5 == 2 ? 8 : i % 5 == 1 ? 1 : 0;   // reel 3 wild, reels 1/2 never match
+        M._States.RunbarSendTime = 1;
+        c.S2C_RunBAR_Inner(bar, new int[120], new int[120], new int[120], 0, Bonus.NowPoint, 0);
+        Assert.True(Until(() => G.instance.nowWildCount == 2 && Idle(), 40));
+
+        int[] feature = Enumerable.Range(0, 60).Select(i => i < 20 ? (i == 0 || i == 2 || i == 4 ? 10 : 1 + i % 2) : 255).ToArray();
+        int[] free = Enumerable.Range(0, 300).Select(i => i % 60 < 20 ? 1 + i % 2 : 255).ToArray();
+        c.S2C_RunBAR_Inner(feature, new int[120], new int[120], new int[120], 0, Bonus.NowPoint, 0);
+        c.S2C_SubGame2RunBAR_Inner(free, new int[600], new int[600], new int[600], 0, Bonus.NowPoint);
+        Assert.True(Until(() => Shown("BoxPick/Box2"), 20));
+        Click("BoxPick/Box2");
+        Assert.True(Until(() => G.instance.isFreeSpin, 20));
+        Assert.True(Until(() => !G.instance.isFretureGame, 90));
+    }
+
+    // No-network mode (an inspector setting) leaves the intro for the lobby.
+    [Fact]
+    public void NoNetworkIntroGoesToTheLobby()
+    {
+        Harness.Start();
+        Harness.Login("g49nonet");
+        Assert.True(Harness.EnterGame(49));                            // loaded, no Update yet
+        M._NetworkType = NetworkType.NoNetwork;
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "Lobby", 5));
+        Assert.Equal("LobbyScene", M._States.FSMState);
+    }
+}
