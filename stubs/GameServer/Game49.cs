@@ -24,6 +24,7 @@ sealed class Game49 : GameConn
         "bonus3    feature, card pick (1027)",
         "bonus     feature of a random type",
         "bigwin    reels 1-3 all one high symbol",
+        "listen    two feature scatters (reels 1 and 3): anticipation on reel 5, no feature",
         "lose      no line win",
     };
 
@@ -48,7 +49,7 @@ sealed class Game49 : GameConn
     };
     static int[] P(int a, int b, int c) => new[] { 0, 0, 0, a, b, c };
 
-    static readonly string[] Names = { "normal", "wild", "jackpot", "bonus1", "bonus2", "bonus3", "bonus", "bigwin", "lose" };
+    static readonly string[] Names = { "normal", "wild", "jackpot", "bonus1", "bonus2", "bonus3", "bonus", "bigwin", "listen", "lose" };
     public static bool Valid(string m) => Names.Contains(m);
 
     /// <summary>One spin layer: 20 cells and its 40 line results.</summary>
@@ -172,8 +173,8 @@ sealed class Game49 : GameConn
             for (int row = 0; row < 4; row++) g[Cell(row, 2)] = 8;   // the client shows one wild, then turns the reel wild
         else if (mode == "jackpot")
             foreach (int reel in new[] { 2, 3, 4 }) g[Cell(World.R(4), reel)] = 9;
-        else if (mode.StartsWith("bonus"))
-            foreach (int reel in new[] { 0, 2, 4 }) g[Cell(World.R(4), reel)] = 10;
+        else if (mode.StartsWith("bonus") || mode == "listen")
+            foreach (int reel in mode == "listen" ? new[] { 0, 2 } : new[] { 0, 2, 4 }) g[Cell(World.R(4), reel)] = 10;
         else if (mode == "bigwin")
         {
             int s = 4 + World.R(4);

@@ -105,8 +105,7 @@ namespace Host
                 foreach (var c in children)
                 {
                     var child = go.transform.Find(c).gameObject;
-                    if (c.EndsWith("InputField")) child.AddComponent<InputField>();
-                    else if (c.EndsWith("Txt")) child.AddComponent<Text>();
+                    if (c.EndsWith("Txt")) child.AddComponent<Text>();
                     else child.AddComponent<Button>();
                 }
                 go.AddComponent(component);
