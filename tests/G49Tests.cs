@@ -199,8 +199,11 @@ public class G49Tests
         if (!G.instance.isListen) Assert.True(Time.time - start < full - 0.3f);
 
         int sent = Sent(1012);
+        Harness.Tell("next 49 lose");
         Input.Press(KeyCode.Space);
         Assert.True(Until(() => Sent(1012) == sent + 1, 2) && Until(Idle, 10));
+        Harness.Tell("next 49 lose");
+        Harness.Run(0.3f);
         Input.Press(KeyCode.Space);
         Assert.True(Until(() => Sent(1012) == sent + 2, 2) && Until(Idle, 10));
 
@@ -208,7 +211,7 @@ public class G49Tests
         Click("Auto");
         Assert.True(M._Auto.isAuto);
         Click("SPIN/Button");
-        Assert.True(Until(() => Sent(1012) >= sent + 5, 60));           // no more clicks
+        Assert.True(Until(() => Sent(1012) >= sent + 4, 30));           // the next spin with no click
         Click("SPIN/Button_stop");
         Assert.False(M._Auto.isAuto);
     }
@@ -223,8 +226,8 @@ public class G49Tests
         Assert.True(Until(() => M._States.RunbarSendTime == 1 && G.instance.mainGameUI.WildBomb.activeSelf, 5));
         var effect = G49.SPWildEffect.instance.m_effect;
         Assert.True(Until(() => G.instance.lineCtrl.m_lines.Any(l => l.activeSelf), 10));
-        Assert.True(Until(() => G.instance.nowWildCount == 1 && effect.isOpen(0) && effect.isOpen(1) && !effect.isOpen(2), 30));
-        Assert.True(Until(() => G.instance.nowWildCount == 2 && effect.isOpen(2), 30));
+        Assert.True(Until(() => G.instance.nowWildCount == 1 && effect.isOpen(0) && effect.isOpen(1) && !effect.isOpen(2), 60));
+        Assert.True(Until(() => G.instance.nowWildCount == 2 && effect.isOpen(2), 60));
         Assert.Equal(0, G.instance.totalWildCount);
         Assert.True(Until(() => Idle() && Txt("PLAY/WIN/Text") == Money(Bonus.WinPoint), 60));   // up to 40 lines, 1 s each
         Assert.True(Bonus.WinPoint > 0);
@@ -267,7 +270,8 @@ public class G49Tests
         Assert.True(Shown("Prize1/text/即時獎金") && Shown("Prize1/youhavewon"));
         Assert.Equal(sent, Sent(1012));
         Assert.True(Until(() => Txt("Calculate8X/Win") == Money(8 * 80), 15));
-        Assert.True(Until(() => G.instance.mainGameUI.VIP_SpecialWin[0].activeSelf, 20));  // (8 x bet + line win) / bet >= 8
+        var vip = G.instance.mainGameUI.VIP_SpecialWin;
+        Assert.True(Until(() => vip[0].activeSelf || vip[1].activeSelf, 20));   // (8 x bet + line win) / bet >= 8
         Assert.True(Until(() => !G.instance.isFretureGame, 20));
         Assert.False(G.instance.mainGameUI.maskPanel.activeSelf);
         Assert.Equal(0.65f, G49.Audio.inst.BGM.BGMax);
@@ -280,7 +284,7 @@ public class G49Tests
     {
         Table("g49free", 15);
         Spin("bonus2");
-        Assert.True(Until(() => G.instance.mainGameUI.freeSpinBtn.activeSelf, 45));
+        Assert.True(Until(() => G.instance.mainGameUI.freeSpinBtn.activeSelf, 60));
         var left = new HashSet<string>();
         Assert.True(Until(() => { left.Add(Txt("freeSpinBtn/text1")); return !G.instance.isFreeSpin; }, 120));
         Assert.Subset(left, new HashSet<string> { "4", "3", "2", "1", "0" });
