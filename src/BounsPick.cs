@@ -46,6 +46,7 @@ public class BounsPick : MonoBehaviour
         
         
         btnObj.SetActive(true);
+        timeNum.gameObject.SetActive(true);
         MainGameObject.OpenEffBouns(false);
         BounsNum = MainGameObject.saveBounsNum;
 

@@ -2363,6 +2363,7 @@ public class Control : MonoBehaviour {
 		SHServerModel.inst._machineBonus.RealNowPoint = (long)NowPoint;
 		if (Mode >= 6 && Mode <= 8) {
 			SHServerModel.inst._machineBonus.MyJP_WinPoint = (long)WinPoint;
+			SHServerModel.inst._machineBonus.RealWinPoint = 0;
 		} else {
 			SHServerModel.inst._machineBonus.RealWinPoint = (long)WinPoint;
 		}
@@ -2665,7 +2666,8 @@ public class Control : MonoBehaviour {
 					yield return null;
 				}
 			}
-		} else if (state == GameState.Lobby) {
+		}
+		if (state == GameState.Lobby) {
 
 			if (View.inst.isLobbyMachineNeedSetup () == false) {
 				while (View.inst.isLobbyMachineNeedSetup () == false) {

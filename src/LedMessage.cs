@@ -48,8 +48,8 @@ public class LedMessage : MonoBehaviour
     }
     public void AddAwardMessage(string Message)
     {
-        saveLedMessageText.Insert(1, Message);
-        setLedMessage.Insert(1, true);
+        saveLedMessageText.Insert(Mathf.Min(1, saveLedMessageText.Count), Message);
+        setLedMessage.Insert(Mathf.Min(1, setLedMessage.Count), true);
         if (saveLedMessageText.Count > 15)
         {
             saveLedMessageText.RemoveAt(1);

@@ -2,13 +2,18 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The heart beat of a reel cell that shows the question mark: the cell pulses until DestroyQuest
-/// gives it back its size and the sprite it showed before (OriSprite) and removes the script.
+/// The heart beat of a reel cell that shows the question mark: the cell pulses while its reel
+/// turns (the reel writes the cell's symbol into OriSprite on every step). Once the reel has
+/// stopped, the question mark turns over for the length of Game_Item.Question's clip (the time
+/// Control waits before it shows the wins) and DestroyQuest gives the cell back its size and its
+/// symbol and removes the script.
 /// </summary>
 public class QuestPrize : MonoBehaviour
 {
 	public Sprite OriSprite;
 	Vector3 oriScale;
+	Sprite lastSprite;
+	float still;
 
 	void Awake()
 	{
@@ -18,6 +23,17 @@ public class QuestPrize : MonoBehaviour
 	void Update()
 	{
 		transform.localScale = oriScale * (1f + 0.1f * Mathf.Abs(Mathf.Sin(Time.time * Mathf.PI)));
+		if (OriSprite != lastSprite)
+		{
+			lastSprite = OriSprite;
+			still = 0;
+			return;
+		}
+		still += Time.deltaTime;
+		if (still >= Control.inst.GetQuestTIme())
+		{
+			DestroyQuest();
+		}
 	}
 
 	public void DestroyQuest()

@@ -74,6 +74,7 @@ public class Storage : MonoBehaviour
     #region OnEnable
     void OnEnable()
     {
+        lastNum = 0;
         ReceiveData = MainGameObject.DataWOF;
         Events.On("Play", () =>
         {
@@ -167,6 +168,7 @@ public class Storage : MonoBehaviour
         {
             long reward = TotalBet * (int)LuckySpinRewardTable[i];
             string xStr = reward.ToString();
+            RunT[0].GetComponent<WheelOfFortune>().getBounsWheelText[i].rectTransform.localScale = Vector3.one;
 
             if (reward >= 1000000 && reward % 1000000 == 0)
             {

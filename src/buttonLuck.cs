@@ -5,8 +5,8 @@ public class buttonLuck : MonoBehaviour
 {
     static UIEventListener.UIEventProxy temp, emptyProxy; 
 	// Use this for initialization
-    void Start() {
-
+    void OnEnable() {
+        if (GetComponent<UIEventListener>() != null) return;
         Button myButton = this.GetComponent<Button>();
         UIEventListener UIE = myButton.gameObject.AddComponent<UIEventListener>();
         temp =(gb) =>{

@@ -19,6 +19,8 @@ sealed class Game40 : GameConn
         "pick     bonus pick, mode 10 (bonus symbols on reels 2-4; 1025 pays 8 x total bet)",
         "wheel    lucky wheel, mode 11 (1026 wheel stops)",
         "free     free spins, mode 12 (6 x 1027 with the moving wild reel)",
+        "free0    free spins that win nothing (a reel of bonus symbols blocks every line)",
+        "wheelmore  lucky wheel that stops on MORE and spins again",
         "bigwin   reels 1-3 all one high symbol (every line wins)",
         "lose     no line win",
         "(numbers 0, 6, 7, 8, 10, 11, 12 work too)",
@@ -44,7 +46,7 @@ sealed class Game40 : GameConn
     static int Mode(string m) => m switch
     {
         "jp1" or "6" => 6, "jp2" or "7" => 7, "jp3" or "8" => 8,
-        "pick" or "10" => 10, "wheel" or "11" => 11, "free" or "12" => 12,
+        "pick" or "10" => 10, "wheel" or "11" => 11, "free" or "12" => 12, "free0" => 102, "wheelmore" => 103,
         "bigwin" => 100, "lose" => 101, "normal" or "0" => 0,
         _ => -1,
     };
@@ -65,7 +67,7 @@ sealed class Game40 : GameConn
         int tries = 0;
         do { grid = Draw(mode); res = Lines.All(grid, L, 8, Pay, lineBet); }
         while (mode == 101 && res.total > 0 && ++tries < 200);
-        int wireMode = mode >= 100 ? 0 : mode;
+        int wireMode = mode == 102 ? 12 : mode == 103 ? 11 : mode >= 100 ? 0 : mode;
 
         double jp = 0;
         if (mode >= 6 && mode <= 8) jp = World.TakePool(40, 0);
@@ -81,9 +83,9 @@ sealed class Game40 : GameConn
             Acc.Gold += w;
             Send(new Msg(1025).D(w).D(Acc.Gold));
         }
-        else if (mode == 11)
+        else if (wireMode == 11)
         {
-            int r0 = World.R(12), m0 = World.R(8);
+            int r0 = World.R(12), m0 = mode == 103 ? 4 * World.R(2) : World.R(8);
             string stops;
             long w;
             if (Multi1[m0] == -1)
@@ -96,15 +98,18 @@ sealed class Game40 : GameConn
             Acc.Gold += w;
             Send(new Msg(1026).S(stops).D(w).D(Acc.Gold));
         }
-        else if (mode == 12)
+        else if (wireMode == 12)
         {
-            // spin i has reel 4-i all wild (i = 0..4), spin 5 reels 0 and 1 (src/ReelRotate.cs DoFreeSpinFire)
+            // spin i has reel 4-i all wild (i = 0..4), spin 5 reels 0 and 1 (src/ReelRotate.cs DoFreeSpinFire);
+            // the other cells are high-pay symbols, as the client's free-spin strips (symbolFuc.AnticipationSymbol)
             for (int i = 0; i < 6; i++)
             {
-                var g = Draw(0);
-                for (int c = 0; c < 15; c++) if (g[c] == 9 || g[c] == 10) g[c] = World.R(8);
-                foreach (int reel in i < 5 ? new[] { 4 - i } : new[] { 0, 1 })
+                var g = Enumerable.Range(0, 15).Select(_ => 4 + World.R(4)).ToArray();
+                var wild = i < 5 ? new[] { 4 - i } : new[] { 0, 1 };
+                foreach (int reel in wild)
                     for (int row = 0; row < 3; row++) g[row * 5 + reel] = 8;
+                if (mode == 102)
+                    for (int row = 0; row < 3; row++) g[row * 5 + (wild.Contains(1) ? 2 : 1)] = 10;
                 var fr = Lines.All(g, L, 8, Pay, lineBet);
                 Acc.Gold += fr.total;
                 Send(new Msg(1027).A(g).A(fr.syms).A(fr.counts).IA(fr.wins).D(fr.total).D(Acc.Gold).I(0));
@@ -126,7 +131,7 @@ sealed class Game40 : GameConn
             double x = World.Rng.NextDouble();
             g[i] = x < 0.04 ? 8 : x < 0.06 ? 9 : (x < 0.09 && i % 5 >= 1 && i % 5 <= 3) ? 10 : World.R(8);
         }
-        bool feature = mode == 10 || mode == 11 || mode == 12;
+        bool feature = mode == 10 || mode == 11 || mode == 12 || mode >= 102;
         // no bonus trigger unless a feature mode
         if (!feature && Enumerable.Range(1, 3).All(reel => Col(g, reel).Contains(10)))
             for (int row = 0; row < 3; row++) if (g[row * 5 + 3] == 10) g[row * 5 + 3] = World.R(8);

@@ -66,6 +66,9 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action builder) { sceneBuilders[name] = builder; if (!sceneOrder.Contains(name)) sceneOrder.Add(name); }
         /// <summary>Registers a prefab (Resources path or bundle asset name) that the host builds once.</summary>
         public static void RegisterPrefab(string name, Func<GameObject> builder) { prefabBuilders[name] = builder; prefabs.Remove(name); }
+        /// <summary>Host: Find/FindChild under this object return null for a missing child, as in Unity (for a
+        /// holder whose children the code tests for, such as a dialog parent).</summary>
+        public static void FindOnly(GameObject go) { go.findOnly = true; }
         /// <summary>Builds objects that are assets (prefabs): not in the scene, no Awake until instantiated.</summary>
         public static GameObject BuildAsset(Func<GameObject> builder)
         {

@@ -52,7 +52,10 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keep = true;
+            if (go == null) return;
+            // as Unity: only a root object (with its children) outlives the scene
+            if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
+            go.keep = true;
         }
 
         public static Object Instantiate(Object original) { return Engine.Clone(original, null, false, null, null); }
@@ -87,6 +90,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
         internal bool keep;
+        internal bool findOnly;
         Transform _transform;
 
         public GameObject() : this("New Game Object") { }

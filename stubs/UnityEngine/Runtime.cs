@@ -54,7 +54,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Delete = 127,
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Delete = 127, LeftBracket = 91, RightBracket = 93,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
@@ -74,7 +74,13 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
         public static bool GetKey(KeyCode k) { return down.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return false; }
-        public static bool GetKeyDown(string name) { KeyCode k; return Enum.TryParse(name, true, out k) && down.Contains(k); }
+        // Unity's key names for the arrows and brackets ("left", "]", ...); the others are KeyCode names
+        static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>
+        {
+            { "left", KeyCode.LeftArrow }, { "right", KeyCode.RightArrow }, { "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow },
+            { "[", KeyCode.LeftBracket }, { "]", KeyCode.RightBracket },
+        };
+        public static bool GetKeyDown(string name) { KeyCode k; return (names.TryGetValue(name, out k) || Enum.TryParse(name, true, out k)) && down.Contains(k); }
         public static bool GetKey(string name) { return GetKeyDown(name); }
         public static bool GetMouseButtonDown(int b) { return down.Contains(KeyCode.Mouse0 + b); }
         public static bool GetMouseButton(int b) { return down.Contains(KeyCode.Mouse0 + b); }

@@ -2,7 +2,8 @@
  * Stand-in for the Unity engine: Transform and RectTransform. Every GameObject carries a
  * RectTransform (so GetComponent<Transform>() and GetComponent<RectTransform>() both answer).
  * Find/FindChild/GetChild create a missing child path: the engine scenes are not written, so the
- * stand-in makes the scene that the code asks for.
+ * stand-in makes the scene that the code asks for (except under an object the host marks with
+ * Engine.FindOnly, where a missing child is null as in Unity).
  */
 using System;
 using System.Collections;
@@ -97,6 +98,7 @@ namespace UnityEngine
             {
                 Transform f = null;
                 foreach (var c in t.children) if (c.go.name == part && !c.destroyed) { f = c; break; }
+                if (f == null && t.go.findOnly) return null;
                 t = f ?? Engine.NewChild(t, part);
             }
             return t;
