@@ -1046,12 +1046,12 @@ public class Control : MonoBehaviour {
 		}
 
 		MainGameInterface.inst.DoFreeSpin(false);
+		SHServerModel.inst._machineBonus.WinMode = 0;
+		SHServerModel.inst._States.FreeSpinTime = -1;
 
 		if (FreeSpinTotalPoint > 0) {
 			StartCoroutine (CheckWinBox(FreeSpinTotalPoint));
 			Invoke ("ReLastReel", 2f);
-			SHServerModel.inst._machineBonus.WinMode = 0;
-			SHServerModel.inst._States.FreeSpinTime = -1;
 			while(SHServerModel.inst._States.isCountBoard){
 				yield return null;
 			}

@@ -508,7 +508,7 @@ public class SHNetWork : MonoBehaviour
     {
         loadingYet = false;
         _LoadingPa = 0;
-        while (net.isConnect)
+        while (!net.isConnect)
         {
             yield return null;
         }

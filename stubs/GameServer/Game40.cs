@@ -23,6 +23,8 @@ sealed class Game40 : GameConn
         "wheelmore  lucky wheel that stops on MORE and spins again",
         "bigwin   reels 1-3 all one high symbol (every line wins)",
         "lose     no line win",
+        "small    a line win under 8 x the total bet",
+        "grid:a,b,...  these 15 cells (row-major, top row first), lines paid as drawn",
         "(numbers 0, 6, 7, 8, 10, 11, 12 work too)",
     };
 
@@ -47,16 +49,25 @@ sealed class Game40 : GameConn
     {
         "jp1" or "6" => 6, "jp2" or "7" => 7, "jp3" or "8" => 8,
         "pick" or "10" => 10, "wheel" or "11" => 11, "free" or "12" => 12, "free0" => 102, "wheelmore" => 103,
-        "bigwin" => 100, "lose" => 101, "normal" or "0" => 0,
+        "bigwin" => 100, "lose" => 101, "normal" or "0" => 0, "small" => 104,
+        _ when Grid(m) != null => 105,
         _ => -1,
     };
 
     public static bool Valid(string m) => Mode(m) >= 0;
 
+    static int[] Grid(string m)
+    {
+        if (!m.StartsWith("grid:")) return null;
+        var v = m.Substring(5).Split(',').Select(x => int.TryParse(x, out int n) && n >= 0 && n <= 10 ? n : -1).ToArray();
+        return v.Length == 15 && v.All(n => n >= 0) ? v : null;
+    }
+
     protected override void Spin(Req r)
     {
         long lineBet = LineBet(r), tb = lineBet * 50;
-        int mode = Mode(World.TakeMode(40) ?? "");
+        string asked = World.TakeMode(40) ?? "";
+        int mode = Mode(asked);
         if (mode < 0)
         {
             double x = World.Rng.NextDouble();
@@ -65,8 +76,8 @@ sealed class Game40 : GameConn
         int[] grid;
         (int[] syms, int[] counts, int[] wins, long total) res;
         int tries = 0;
-        do { grid = Draw(mode); res = Lines.All(grid, L, 8, Pay, lineBet); }
-        while (mode == 101 && res.total > 0 && ++tries < 200);
+        do { grid = mode == 105 ? Grid(asked) : Draw(mode); res = Lines.All(grid, L, 8, Pay, lineBet); }
+        while ((mode == 101 && res.total > 0 || mode == 104 && (res.total == 0 || res.total >= 8 * tb)) && ++tries < 500);
         int wireMode = mode == 102 ? 12 : mode == 103 ? 11 : mode >= 100 ? 0 : mode;
 
         double jp = 0;
