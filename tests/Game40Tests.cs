@@ -81,6 +81,7 @@ public class Game40Tests
         Assert.False(P_GameCtrl.instance.loadingBar.gameObject.activeSelf);
         Assert.Equal(long.Parse(SHServerModel.inst._playerInfo.PPOINT), Bonus.NowPoint);
         Assert.Equal(2, SHServerModel.inst._playerItem.KeepCount);
+        Assert.Equal("g40list", SHServerModel.inst._InitGame.ID);
         Assert.Equal("有人", Shown("MachineLobby/Tables/LobbyMachine7/Occupied/Text"));
 
         Click("LobbyPageLastBtn");
@@ -195,7 +196,9 @@ public class Game40Tests
         Assert.Equal(10, SHServerModel.inst._Auto.AutoSpinTimes);
         Tell("lose");
         Click("MainGameSpinBtn");
-        Assert.True(Harness.Until(() => SHServerModel.inst._Auto.AutoSpinTimes == 7, 60f));
+        Assert.True(Harness.Until(() => SHServerModel.inst._Auto.AutoSpinTimes == 9));
+        Tell("lose");
+        Assert.True(Harness.Until(() => SHServerModel.inst._Auto.AutoSpinTimes == 8));
         Click("MainGameStopBtn");
         Assert.Equal(0, SHServerModel.inst._Auto.AutoSpinTimes);
         Assert.True(Harness.Until(() => State == "OnSlotStop" && !SHServerModel.inst._Auto.isAutoAndPlay));
