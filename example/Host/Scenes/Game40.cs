@@ -90,7 +90,7 @@ namespace Host
                 typeof(Global), typeof(SeeMyBigTestButton));
             var control = root.GetComponent<Control>();
             var server = root.GetComponent<SHServerModel>();
-            server._TableList = new SHTableList { TotalPage = SHModelPages };
+            server._TableList = new SHTableList { TotalPage = 4 };    // MachineLength 120 / MachinePerPage 30
             NetworkType nt;
             if (Enum.TryParse(Environment.GetEnvironmentVariable("SH_NETWORK_TYPE"), out nt)) server._NetworkType = nt;
             var test = root.GetComponent<SeeMyBigTestButton>();
@@ -104,7 +104,8 @@ namespace Host
             Engine.FindOnly(Make("AlertParent", alert.transform));    // Alert.isInfo looks for an embedded panel
             var inFocus = Make("InFocus");
             Label("Text", Off(Make("EFF_Bet", inFocus.transform)).transform, "");
-            Make("SoundToggle", null, typeof(Toggle), typeof(MuteBtn));
+            var sound = Make("SoundToggle", null, typeof(Toggle), typeof(MuteBtn));
+            sound.GetComponent<MuteBtn>().SoundToggle = sound.GetComponent<Toggle>();
 
             // ---- the machine lobby: 30 tables a page (tag LobbyTable), paging, info, auto-pick, exit
             var lobby = Make("MachineLobby");
@@ -243,8 +244,6 @@ namespace Host
                 }),
             };
         }
-
-        const int SHModelPages = 4;   // TotalPage: MachineLength 120 / MachinePerPage 30
 
         /// <summary>The three-box pick (BounsGameGift): box buttons pick, BonusBtn is also the BTNSet hidden at the last second.</summary>
         static void BuildBonusPick(MainGameInterface mgi, Transform main)
