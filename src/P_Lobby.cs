@@ -310,7 +310,7 @@ public class P_Lobby : MonoBehaviour
 
     IEnumerator checkPlayerData()
     {
-        if (!PlatformData.instance.isPlayerInfo)
+        while (!PlatformData.instance.isPlayerInfo)
         {
             yield return null;
         }
@@ -742,7 +742,7 @@ public class P_Lobby : MonoBehaviour
     {
         if (friendType == friendPageType.init)
             return;
-        Network.instance.C2S_GetUserList((int)friendType, friendPage - 1);
+        Network.instance.C2S_GetUserList((int)friendType, friendPage);
     }
 
     //見友對話框
@@ -1021,7 +1021,8 @@ public class P_Lobby : MonoBehaviour
         editorView.SetActive(false);
         infoSelectObj.SetActive(false);
         P_GameCtrl.instance.setMessageBox("修改成功!", false, false);
-        PlatformData.instance.playerPassword = editorNewPassword.text.ToString();
+        if (editorNewPassword.text != string.Empty)
+            PlatformData.instance.playerPassword = editorNewPassword.text.ToString();
 
         editorName.text = string.Empty;
         editorNewPassword.text = string.Empty;

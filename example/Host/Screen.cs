@@ -26,7 +26,11 @@ namespace Host
                 case "click": Click(p.Length > 1 ? line.Trim().Substring(6).Trim() : ""); return 0;
                 case "type":
                     if (p.Length < 2) { Print("usage: type NAME TEXT"); return 0; }
-                    Type(p[1], p.Length > 2 ? p[2] : "");
+                    // a name may hold spaces ("InputField (1)"): the longest leading words that name a field
+                    string[] w = line.Trim().Substring(4).Trim().Split(' ');
+                    int n = w.Length;
+                    while (n > 1 && Field(string.Join(" ", w, 0, n)) == null) n--;
+                    Type(string.Join(" ", w, 0, n), string.Join(" ", w, n, w.Length - n));
                     return 0;
                 case "key":
                     KeyCode k;
@@ -75,10 +79,15 @@ namespace Host
             return true;
         }
 
+        static InputField Field(string name)
+        {
+            return Engine.Objects.Where(g => g.activeInHierarchy && EndsWith(g, name))
+                .Select(g => g.GetComponents<InputField>().FirstOrDefault()).FirstOrDefault(f => f != null);
+        }
+
         public bool Type(string name, string text)
         {
-            var field = Engine.Objects.Where(g => g.activeInHierarchy && EndsWith(g, name))
-                .Select(g => g.GetComponents<InputField>().FirstOrDefault()).FirstOrDefault(f => f != null);
+            var field = Field(name);
             if (field == null) { Print("no active input field named " + name); return false; }
             field.Type(text);
             return true;

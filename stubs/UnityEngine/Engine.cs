@@ -609,7 +609,12 @@ namespace UnityEngine
                 foreach (var e in (IList)v) l.Add(CopyValue(e, map, allFields));
                 return l;
             }
-            if (v is Events.UnityEventBase) return Create(t);
+            if (v is Events.UnityEventBase ev)
+            {
+                var ne = (Events.UnityEventBase)Create(t);
+                foreach (var p in ev.persistent) { Object m; ne.persistent.Add(new KeyValuePair<Object, string>(map.TryGetValue(p.Key, out m) ? m : p.Key, p.Value)); }
+                return ne;
+            }
             if (IsSerializableClass(t))
             {
                 var n = Create(t);

@@ -18,7 +18,24 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        public int GetPersistentEventCount() { return 0; }
+        /// <summary>Listeners saved with a scene or prefab (target + method name): Instantiate retargets them to the copy.</summary>
+        internal List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
+        public int GetPersistentEventCount() { return persistent.Count; }
+        /// <summary>The host binds a button as the editor does ("Method" or "Method:int arg", GameObject "SetActive:false").</summary>
+        public void AddPersistentListener(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
+        protected void InvokePersistent()
+        {
+            foreach (var p in persistent.ToArray())
+            {
+                string[] m = p.Value.Split(':');
+                try
+                {
+                    if (p.Key is GameObject g) g.SetActive(bool.Parse(m[1]));
+                    else if (p.Key is MonoBehaviour mb) Engine.CallByName(mb, m[0], m.Length > 1 ? (object)int.Parse(m[1]) : null, m.Length > 1);
+                }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
     }
     [Serializable]
     public class UnityEvent : UnityEventBase
@@ -29,6 +46,7 @@ namespace UnityEngine.Events
         public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke()
         {
+            InvokePersistent();
             foreach (var c in calls.ToArray())
                 try { c(); } catch (Exception e) { Debug.LogException(e); }
         }
@@ -42,6 +60,7 @@ namespace UnityEngine.Events
         public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 a)
         {
+            InvokePersistent();
             foreach (var c in calls.ToArray())
                 try { c(a); } catch (Exception e) { Debug.LogException(e); }
         }
@@ -229,6 +248,7 @@ namespace UnityEngine.UI
             }
         }
         public virtual void OnPointerClick(PointerEventData eventData) { if (IsActive() && interactable) isOn = !isOn; }
+        void Awake() { if (g != null && !g.toggles.Contains(this)) g.toggles.Add(this); }   // a copy joins its group
     }
 
     public class ToggleGroup : UIBehaviour

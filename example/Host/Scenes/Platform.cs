@@ -1,9 +1,15 @@
 /*
  * The platform's scenes: "Login" (the persistent platform objects and the login form) and
- * "Lobby" (the lobby and its game tiles), and the prefabs of the shared and lobby bundles.
+ * "Lobby" (the lobby, its views and one game tile per game of the gamedata table), and the prefabs
+ * of the shared and lobby bundles (PlayerUI with the chat line, savemachine_msg, evaluate_msg,
+ * level_up, nickname, Leaderboard). Objects the code finds with FindChild are made on demand by the
+ * stand-in; built here are those that must start hidden, carry a component or a label, or hold a
+ * button binding that the scene (not the code) makes.
  */
+using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host
@@ -14,7 +20,54 @@ namespace Host
         {
             Engine.RegisterScene("Login", BuildLogin);
             Engine.RegisterScene("Lobby", BuildLobby);
+            Engine.RegisterPrefab("PlayerUI", BuildPlayerUI);
+            Engine.RegisterPrefab("savemachine_msg", BuildSaveMachine);
+            Engine.RegisterPrefab("evaluate_msg", () => Prefab("evaluate_msg", typeof(P_Evaluate), "closeButton", "Button (2)", "Text=喜歡這個遊戲嗎？給我們評價吧！"));
+            Engine.RegisterPrefab("level_up", () => Prefab("level_up", typeof(P_SharedFB), "level_up/closeButton", "level_up/Button (1)", "level_up/vip/Text=", "level_up/star/Text=", "level_up/bg2/Text="));
+            Engine.RegisterPrefab("nickname", BuildNickname);
+            Engine.RegisterPrefab("Leaderboard", BuildLeaderboard);
         }
+
+        // ---- small helpers: a child by path (made when missing), with a component, label or binding
+
+        static GameObject At(Transform t, string path, bool active = true)
+        {
+            var go = t.FindChild(path).gameObject;
+            go.SetActive(active);
+            return go;
+        }
+        static Text Label(Transform t, string path, string text = "", bool active = true)
+        {
+            var l = At(t, path, active).GetComponent<Text>();
+            l.text = text;
+            return l;
+        }
+        static Button Btn(Transform t, string path, UnityAction click = null, bool active = true)
+        {
+            var b = At(t, path, active).GetComponent<Button>();
+            if (click != null) b.onClick.AddListener(click);
+            return b;
+        }
+        /// <summary>A close button that hides the view it lies in.</summary>
+        static void Close(GameObject view) { Btn(view.transform, "Close", () => view.SetActive(false)); }
+        static Toggle Tab(Transform t, string path, ToggleGroup group, bool on)
+        {
+            var tg = At(t, path).GetComponent<Toggle>();
+            tg.group = group;
+            tg.isOn = on;
+            return tg;
+        }
+        /// <summary>A prefab root with a project component, buttons (paths) and texts ("path=text").</summary>
+        static GameObject Prefab(string name, Type component, params string[] parts)
+        {
+            var root = Make(name, null, component);
+            foreach (var p in parts)
+                if (p.Contains("=")) Label(root.transform, p.Split('=')[0], p.Split('=')[1]);
+                else Btn(root.transform, p);
+            return root;
+        }
+
+        // ---- Login ------------------------------------------------------------------------------
 
         /// <summary>The objects that outlive the Login scene (Network keeps its root) and the login form.</summary>
         static void BuildLogin()
@@ -32,22 +85,206 @@ namespace Host
             model.marqueeURL = http + "/game_client/in_game_marquee.xml";
 
             var ctrl = root.AddComponent<P_GameCtrl>();
-            ctrl.loadingBar = Make("LoadingBar", root.transform, typeof(LoadingBar)).GetComponent<LoadingBar>();
+            var bar = Make("LoadingBar", root.transform, typeof(LoadingBar)).GetComponent<LoadingBar>();
+            ctrl.loadingBar = bar;
+            bar.loadingText = Label(bar.transform, "loadingText", "Loading");
             var msg = Make("MessageBox", root.transform);
             ctrl.messageBox = Make("Box", msg.transform, typeof(Text));
-            Make("CloseBtn", msg.transform, typeof(Button)).GetComponent<Button>().onClick.AddListener(ctrl.onCloseMsgBtn);
-            Make("CloseX", msg.transform, typeof(Button)).GetComponent<Button>().onClick.AddListener(ctrl.onCloseMsgBtnX);
+            Btn(msg.transform, "CloseBtn", ctrl.onCloseMsgBtn);
+            Btn(msg.transform, "CloseX", ctrl.onCloseMsgBtnX);
             msg.SetActive(false);
 
             Make("Login", null, typeof(PGLogin));
         }
 
+        // ---- Lobby ------------------------------------------------------------------------------
+
         static void BuildLobby()
         {
-            var lobby = Make("Lobby", null, typeof(P_Lobby));
-            // one tile a game of the gamedata table, named by its game number
-            foreach (int no in new[] { 40, 47, 49, 50 })
-                Make(no.ToString(), lobby.transform, typeof(Button), typeof(P_GameItem));
+            var lobby = Make("Lobby", null, typeof(P_Lobby)).GetComponent<P_Lobby>();
+            var t = lobby.transform;
+
+            // the game list: one tile a game of the gamedata table, named by its game number
+            var scroll = Make("ScrollRect", t, typeof(ScrollRect), typeof(UIScrollCtrl));
+            scroll.GetComponent<ScrollRect>().content = (RectTransform)At(scroll.transform, "Grid").transform;
+            Make("Left", t, typeof(P_GameScrollBtn)).GetComponent<P_GameScrollBtn>().type = -1;
+            Make("Right", t, typeof(P_GameScrollBtn));
+            foreach (int no in PlatformData.instance.gamescene.GameNo)
+            {
+                var tile = Make(no.ToString(), scroll.transform.FindChild("Grid"), typeof(Button), typeof(P_GameItem)).transform;
+                Label(tile, "JP0/Text");
+                Label(tile, "LOCK", "LOCK");
+                Label(tile, "PLAYNOW", "PLAY NOW");
+                Label(tile, "LEVEL/Text");
+                At(tile, "Gicon").AddComponent<Image>();
+            }
+
+            // personal info panel, its button grid and the music switch
+            var info = At(t, "InfoSelect", false);
+            Close(info);
+            foreach (var b in new[] { "VIPBtn", "MailBtn", "FriendBtn", "EnternumberBtn", "EventInfoBtn", "MusicOnOffBtn", "GameIssueBtn", "ContactServiceBtn", "FantacyUrlBtn", "GoldenUrlBtn" })
+                Btn(info.transform, "InfoItemScroll/Grid/" + b);
+            lobby.musicFlagAni = At(info.transform, "InfoItemScroll/Grid/MusicOnOffBtn").AddComponent<Animator>();
+            Btn(info.transform, "PI/icon/Image");
+
+            lobby.mailView = At(t, "Mail", false);
+            Btn(lobby.mailView.transform, "MailConfirm");
+
+            // friends: tabs, pages, search, friend info and the page of 17 entries
+            var fv = lobby.friednView = At(t, "Friend", false);
+            Close(fv);
+            var tabs = fv.AddComponent<ToggleGroup>();
+            Tab(fv.transform, "GoodF", tabs, true);
+            Tab(fv.transform, "BadF", tabs, false);
+            Tab(fv.transform, "FBF", tabs, false);
+            Btn(fv.transform, "PageUp", null, false);
+            Btn(fv.transform, "PageDown", null, false);
+            Btn(fv.transform, "FriendSearch");
+            Btn(fv.transform, "InviteFB");
+            var search = At(fv.transform, "SearchObj", false);
+            Close(search);
+            At(search.transform, "searchPlayer").AddComponent<InputField>();
+            At(search.transform, "AddPlayer").AddComponent<InputField>();
+            var finfo = At(fv.transform, "FriendInfo", false);
+            Close(finfo);
+            Label(finfo.transform, "accout/Text");
+            Label(finfo.transform, "nickname/Text");
+            lobby.FBList = new P_Friend[17];
+            for (int i = 0; i < 17; i++)
+            {
+                var f = At(fv.transform, "List/Friend" + i, false);
+                f.AddComponent<Button>();
+                Label(f.transform, "name");
+                At(f.transform, "Image").AddComponent<Image>();
+                lobby.FBList[i] = f.AddComponent<P_Friend>();
+            }
+
+            lobby.messageBox = At(t, "Message", false);
+            Close(lobby.messageBox);
+            At(lobby.messageBox.transform, "setInputmessage").AddComponent<InputField>();
+            lobby.drawCoinBox = At(t, "DrawCoin", false);
+
+            // activity list (close continues the entry chain); on in the scene, as the chain opens it
+            // first and setActivityData reads the labels of its inactive items before showing it
+            var act = At(t, "activity");
+            Btn(act.transform, "Close", () => lobby.openViews(act));
+            At(act.transform, "activity_list/Grid/item").AddComponent<Toggle>();
+            Label(act.transform, "activity_list/Grid/item/Text");
+
+            // cat pot: prayer buttons (one a cat), the card and the message
+            var cat = At(t, "cat_bg", false);
+            Close(cat);
+            for (int i = 1; i <= 3; i++) { int k = i; Btn(cat.transform, "GameObject/pray" + i, () => lobby.onClickPrayBtn(k)); }
+            var card = At(cat.transform, "card_win", false);
+            Btn(card.transform, "Close", lobby.prayResultClose);
+            At(cat.transform, "cat_message", false);
+
+            // daily sign-in: 28 day marks (close continues the entry chain)
+            var sign = At(t, "Signin_bg", false);
+            Btn(sign.transform, "Close", () => lobby.openViews(sign));
+            for (int i = 0; i < 28; i++) Label(sign.transform, "DAY_list/" + i + "/light", "DAY" + (i + 1) + " ✓", false);
+            At(sign.transform, "youget", false);
+
+            // serial number and invite code
+            var ent = At(t, "Entertain", false);
+            Close(ent);
+            var etabs = ent.AddComponent<ToggleGroup>();
+            Tab(ent.transform, "Enternumber_btn", etabs, true);
+            Tab(ent.transform, "Entertaincode_btn", etabs, false);
+            At(ent.transform, "p02", false);
+
+            // VIP panel: ten gifts (a button inside each) and the log
+            var vip = At(t, "VIP_bg", false);
+            Close(vip);
+            for (int i = 1; i <= 10; i++) Btn(vip.transform, "ScrollRect/Items/gift" + i + "/get");
+
+            lobby.gameIssueViewObj = At(t, "GameIssue", false);
+            Close(lobby.gameIssueViewObj);
+        }
+
+        // ---- the shared and lobby bundles' prefabs ----------------------------------------------
+
+        /// <summary>The HUD: the lobby's and the games' bottom bar, top bar, jackpots, gift and chat.</summary>
+        static GameObject BuildPlayerUI()
+        {
+            var root = Make("PlayerUI");
+            var t = root.transform;
+            At(t, "BottonBG/LOBY/disable", false);
+            Label(t, "BottonBG/LOBY/gift/giftani", "點我領禮物", false);
+            At(t, "gift_prize", false);
+            At(t, "FX_CoinExplosion", false);
+            At(t, "BottonBG/PLAY", false);
+            Btn(t, "BottonBG/PLAY/SPIN/Button_stop", null, false);
+            var ui = root.AddComponent<P_PlayerUI>();
+            Btn(t, "BottonBG/PLAY/AUTO").onClick.AddPersistentListener(ui, "autoPlay");
+            Btn(t, "Home", null, false);
+            Label(t, "missMsgCount");
+
+            // chat panel
+            var talk = At(t, "talk", false).transform;
+            Label(talk, "Friends_Button/Text", "好友清單");
+            Label(talk, "lobbyMsgBtn/Checkmark", "大廳");
+            Label(talk, "privateMsgBtn/Checkmark", "密語", false);
+            At(talk, "privateMsg", false);
+            At(talk, "Inputbox/InputField").AddComponent<InputField>();
+            At(talk, "FriendList", false);
+            Label(talk, "FriendList/noFriend", "沒有好友", false);
+            At(talk, "FriendListPanel", false);
+            Btn(talk, "FriendBtn");
+            Label(talk, "FriendBtn/Text");
+            Btn(talk, "AddFriendBtn", null, false);
+
+            // one chat line
+            ui.chatMsgObj = Engine.BuildAsset(() =>
+            {
+                var line = Make("ChatMsg", null, typeof(Button), typeof(ChatMsg));
+                Label(line.transform, "name");
+                Label(line.transform, "msg");
+                return line;
+            });
+            return root;
+        }
+
+        /// <summary>A game's leave panel: child 1 for players, child 2 (keep the machine) for VIPs.</summary>
+        static GameObject BuildSaveMachine()
+        {
+            var root = Make("savemachine_msg");
+            Btn(root.transform, "closeButton");
+            Label(root.transform, "savemachine_bg/Text", "成為VIP即可保留機台", false);
+            Btn(root.transform, "savemachine_bg/cash");
+            Label(root.transform, "savemachine_vip/Text", "是否保留機台?", false);
+            Btn(root.transform, "savemachine_vip/Keep");
+            Btn(root.transform, "savemachine_vip/NoKeep");
+            return root;
+        }
+
+        /// <summary>The nickname / password editor.</summary>
+        static GameObject BuildNickname()
+        {
+            var root = Make("nickname");
+            foreach (var f in new[] { "InputField", "InputField (1)", "InputField (2)", "InputField (3)" })
+                At(root.transform, f).AddComponent<InputField>();
+            Label(root.transform, "InputField/Placeholder");
+            Btn(root.transform, "Button");
+            Btn(root.transform, "Close").onClick.AddPersistentListener(root, "SetActive:false");
+            return root;
+        }
+
+        /// <summary>The ranking: rich list and game-event list tabs, top three, own rank, ten rows.</summary>
+        static GameObject BuildLeaderboard()
+        {
+            var root = Make("Leaderboard");
+            var t = root.transform;
+            var tabs = root.AddComponent<ToggleGroup>();
+            Tab(t, "Leaderboard", tabs, true);
+            Tab(t, "game_Leaderboard", tabs, false);
+            Btn(t, "title/PageUp", null, false);
+            Btn(t, "title/PageDown", null, false);
+            At(t, "Image/norank", false);
+            for (int i = 0; i < 10; i++)
+                foreach (var c in new[] { "rank", "name", "score", "bonus" }) Label(t, "Image_list/rankList/" + i + "/" + c);
+            Btn(t, "Close").onClick.AddPersistentListener(root, "SetActive:false");
+            return root;
         }
     }
 }
