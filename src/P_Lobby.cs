@@ -1087,7 +1087,7 @@ public class P_Lobby : MonoBehaviour
             Toggle _toggle = _item.GetComponent<Toggle>();
             _toggle.isOn = false;
             _item.SetParent(activityBtnParent, false);
-            _item.GetComponentInChildren<Text>().text = mActivityData.Name[index].ToString();
+            _item.GetComponentInChildren<Text>(true).text = mActivityData.Name[index].ToString();
 
             _toggle.onValueChanged.AddListener(delegate (bool on)
             {
@@ -1769,7 +1769,7 @@ public class P_Lobby : MonoBehaviour
             string[] option = playerlist[index].Split(',');
             lRankData.Add(new RankData(option[0], option[1], option[2], option[3], string.Empty));
         }
-        leaderTotalPageCount = lRankData.Count / aRankObjs.Length - 1;
+        leaderTotalPageCount = (lRankData.Count + aRankObjs.Length - 1) / aRankObjs.Length - 1;
         return int.Parse(ranklistTotal[2]);
     }
 
@@ -1820,6 +1820,11 @@ public class P_Lobby : MonoBehaviour
         _rankIndex = _index;
         for (int index = 0; index < aRankObjs.Length; index++)
         {
+            if (_index * 10 + index >= lRankData.Count)
+            {   //是否為空筆資料
+                aRankObjs[index].rank.text = aRankObjs[index].name.text = aRankObjs[index].score.text = string.Empty;
+                continue;
+            }
             aRankObjs[index].rank.text = lRankData[_index * 10 + index].rank;
             aRankObjs[index].name.text = lRankData[_index * 10 + index].name;
             aRankObjs[index].score.text = PlatformData.instance.AddComma(lRankData[_index * 10 + index].score);
@@ -1973,7 +1978,7 @@ public class P_Lobby : MonoBehaviour
         else
         {
             Debug.Log(lGameRankData[_gameRankType].ranklist.Count);
-            if (++_gameRankIndex > (lGameRankData[_gameRankType].ranklist.Count / 10) - 1)
+            if (++_gameRankIndex > (lGameRankData[_gameRankType].ranklist.Count + 9) / 10 - 1)
                 _gameRankIndex = 0;
             showGameRankPage(_gameRankType, _gameRankIndex);
         }
@@ -1989,7 +1994,7 @@ public class P_Lobby : MonoBehaviour
         else
         {
             if (--_gameRankIndex < 0)
-                _gameRankIndex = (lGameRankData[_gameRankType].ranklist.Count / 10) - 1;
+                _gameRankIndex = (lGameRankData[_gameRankType].ranklist.Count + 9) / 10 - 1;
             showGameRankPage(_gameRankType, _gameRankIndex);
         }
     }
@@ -2028,7 +2033,7 @@ public class P_Lobby : MonoBehaviour
 
             for (int index = 0; index < giftBtn.Length; index++)
             {
-                giftBtn[index] = transform.FindChild("VIP_bg/ScrollRect/Items/gift" + (index + 1)).GetComponentInChildren<Button>();
+                giftBtn[index] = transform.FindChild("VIP_bg/ScrollRect/Items/gift" + (index + 1)).GetComponentInChildren<Button>(true);
                 int giftNo = index + 11;
                 GameObject btnobj = giftBtn[index].gameObject;
                 giftBtn[index].onClick.AddListener(() => onVipBtnClick(btnobj, giftNo));

@@ -33,7 +33,7 @@ static class Http
         lock (World.Gate)
         {
             if (q["thirdType"] != null) body = Text(ThirdLogin(q["thirdType"], q["userId"]));
-            else if (q["RankType"] != null) body = Text(q["RankType"] == "1" ? GameRank() : Rank(q["UserID"]));
+            else if (q["RankType"] != null) body = Text(q["RankType"] == "1" ? GameRank(q["UserID"]) : Rank(q["UserID"]));
             else if (path.EndsWith("/in_game_marquee.xml") && File.Exists(World.Set.Marquee))
             { body = File.ReadAllBytes(World.Set.Marquee); type = "text/xml; charset=utf-8"; }
             else if (AssetFile(path) is string f) { body = File.ReadAllBytes(f); type = Mime(f); }
@@ -64,33 +64,39 @@ static class Http
 
     static List<Account> Ranked() => World.Accounts.Values.OrderByDescending(a => a.Gold).ToList();
 
-    /// <summary>RankType=0: "0:rank,id,name,score#...:selfRank" with 20 rows (the lobby pages 10 at a time).</summary>
+    /// <summary>RankType=0: "0:rank,id,name,score#...:selfRank", 25 rows (the lobby pages 10 at a time).</summary>
     static string Rank(string userId)
     {
         var list = Ranked();
         var rows = new List<string>();
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < 25; i++)
         {
             if (i < list.Count) rows.Add((i + 1) + "," + list[i].Id + "," + list[i].Nick + "," + list[i].Gold);
             else rows.Add((i + 1) + ",NPC" + i + ",路人" + i + "," + (100000 - i * 1000));
         }
         int self = list.FindIndex(a => a.Id.Equals(userId ?? "", StringComparison.OrdinalIgnoreCase));
-        return "0:" + string.Join("#", rows) + ":" + (self >= 0 && self < 20 ? self + 1 : -1);
+        return "0:" + string.Join("#", rows) + ":" + (self >= 0 && self < 25 ? self + 1 : -1);
     }
 
-    /// <summary>RankType=1: one game event with 10 rows, in the JSON shape P_Lobby.analysisGameRank reads.</summary>
-    static string GameRank()
+    /// <summary>RankType=1: two game events (10 rows, 4 rows), in the JSON shape P_Lobby.analysisGameRank reads.</summary>
+    static string GameRank(string userId)
     {
         var list = Ranked();
-        var sb = new StringBuilder("{\"1\":{\"EVENTNAME\":\"本週拉霸王\",\"USERRANK\":\"-1\",\"DATA\":{");
-        for (int i = 0; i < 10; i++)
+        var sb = new StringBuilder("{");
+        foreach (var (no, name, n) in new[] { (1, "本週拉霸王", 10), (2, "新手挑戰賽", 4) })
         {
-            var a = i < list.Count ? list[i] : null;
-            if (i > 0) sb.Append(',');
-            sb.Append("\"" + (i + 1) + "\":{\"ID\":\"" + (a?.Id ?? "NPC" + i) + "\",\"NICKNAME\":\"" + (a?.Nick ?? "路人" + i)
-                      + "\",\"GPOINT\":\"" + (a?.Gold ?? 1000) + "\",\"REWARD\":\"" + (10000 - i * 1000) + "\"}");
+            int self = list.FindIndex(a => a.Id.Equals(userId ?? "", StringComparison.OrdinalIgnoreCase));
+            sb.Append((no > 1 ? "," : "") + "\"" + no + "\":{\"EVENTNAME\":\"" + name + "\",\"USERRANK\":\"" + (self >= 0 && self < n ? self + 1 : -1) + "\",\"DATA\":{");
+            for (int i = 0; i < n; i++)
+            {
+                var a = i < list.Count ? list[i] : null;
+                if (i > 0) sb.Append(',');
+                sb.Append("\"" + (i + 1) + "\":{\"ID\":\"" + (a?.Id ?? "NPC" + i) + "\",\"NICKNAME\":\"" + (a?.Nick ?? "路人" + i)
+                          + "\",\"GPOINT\":\"" + (a?.Gold ?? 1000) + "\",\"REWARD\":\"" + (i < 3 ? 10000 - i * 3000 : 0) + "\"}");
+            }
+            sb.Append("}}");
         }
-        return sb.Append("}}}").ToString();
+        return sb.Append("}").ToString();
     }
 
     static string AssetFile(string path)

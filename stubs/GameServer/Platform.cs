@@ -289,7 +289,7 @@ sealed class PlatformConn : Conn
 
     void EditForm(string nick, string pw)
     {
-        nick = new string(nick.Where(ch => ch != '\t' && ch != '=' && ch != ' ' && ch != '#' && ch != ',').ToArray());
+        nick = new string(nick.Where(ch => ch != '\t' && ch != '=' && ch != ' ' && ch != '#' && ch != ',' && ch != '"').ToArray());
         if (nick.Length > 0 && World.Accounts.Values.All(x => x == Acc || x.Nick != nick)) Acc.Nick = nick;
         if (pw.Length > 0) Acc.Pw = pw;
         SendInfo();

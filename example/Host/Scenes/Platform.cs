@@ -161,12 +161,11 @@ namespace Host
 
             lobby.messageBox = At(t, "Message", false);
             Close(lobby.messageBox);
-            At(lobby.messageBox.transform, "setInputmessage").AddComponent<InputField>();
+            At(lobby.messageBox.transform, "setInputmessage").AddComponent<InputField>().textComponent = Label(lobby.messageBox.transform, "setInputmessage/Text");
             lobby.drawCoinBox = At(t, "DrawCoin", false);
 
-            // activity list (close continues the entry chain); on in the scene, as the chain opens it
-            // first and setActivityData reads the labels of its inactive items before showing it
-            var act = At(t, "activity");
+            // activity list (close continues the entry chain)
+            var act = At(t, "activity", false);
             Btn(act.transform, "Close", () => lobby.openViews(act));
             At(act.transform, "activity_list/Grid/item").AddComponent<Toggle>();
             Label(act.transform, "activity_list/Grid/item/Text");
