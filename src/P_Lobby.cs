@@ -426,7 +426,7 @@ public class P_Lobby : MonoBehaviour
         Image icon = transform.FindChild("InfoSelect/PI/icon/PICTUREMASK/PICTURE").GetComponent<Image>();
         if (FB_Manager.inst.isFBLogin)
         {
-            WWW www = new WWW("http://graph.facebook.com/" + FB_Manager.inst.uid + "/picture");
+            WWW www = new WWW(ServerModel.inst.graphURL + "/" + FB_Manager.inst.uid + "/picture");
 
             yield return www;
 
@@ -624,7 +624,7 @@ public class P_Lobby : MonoBehaviour
                 if (player_accoutnData[1].Contains("@FB"))
                 {
                     FBList[index].setFriendData(player_accoutnData[2], player_accoutnData[1]);
-                    StartCoroutine(FBList[index].setPhotoImg("http://graph.facebook.com/" + player_accoutnData[1].Split('@')[0] + "/picture"));
+                    StartCoroutine(FBList[index].setPhotoImg(ServerModel.inst.graphURL + "/" + player_accoutnData[1].Split('@')[0] + "/picture"));
                 }
                 else
                 {
@@ -2001,7 +2001,7 @@ public class P_Lobby : MonoBehaviour
 
     IEnumerator showRankIcon(string _ID, Image _icon)
     {
-        WWW www = new WWW("http://graph.facebook.com/" + _ID.Split('@')[0] + "/picture");
+        WWW www = new WWW(ServerModel.inst.graphURL + "/" + _ID.Split('@')[0] + "/picture");
 
         yield return www;
 

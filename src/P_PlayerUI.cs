@@ -525,6 +525,7 @@ public class P_PlayerUI : MonoBehaviour {
 		if (!chatUI.activeSelf) 
 		{
 			missMsgCount++;
+			missMsgCountText.text = missMsgCount < 10 ? missMsgCount.ToString() : "9+";
 		}
 		
 		GameObject msgObj = Instantiate(chatMsgObj).gameObject;

@@ -46,6 +46,11 @@ public class ServerModel : MonoBehaviour
     [System.NonSerialized]
     public string marqueeURL = "http://marquee.example//game_client/in_game_marquee.xml";
     /// <summary>
+    /// Facebook大頭貼的地址 (P_Lobby reads "<graphURL>/<id>/picture")
+    /// </summary>
+    [System.NonSerialized]
+    public string graphURL = "http://graph.facebook.com";
+    /// <summary>
     /// 是否网络登录
     /// </summary>
     public bool isNetwork = true;

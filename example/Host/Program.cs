@@ -3,7 +3,7 @@
  * this machine, registers the scene builders and prefabs, loads the Login scene and runs the
  * player loop at real speed, printing Debug.Log lines. Typed commands (one a line):
  *   show [path]      the active texts, input fields and toggles under a path (all when omitted)
- *   click NAME       clicks the active button or toggle whose path ends in NAME
+ *   click NAME[#N]   clicks the active button or toggle whose path ends in NAME (the N-th of them)
  *   type NAME TEXT   fills the active input field whose path ends in NAME, then ends the edit
  *   key KEY          presses a key (UnityEngine.KeyCode name) for one frame
  *   wait SECONDS     lets the game run before the next command

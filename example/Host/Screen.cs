@@ -72,8 +72,10 @@ namespace Host
 
         public bool Click(string name)
         {
-            var go = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g, name)
-                && g.GetComponents<IPointerClickHandler>().Length > 0);
+            int nth = 1, hash = name.LastIndexOf('#');          // "item(Clone)#3": the third of that name
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash); else nth = 1;
+            var go = Engine.Objects.Where(g => g.activeInHierarchy && EndsWith(g, name)
+                && g.GetComponents<IPointerClickHandler>().Length > 0).Skip(nth - 1).FirstOrDefault();
             if (go == null) { Print("no active button or toggle named " + name); return false; }
             ExecuteEvents.Click(go);
             return true;

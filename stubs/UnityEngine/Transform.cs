@@ -93,7 +93,7 @@ namespace UnityEngine
         public Transform Find(string n)
         {
             var t = this;
-            foreach (var part in n.Split('/'))
+            foreach (var part in n.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))   // "a/b/" is a/b
             {
                 Transform f = null;
                 foreach (var c in t.children) if (c.go.name == part && !c.destroyed) { f = c; break; }

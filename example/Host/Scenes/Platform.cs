@@ -83,6 +83,7 @@ namespace Host
             model.rankingURL = http + "/web/renew/renew.php";
             model.GoldenURL = http;
             model.marqueeURL = http + "/game_client/in_game_marquee.xml";
+            model.graphURL = http + "/graph";
 
             var ctrl = root.AddComponent<P_GameCtrl>();
             var bar = Make("LoadingBar", root.transform, typeof(LoadingBar)).GetComponent<LoadingBar>();
