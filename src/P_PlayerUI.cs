@@ -15,8 +15,8 @@ public class P_PlayerUI : MonoBehaviour {
 	private GameObject cashViewObj;
 	void getCashType()
 	{
-		//如果要改儲值介面就把判斷式改掉
-		cashType = "cash_Golden APK";
+		//如果要改儲值介面就把ServerModel.cashType改掉
+		cashType = ServerModel.inst.cashType;
 		registerCashBtn();
 	}
 	void registerCashBtn()

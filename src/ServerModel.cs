@@ -86,6 +86,11 @@ public class ServerModel : MonoBehaviour
 
 	public string port = "20000";
 
+	/// <summary>
+	/// 儲值介面："cash" 為儲值列表(IAP)，"cash_Golden APK" 為網頁儲值
+	/// </summary>
+	public string cashType = "cash_Golden APK";
+
     void Awake()
     {
         inst = this;

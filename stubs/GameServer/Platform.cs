@@ -112,8 +112,8 @@ sealed class PlatformConn : Conn
                 foreach (int g in Games)
                     Send(new Msg(1037).I(g).I(0).S(((long)World.Pools[g].Max()).ToString()));
                 break;
-            case 21000:   // in-app cash list
-                Send(new Msg(1000).I(21000).S("{\"Data\":[{\"FIRSTBUY\":0,\"NAME\":\"100,000 金幣\",\"PRICE\":30},{\"FIRSTBUY\":0,\"NAME\":\"500,000 金幣\",\"PRICE\":150}]}"));
+            case 21000:   // in-app cash list (nothing was ever bought: the first-buy offer)
+                Send(new Msg(1000).I(21000).S("{\"Data\":[{\"PRODUCTID\":\"coin_100k\",\"FIRSTBUY\":1,\"NAME\":\"100,000 金幣\",\"PRICE\":\"NT$30\"},{\"PRODUCTID\":\"coin_500k\",\"FIRSTBUY\":0,\"NAME\":\"500,000 金幣\",\"PRICE\":\"NT$150\"}]}"));
                 break;
             case 21001:   // a purchase report: the billing stand-in answers unpaid
                 Send(new Msg(1000).I(21001).S("0"));

@@ -16,6 +16,7 @@
 // Standard input:
 //   next GAME MODE   the next spin of GAME (40, 47, 49, 50) ends in MODE (`help` lists the modes)
 //   msg TEXT         a system message to every game client (1001) and platform client (1017)
+//   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data
 //   status           connections and balances
 //   help
 // Accounts: any account logs in (created on first use) except "baduser" or the password "badpass"
@@ -131,6 +132,13 @@ static class Program
                     foreach (var c in World.Games.Where(c => c.Open).ToList()) c.Send(new Msg(1001).S(text));
                     foreach (var p in World.Platform.Where(c => c.Open).ToList()) p.Send(new Msg(1017).S("系統訊息").S("公告").S(text));
                     break;
+                case "level":                                                // level ACCOUNT LEVEL [VIP]
+                    var a = w.Length > 2 ? World.Find(w[1]) : null;
+                    var lv = a != null ? w[2].Split(' ') : null;
+                    if (a == null || !int.TryParse(lv[0], out a.Level) || (lv.Length > 1 && !int.TryParse(lv[1], out a.Vip)))
+                    { Console.WriteLine("usage: level ACCOUNT LEVEL [VIP]"); break; }
+                    World.PlatformOf(a)?.SendInfo();
+                    break;
                 case "status":
                     foreach (var p in World.Platform) Console.WriteLine(p.Tag + " gold " + p.Acc?.Gold);
                     foreach (var c in World.Chat) Console.WriteLine(c.Tag);
@@ -138,7 +146,7 @@ static class Program
                     Console.WriteLine("pools " + string.Join(", ", World.Pools.Select(p => p.Key + ":" + string.Join("/", p.Value.Select(v => (long)v)))));
                     break;
                 case "help":
-                    Console.WriteLine("next GAME MODE | msg TEXT | status | help");
+                    Console.WriteLine("next GAME MODE | msg TEXT | level ACCOUNT LEVEL [VIP] | status | help");
                     foreach (var kv in GameModes)
                     {
                         Console.WriteLine("modes of game " + kv.Key + ":");

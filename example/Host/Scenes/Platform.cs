@@ -84,6 +84,7 @@ namespace Host
             model.GoldenURL = http;
             model.marqueeURL = http + "/game_client/in_game_marquee.xml";
             model.graphURL = http + "/graph";
+            model.cashType = "cash";                       // the in-app store list (P_IAP), not the web page
 
             var ctrl = root.AddComponent<P_GameCtrl>();
             var bar = Make("LoadingBar", root.transform, typeof(LoadingBar)).GetComponent<LoadingBar>();
@@ -218,6 +219,11 @@ namespace Host
             var ui = root.AddComponent<P_PlayerUI>();
             Btn(t, "BottonBG/PLAY/AUTO").onClick.AddPersistentListener(ui, "autoPlay");
             Btn(t, "Home", null, false);
+            // the in-app store list: one entry an item of the server's list
+            var cash = At(t, "cash", false).transform;
+            for (int i = 0; i < 2; i++) { Btn(cash, "cash_list/item" + i); Label(cash, "cash_list/item" + i + "/name"); Label(cash, "cash_list/item" + i + "/price"); }
+            At(t, "cash_first", false).AddComponent<Image>();
+            At(t, "cash_Golden APK", false).AddComponent<Image>();
             Label(t, "missMsgCount");
 
             // chat panel
