@@ -756,6 +756,7 @@ public class P_PlayerUI : MonoBehaviour {
 		PlayerInfoBtn.gameObject.SetActive (true);
 		rankBtn.interactable = true;
 		DailyBtn.interactable = true;
+		catDisableObj.SetActive (false);
 		lobby.setCatBtnText (transform.FindChild ("BottonBG/LOBY/catbt/Text").GetComponent<Text> ());
 		lobby.setDataPlayerObj (transform.FindChild ("TopBG/VIPTxt").gameObject, transform.FindChild ("BottonBG/LvTxt").gameObject, transform.FindChild ("BottonBG/coinTxt").gameObject, 
 			transform.FindChild ("BottonBG/Energy").GetComponent<Image> (), transform.FindChild ("BottonBG/Energy/Text").GetComponent<Text> ());
@@ -877,7 +878,8 @@ public class P_PlayerUI : MonoBehaviour {
 
 	void onCloseCash()
 	{
-		lobby.openViews (cashViewObj);
+		if (lobby)//在遊戲中大廳已關閉
+			lobby.openViews (cashViewObj);
 	}
 
 	void onOpenActivity()

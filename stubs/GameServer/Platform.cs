@@ -224,8 +224,7 @@ sealed class PlatformConn : Conn
                     Acc.Gold += GiftItems[g];
                     Acc.GiftNo++;
                     Acc.GiftAt = DateTime.UtcNow.AddSeconds(30 * Acc.GiftNo);
-                    SendGift();
-                    SendInfo();
+                    SendGift();                            // the client asks for its data (1010) when it takes the coins
                 }
                 else SendGift();
                 break;

@@ -169,7 +169,7 @@ namespace Host
             // activity list (close continues the entry chain)
             var act = At(t, "activity", false);
             Btn(act.transform, "Close", () => lobby.openViews(act));
-            At(act.transform, "activity_list/Grid/item").AddComponent<Toggle>();
+            Tab(act.transform, "activity_list/Grid/item", At(act.transform, "activity_list/Grid").AddComponent<ToggleGroup>(), false);
             Label(act.transform, "activity_list/Grid/item/Text");
 
             // cat pot: prayer buttons (one a cat), the card and the message
@@ -256,9 +256,9 @@ namespace Host
         {
             var root = Make("savemachine_msg");
             Btn(root.transform, "closeButton");
-            Label(root.transform, "savemachine_bg/Text", "成為VIP即可保留機台", false);
+            Label(At(root.transform, "savemachine_bg", false).transform, "Text", "成為VIP即可保留機台");
             Btn(root.transform, "savemachine_bg/cash");
-            Label(root.transform, "savemachine_vip/Text", "是否保留機台?", false);
+            Label(At(root.transform, "savemachine_vip", false).transform, "Text", "是否保留機台?");
             Btn(root.transform, "savemachine_vip/Keep");
             Btn(root.transform, "savemachine_vip/NoKeep");
             return root;
