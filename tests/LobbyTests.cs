@@ -367,6 +367,7 @@ public class LobbyTests
         Click("Image_list/PageUp");
         Is("1", "rankList/0/rank");
         Is("", "rankList/4/rank");
+        Assert.False(Harness.Logged("ArgumentOutOfRangeException"));
         Click("Rank/Close");
         Assert.Null(Obj("Rank"));
     }
