@@ -378,6 +378,7 @@ public class P_PlayerUI : MonoBehaviour {
 		//清完名單
 		friendListPanel.SetActive (true);
 		friendList.SetActive (true);
+		friendList.transform.FindChild ("noFriend").gameObject.SetActive (false);
 		if (friendNameList.Count == 0) 
 		{
 			friendList.transform.FindChild ("noFriend").gameObject.SetActive (true);

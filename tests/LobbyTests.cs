@@ -496,10 +496,14 @@ public class LobbyTests
             Type("Inputbox/InputField", "悄悄話");
             Click("send_btn");
             Assert.Equal("你對[" + nickB + "]密傳:", Shown("privateMsg/allMsg/ChatMsg(Clone)/name"));
+            Click("Friends_Button");
+            Assert.Equal("沒有好友", Shown("FriendList/noFriend"));
+            Click("FriendListPanel");
             Click("AddFriendBtn");
             Assert.True(Wait(() => PlatformData.instance.hasTheGoodFriend(accountB)));
             Click("Friends_Button");
             Assert.Equal(nickB, Shown("FriendList/Grid/FriendBtn(Clone)/Text"));
+            Assert.Null(Obj("FriendList/noFriend"));
 
             Assert.Equal("來自 [ " + nickB + " ] ", Shown("Lobby/Message/title", 300f));
             Is("晚上見", "Message/setInputmessage/Text");
