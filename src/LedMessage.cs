@@ -48,8 +48,8 @@ public class LedMessage : MonoBehaviour
     }
     public void AddAwardMessage(string Message)
     {
-        saveLedMessageText.Insert(1, Message);
-        setLedMessage.Insert(1, true);
+        saveLedMessageText.Insert(Mathf.Min(1, saveLedMessageText.Count), Message);
+        setLedMessage.Insert(Mathf.Min(1, setLedMessage.Count), true);
         if (saveLedMessageText.Count > 15)
         {
             saveLedMessageText.RemoveAt(1);
@@ -66,7 +66,7 @@ public class LedMessage : MonoBehaviour
     }
     void LedMsgDownState()
     {
-        if (saveLedMessageText.Count != 0 && Control.inst.state != Control.GameState.MainGame)
+        if (saveLedMessageText.Count != 0 && Control.inst != null && Control.inst.state != Control.GameState.MainGame)
         {
             saveLedMessageText.Clear();
             setLedMessage.Clear();

@@ -17,6 +17,8 @@
 //   next GAME MODE   the next spin of GAME (40, 47, 49, 50) ends in MODE (`help` lists the modes)
 //   msg TEXT         a system message to every game client (1001) and platform client (1017)
 //   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data
+//   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data
+//   drop GAME        closes every link of that game (the client's disconnect notice)
 //   status           connections and balances
 //   help
 // Accounts: any account logs in (created on first use) except "baduser" or the password "badpass"
@@ -139,6 +141,9 @@ static class Program
                     { Console.WriteLine("usage: level ACCOUNT LEVEL [VIP]"); break; }
                     World.PlatformOf(a)?.SendInfo();
                     break;
+                case "drop":                                             // closes the links of a game (the client sees a disconnect)
+                    foreach (var c in World.Games.Where(c => c.Open && w.Length > 1 && c.Game.ToString() == w[1]).ToList()) c.Close();
+                    break;
                 case "status":
                     foreach (var p in World.Platform) Console.WriteLine(p.Tag + " gold " + p.Acc?.Gold);
                     foreach (var c in World.Chat) Console.WriteLine(c.Tag);
@@ -146,7 +151,7 @@ static class Program
                     Console.WriteLine("pools " + string.Join(", ", World.Pools.Select(p => p.Key + ":" + string.Join("/", p.Value.Select(v => (long)v)))));
                     break;
                 case "help":
-                    Console.WriteLine("next GAME MODE | msg TEXT | level ACCOUNT LEVEL [VIP] | status | help");
+                    Console.WriteLine("next GAME MODE | msg TEXT | level ACCOUNT LEVEL [VIP] | drop GAME | status | help");
                     foreach (var kv in GameModes)
                     {
                         Console.WriteLine("modes of game " + kv.Key + ":");

@@ -23,6 +23,7 @@ namespace UnityEngine
         internal object waitFor;
         internal float waitUntil;
         internal bool done, endOfFrame;
+        internal int frame;
     }
 
     public static class Engine
@@ -38,6 +39,8 @@ namespace UnityEngine
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> methodCache = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         internal static int buildingAsset;
         static int building;
+        /// <summary>The host is building a scene or prefab (or the engine a copy).</summary>
+        internal static bool Building { get { return building > 0; } }
         static readonly List<Component> builtComponents = new List<Component>();
         static string pendingScene;
         internal static string sceneName = "";
@@ -93,6 +96,9 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>The host built all of this object's children: Find/FindChild on it answer null for a missing one (code that tests for a child).</summary>
+        public static void Complete(GameObject go) { go.complete = true; }
+
         /// <summary>Loads a scene now (the host's first scene); the code's own loads happen at frame end.</summary>
         public static void LoadScene(string name) { pendingScene = name; DoSceneLoad(); }
         internal static void RequestScene(string name) { pendingScene = name; }
@@ -139,6 +145,7 @@ namespace UnityEngine
         {
             Time.Advance(dt);
             Input.BeginFrame();
+            Collider2D.Step();
             foreach (var mb in Behaviours().ToArray())
                 if (!mb.started && mb.awoken && Live(mb)) { mb.started = true; CallStart(mb); }
             foreach (var mb in Behaviours().ToArray())
@@ -390,7 +397,7 @@ namespace UnityEngine
         static bool Ready(Coroutine c, bool endOfFrame)
         {
             if (c.endOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
+            if (endOfFrame || Time.frameCount <= c.frame) return false;
             var w = c.waitFor;
             if (w == null) return Time.time >= c.waitUntil;
             if (w is Coroutine other) return other.done;
@@ -413,7 +420,7 @@ namespace UnityEngine
         /// <summary>Runs a coroutine up to its next yield (nested IEnumerators run inside it).</summary>
         static void Step(Coroutine c)
         {
-            c.waitFor = null; c.waitUntil = 0; c.endOfFrame = false;
+            c.waitFor = null; c.waitUntil = 0; c.endOfFrame = false; c.frame = Time.frameCount;
             while (c.stack.Count > 0 && !c.done)
             {
                 var e = c.stack.Peek();
@@ -478,6 +485,7 @@ namespace UnityEngine
             {
                 var v = f.GetValue(o);
                 var ft = f.FieldType;
+                if (ft.IsArray && ft.GetArrayRank() > 1) continue;             // not serialized (GameObject[,])
                 if (v != null && !(v is Object uo && uo.destroyed))
                 {
                     if (v is Array arr && IsSerializableClass(ft.GetElementType()))
@@ -554,7 +562,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<Component> created)
         {
             var go = new GameObject(src.name);
-            go.tag = src.tag; go.layer = src.layer; go.activeSelfFlag = src.activeSelfFlag;
+            go.tag = src.tag; go.layer = src.layer; go.complete = src.complete; go.activeSelfFlag = src.activeSelfFlag;
             map[src] = go; map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
@@ -609,12 +617,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) l.Add(CopyValue(e, map, allFields));
                 return l;
             }
-            if (v is Events.UnityEventBase ev)
-            {
-                var ne = (Events.UnityEventBase)Create(t);
-                foreach (var p in ev.persistent) { Object m; ne.persistent.Add(new KeyValuePair<Object, string>(map.TryGetValue(p.Key, out m) ? m : p.Key, p.Value)); }
-                return ne;
-            }
+            if (v is Events.UnityEventBase ev) return ev.CopyTo((Events.UnityEventBase)Create(t));
             if (IsSerializableClass(t))
             {
                 var n = Create(t);

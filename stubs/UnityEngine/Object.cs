@@ -53,8 +53,9 @@ namespace UnityEngine
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go == null) return;
-            if (go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-            else go.keep = true;
+            // as Unity: only a root object (with its children) outlives the scene
+            if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
+            go.keep = true;
         }
 
         public static Object Instantiate(Object original) { return Engine.Clone(original, null, false, null, null); }
@@ -89,6 +90,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
         internal bool keep;
+        internal bool complete;                                         // Engine.Complete: Find answers null for a missing child
         Transform _transform;
 
         public GameObject() : this("New Game Object") { }

@@ -16,37 +16,28 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
+    /// <summary>
+    /// Listeners the host adds while it builds a scene or prefab are the persistent calls the scene
+    /// holds: a copy (Instantiate) keeps them and RemoveAllListeners leaves them; others are runtime ones.
+    /// </summary>
     public abstract class UnityEventBase
     {
-        /// <summary>Listeners saved with a scene or prefab (target + method name): Instantiate retargets them to the copy.</summary>
-        internal List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
+        internal readonly List<Delegate> persistent = new List<Delegate>();
         public int GetPersistentEventCount() { return persistent.Count; }
-        /// <summary>The host binds a button as the editor does ("Method" or "Method:int arg", GameObject "SetActive:false").</summary>
-        public void AddPersistentListener(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
-        protected void InvokePersistent()
-        {
-            foreach (var p in persistent.ToArray())
-            {
-                string[] m = p.Value.Split(':');
-                try
-                {
-                    if (p.Key is GameObject g) g.SetActive(bool.Parse(m[1]));
-                    else if (p.Key is MonoBehaviour mb) Engine.CallByName(mb, m[0], m.Length > 1 ? (object)int.Parse(m[1]) : null, m.Length > 1);
-                }
-                catch (Exception e) { Debug.LogException(e); }
-            }
-        }
+        internal void Added(Delegate d) { if (Engine.Building) persistent.Add(d); }
+        internal abstract void Add(Delegate d);
+        internal UnityEventBase CopyTo(UnityEventBase to) { foreach (var d in persistent) { to.persistent.Add(d); to.Add(d); } return to; }
     }
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) { calls.Add(call); }
+        internal override void Add(Delegate d) { calls.Add((UnityAction)d); }
+        public void AddListener(UnityAction call) { calls.Add(call); Added(call); }
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
+        public void RemoveAllListeners() { calls.RemoveAll(c => !persistent.Contains(c)); }
         public void Invoke()
         {
-            InvokePersistent();
             foreach (var c in calls.ToArray())
                 try { c(); } catch (Exception e) { Debug.LogException(e); }
         }
@@ -55,12 +46,12 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+        internal override void Add(Delegate d) { calls.Add((UnityAction<T0>)d); }
+        public void AddListener(UnityAction<T0> call) { calls.Add(call); Added(call); }
         public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
+        public void RemoveAllListeners() { calls.RemoveAll(c => !persistent.Contains(c)); }
         public void Invoke(T0 a)
         {
-            InvokePersistent();
             foreach (var c in calls.ToArray())
                 try { c(a); } catch (Exception e) { Debug.LogException(e); }
         }

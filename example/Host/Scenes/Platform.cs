@@ -217,7 +217,7 @@ namespace Host
             At(t, "BottonBG/PLAY", false);
             Btn(t, "BottonBG/PLAY/SPIN/Button_stop", null, false);
             var ui = root.AddComponent<P_PlayerUI>();
-            Btn(t, "BottonBG/PLAY/AUTO").onClick.AddPersistentListener(ui, "autoPlay");
+            Btn(t, "BottonBG/PLAY/AUTO", () => P_GameCtrl.instance.playerUI.autoPlay());
             Btn(t, "Home", null, false);
             // the in-app store list: one entry an item of the server's list
             var cash = At(t, "cash", false).transform;
@@ -272,7 +272,7 @@ namespace Host
                 At(root.transform, f).AddComponent<InputField>();
             Label(root.transform, "InputField/Placeholder");
             Btn(root.transform, "Button");
-            Btn(root.transform, "Close").onClick.AddPersistentListener(root, "SetActive:false");
+            Btn(root.transform, "Close", () => GameObject.Find("Lobby/nickname(Clone)").SetActive(false));
             return root;
         }
 
@@ -289,7 +289,7 @@ namespace Host
             At(t, "Image/norank", false);
             for (int i = 0; i < 10; i++)
                 foreach (var c in new[] { "rank", "name", "score", "bonus" }) Label(t, "Image_list/rankList/" + i + "/" + c);
-            Btn(t, "Close").onClick.AddPersistentListener(root, "SetActive:false");
+            Btn(t, "Close", () => GameObject.Find("Lobby/Rank").SetActive(false));
             return root;
         }
     }
