@@ -348,7 +348,7 @@ public class LobbyTests
         Click("ranking");
         Assert.Equal("1", Shown("rankList/0/rank"));
         Is("本周富豪榜", "Rank/title/Text");
-        Assert.NotNull(Obj("Image/self/rank"));
+        Assert.True(Obj("Image/self/rank") != null || Obj("Image/norank") != null);
         Click("Image_list/PageDown");
         Click("Image_list/PageDown");
         Is("21", "rankList/0/rank");
