@@ -69,6 +69,9 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action builder) { sceneBuilders[name] = builder; if (!sceneOrder.Contains(name)) sceneOrder.Add(name); }
         /// <summary>Registers a prefab (Resources path or bundle asset name) that the host builds once.</summary>
         public static void RegisterPrefab(string name, Func<GameObject> builder) { prefabBuilders[name] = builder; prefabs.Remove(name); }
+        /// <summary>Host: Find/FindChild under this object return null for a missing child, as in Unity (for a
+        /// holder whose children the code tests for, such as a dialog parent).</summary>
+        public static void FindOnly(GameObject go) { go.findOnly = true; }
         /// <summary>Builds objects that are assets (prefabs): not in the scene, no Awake until instantiated.</summary>
         public static GameObject BuildAsset(Func<GameObject> builder)
         {
@@ -95,9 +98,6 @@ namespace UnityEngine
             prefabs[name] = go;
             return go;
         }
-
-        /// <summary>The host built all of this object's children: Find/FindChild on it answer null for a missing one (code that tests for a child).</summary>
-        public static void Complete(GameObject go) { go.complete = true; }
 
         /// <summary>Loads a scene now (the host's first scene); the code's own loads happen at frame end.</summary>
         public static void LoadScene(string name) { pendingScene = name; DoSceneLoad(); }
@@ -562,7 +562,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<Component> created)
         {
             var go = new GameObject(src.name);
-            go.tag = src.tag; go.layer = src.layer; go.complete = src.complete; go.activeSelfFlag = src.activeSelfFlag;
+            go.tag = src.tag; go.layer = src.layer; go.findOnly = src.findOnly; go.activeSelfFlag = src.activeSelfFlag;
             map[src] = go; map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;

@@ -75,13 +75,15 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
         public static bool GetKey(KeyCode k) { return down.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return false; }
-        // Unity's key names where they differ from the KeyCode names ("up", "[", ...)
-        static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>
+        /// <summary>By Unity's key names: "up"/"down"/"left"/"right" are the arrows, "0".."9" the digit row, "[" "]" the brackets, "left shift" LeftShift.</summary>
+        public static bool GetKeyDown(string name)
         {
-            { "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow }, { "left", KeyCode.LeftArrow }, { "right", KeyCode.RightArrow },
-            { "[", KeyCode.LeftBracket }, { "]", KeyCode.RightBracket },
-        };
-        public static bool GetKeyDown(string name) { KeyCode k; return (names.TryGetValue(name, out k) || Enum.TryParse(name, true, out k)) && down.Contains(k); }
+            int arrow = Array.IndexOf(new[] { "up", "down", "right", "left" }, name);
+            if (arrow >= 0) return down.Contains(KeyCode.UpArrow + arrow);
+            if (name.Length == 1 && char.IsDigit(name[0])) return down.Contains(KeyCode.Alpha0 + (name[0] - '0'));
+            if (name == "[" || name == "]") return down.Contains(name == "[" ? KeyCode.LeftBracket : KeyCode.RightBracket);
+            KeyCode k; return Enum.TryParse(name.Replace(" ", ""), true, out k) && down.Contains(k);
+        }
         public static bool GetKey(string name) { return GetKeyDown(name); }
         public static bool GetMouseButtonDown(int b) { return down.Contains(KeyCode.Mouse0 + b); }
         public static bool GetMouseButton(int b) { return down.Contains(KeyCode.Mouse0 + b); }

@@ -82,7 +82,7 @@ namespace Host
             var alert = Add<S.Alert>("Alert", null);
             alert.BG = Make("BG", alert.transform).transform;
             alert.Parent = alert.MyInstance = Make("AlertParent", alert.transform).transform;
-            Engine.Complete(alert.Parent.gameObject);   // isInfo tests for an "Embed_Panel_Info" child
+            Engine.FindOnly(alert.Parent.gameObject);   // isInfo tests for an "Embed_Panel_Info" child
             var dbg = Add<S.SeeMyBigTestButton>("TestButton", null);   // Delete key: "the host answers"
             dbg.m_MyEvent_pressDeleteTriggers = new UnityEngine.Events.UnityEvent();
             dbg.m_MyEvent_pressDeleteTriggers.AddListener(dbg.testEvent);
