@@ -26,13 +26,7 @@ public class LobbyTests
         Assert.True(Harness.Screen.Click(name), "click " + name);
     }
     static void Type(string name, string text) { Assert.True(Harness.Screen.Type(name, text), "type " + name); }
-    static bool Wait(Func<bool> done, float seconds = 20f)
-    {
-        bool ok = Harness.Until(done, seconds);
-        if (!ok && Environment.GetEnvironmentVariable("LOBBY_DEBUG") != null)
-            lock (Harness.Log) File.WriteAllLines("/tmp/lobbyrun/debug-" + new StackTrace().GetFrame(1).GetMethod().Name + ".log", Harness.Log.Concat(Engine.Objects.Where(g => g.activeInHierarchy).Select(g => "# " + Engine.PathOf(g))));
-        return ok;
-    }
+    static bool Wait(Func<bool> done, float seconds = 20f) { return Harness.Until(done, seconds); }
     static string Box() { return Txt("MessageBox/Box"); }
     static void Is(string expected, string path) { Assert.True(Wait(() => Txt(path) == expected), path + ": " + Txt(path)); }
     static void CloseBox() { Click("MessageBox/CloseBtn"); }
@@ -508,7 +502,6 @@ public class LobbyTests
             Assert.Equal("來自 [ " + nickB + " ] ", Shown("Lobby/Message/title", 300f));
             Is("晚上見", "Message/setInputmessage/Text");
             Assert.True(other.WaitForExit(30000));
-            if (Environment.GetEnvironmentVariable("LOBBY_DEBUG") != null) lock (said) File.WriteAllLines("/tmp/lobbyrun/debug-B.log", said);
             lock (said)
             {
                 Assert.Contains("Lobby/PlayerUI/missMsgCount: 1", said);
