@@ -310,7 +310,7 @@ public class P_Lobby : MonoBehaviour
 
     IEnumerator checkPlayerData()
     {
-        if (!PlatformData.instance.isPlayerInfo)
+        while (!PlatformData.instance.isPlayerInfo)
         {
             yield return null;
         }
@@ -426,7 +426,7 @@ public class P_Lobby : MonoBehaviour
         Image icon = transform.FindChild("InfoSelect/PI/icon/PICTUREMASK/PICTURE").GetComponent<Image>();
         if (FB_Manager.inst.isFBLogin)
         {
-            WWW www = new WWW("http://graph.facebook.com/" + FB_Manager.inst.uid + "/picture");
+            WWW www = new WWW(ServerModel.inst.graphURL + "/" + FB_Manager.inst.uid + "/picture");
 
             yield return www;
 
@@ -624,7 +624,7 @@ public class P_Lobby : MonoBehaviour
                 if (player_accoutnData[1].Contains("@FB"))
                 {
                     FBList[index].setFriendData(player_accoutnData[2], player_accoutnData[1]);
-                    StartCoroutine(FBList[index].setPhotoImg("http://graph.facebook.com/" + player_accoutnData[1].Split('@')[0] + "/picture"));
+                    StartCoroutine(FBList[index].setPhotoImg(ServerModel.inst.graphURL + "/" + player_accoutnData[1].Split('@')[0] + "/picture"));
                 }
                 else
                 {
@@ -742,7 +742,7 @@ public class P_Lobby : MonoBehaviour
     {
         if (friendType == friendPageType.init)
             return;
-        Network.instance.C2S_GetUserList((int)friendType, friendPage - 1);
+        Network.instance.C2S_GetUserList((int)friendType, friendPage);
     }
 
     //見友對話框
@@ -1021,7 +1021,8 @@ public class P_Lobby : MonoBehaviour
         editorView.SetActive(false);
         infoSelectObj.SetActive(false);
         P_GameCtrl.instance.setMessageBox("修改成功!", false, false);
-        PlatformData.instance.playerPassword = editorNewPassword.text.ToString();
+        if (editorNewPassword.text != string.Empty)
+            PlatformData.instance.playerPassword = editorNewPassword.text.ToString();
 
         editorName.text = string.Empty;
         editorNewPassword.text = string.Empty;
@@ -1086,7 +1087,7 @@ public class P_Lobby : MonoBehaviour
             Toggle _toggle = _item.GetComponent<Toggle>();
             _toggle.isOn = false;
             _item.SetParent(activityBtnParent, false);
-            _item.GetComponentInChildren<Text>().text = mActivityData.Name[index].ToString();
+            _item.GetComponentInChildren<Text>(true).text = mActivityData.Name[index].ToString();
 
             _toggle.onValueChanged.AddListener(delegate (bool on)
             {
@@ -1768,7 +1769,7 @@ public class P_Lobby : MonoBehaviour
             string[] option = playerlist[index].Split(',');
             lRankData.Add(new RankData(option[0], option[1], option[2], option[3], string.Empty));
         }
-        leaderTotalPageCount = lRankData.Count / aRankObjs.Length - 1;
+        leaderTotalPageCount = (lRankData.Count + aRankObjs.Length - 1) / aRankObjs.Length - 1;
         return int.Parse(ranklistTotal[2]);
     }
 
@@ -1819,6 +1820,11 @@ public class P_Lobby : MonoBehaviour
         _rankIndex = _index;
         for (int index = 0; index < aRankObjs.Length; index++)
         {
+            if (_index * 10 + index >= lRankData.Count)
+            {   //是否為空筆資料
+                aRankObjs[index].rank.text = aRankObjs[index].name.text = aRankObjs[index].score.text = string.Empty;
+                continue;
+            }
             aRankObjs[index].rank.text = lRankData[_index * 10 + index].rank;
             aRankObjs[index].name.text = lRankData[_index * 10 + index].name;
             aRankObjs[index].score.text = PlatformData.instance.AddComma(lRankData[_index * 10 + index].score);
@@ -1972,7 +1978,7 @@ public class P_Lobby : MonoBehaviour
         else
         {
             Debug.Log(lGameRankData[_gameRankType].ranklist.Count);
-            if (++_gameRankIndex > (lGameRankData[_gameRankType].ranklist.Count / 10) - 1)
+            if (++_gameRankIndex > (lGameRankData[_gameRankType].ranklist.Count + 9) / 10 - 1)
                 _gameRankIndex = 0;
             showGameRankPage(_gameRankType, _gameRankIndex);
         }
@@ -1988,14 +1994,14 @@ public class P_Lobby : MonoBehaviour
         else
         {
             if (--_gameRankIndex < 0)
-                _gameRankIndex = (lGameRankData[_gameRankType].ranklist.Count / 10) - 1;
+                _gameRankIndex = (lGameRankData[_gameRankType].ranklist.Count + 9) / 10 - 1;
             showGameRankPage(_gameRankType, _gameRankIndex);
         }
     }
 
     IEnumerator showRankIcon(string _ID, Image _icon)
     {
-        WWW www = new WWW("http://graph.facebook.com/" + _ID.Split('@')[0] + "/picture");
+        WWW www = new WWW(ServerModel.inst.graphURL + "/" + _ID.Split('@')[0] + "/picture");
 
         yield return www;
 
@@ -2027,7 +2033,7 @@ public class P_Lobby : MonoBehaviour
 
             for (int index = 0; index < giftBtn.Length; index++)
             {
-                giftBtn[index] = transform.FindChild("VIP_bg/ScrollRect/Items/gift" + (index + 1)).GetComponentInChildren<Button>();
+                giftBtn[index] = transform.FindChild("VIP_bg/ScrollRect/Items/gift" + (index + 1)).GetComponentInChildren<Button>(true);
                 int giftNo = index + 11;
                 GameObject btnobj = giftBtn[index].gameObject;
                 giftBtn[index].onClick.AddListener(() => onVipBtnClick(btnobj, giftNo));

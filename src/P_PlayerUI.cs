@@ -15,8 +15,8 @@ public class P_PlayerUI : MonoBehaviour {
 	private GameObject cashViewObj;
 	void getCashType()
 	{
-		//如果要改儲值介面就把判斷式改掉
-		cashType = "cash_Golden APK";
+		//如果要改儲值介面就把ServerModel.cashType改掉
+		cashType = ServerModel.inst.cashType;
 		registerCashBtn();
 	}
 	void registerCashBtn()
@@ -378,6 +378,7 @@ public class P_PlayerUI : MonoBehaviour {
 		//清完名單
 		friendListPanel.SetActive (true);
 		friendList.SetActive (true);
+		friendList.transform.FindChild ("noFriend").gameObject.SetActive (false);
 		if (friendNameList.Count == 0) 
 		{
 			friendList.transform.FindChild ("noFriend").gameObject.SetActive (true);
@@ -525,6 +526,7 @@ public class P_PlayerUI : MonoBehaviour {
 		if (!chatUI.activeSelf) 
 		{
 			missMsgCount++;
+			missMsgCountText.text = missMsgCount < 10 ? missMsgCount.ToString() : "9+";
 		}
 		
 		GameObject msgObj = Instantiate(chatMsgObj).gameObject;
@@ -755,6 +757,7 @@ public class P_PlayerUI : MonoBehaviour {
 		PlayerInfoBtn.gameObject.SetActive (true);
 		rankBtn.interactable = true;
 		DailyBtn.interactable = true;
+		catDisableObj.SetActive (false);
 		lobby.setCatBtnText (transform.FindChild ("BottonBG/LOBY/catbt/Text").GetComponent<Text> ());
 		lobby.setDataPlayerObj (transform.FindChild ("TopBG/VIPTxt").gameObject, transform.FindChild ("BottonBG/LvTxt").gameObject, transform.FindChild ("BottonBG/coinTxt").gameObject, 
 			transform.FindChild ("BottonBG/Energy").GetComponent<Image> (), transform.FindChild ("BottonBG/Energy/Text").GetComponent<Text> ());
@@ -876,7 +879,8 @@ public class P_PlayerUI : MonoBehaviour {
 
 	void onCloseCash()
 	{
-		lobby.openViews (cashViewObj);
+		if (lobby)//在遊戲中大廳已關閉
+			lobby.openViews (cashViewObj);
 	}
 
 	void onOpenActivity()

@@ -46,6 +46,11 @@ public class ServerModel : MonoBehaviour
     [System.NonSerialized]
     public string marqueeURL = "http://marquee.example//game_client/in_game_marquee.xml";
     /// <summary>
+    /// Facebook大頭貼的地址 (P_Lobby reads "<graphURL>/<id>/picture")
+    /// </summary>
+    [System.NonSerialized]
+    public string graphURL = "http://graph.facebook.com";
+    /// <summary>
     /// 是否网络登录
     /// </summary>
     public bool isNetwork = true;
@@ -80,6 +85,11 @@ public class ServerModel : MonoBehaviour
 	public int codepage = 950;
 
 	public string port = "20000";
+
+	/// <summary>
+	/// 儲值介面："cash" 為儲值列表(IAP)，"cash_Golden APK" 為網頁儲值
+	/// </summary>
+	public string cashType = "cash_Golden APK";
 
     void Awake()
     {

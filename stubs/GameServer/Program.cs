@@ -16,6 +16,8 @@
 // Standard input:
 //   next GAME MODE   the next spin of GAME (40, 47, 49, 50) ends in MODE (`help` lists the modes)
 //   msg TEXT         a system message to every game client (1001) and platform client (1017)
+//   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data
+//   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data
 //   drop GAME        closes every link of that game (the client's disconnect notice)
 //   status           connections and balances
 //   help
@@ -132,6 +134,13 @@ static class Program
                     foreach (var c in World.Games.Where(c => c.Open).ToList()) c.Send(new Msg(1001).S(text));
                     foreach (var p in World.Platform.Where(c => c.Open).ToList()) p.Send(new Msg(1017).S("系統訊息").S("公告").S(text));
                     break;
+                case "level":                                                // level ACCOUNT LEVEL [VIP]
+                    var a = w.Length > 2 ? World.Find(w[1]) : null;
+                    var lv = a != null ? w[2].Split(' ') : null;
+                    if (a == null || !int.TryParse(lv[0], out a.Level) || (lv.Length > 1 && !int.TryParse(lv[1], out a.Vip)))
+                    { Console.WriteLine("usage: level ACCOUNT LEVEL [VIP]"); break; }
+                    World.PlatformOf(a)?.SendInfo();
+                    break;
                 case "drop":                                             // closes the links of a game (the client sees a disconnect)
                     foreach (var c in World.Games.Where(c => c.Open && w.Length > 1 && c.Game.ToString() == w[1]).ToList()) c.Close();
                     break;
@@ -142,7 +151,7 @@ static class Program
                     Console.WriteLine("pools " + string.Join(", ", World.Pools.Select(p => p.Key + ":" + string.Join("/", p.Value.Select(v => (long)v)))));
                     break;
                 case "help":
-                    Console.WriteLine("next GAME MODE | msg TEXT | drop GAME | status | help");
+                    Console.WriteLine("next GAME MODE | msg TEXT | level ACCOUNT LEVEL [VIP] | drop GAME | status | help");
                     foreach (var kv in GameModes)
                     {
                         Console.WriteLine("modes of game " + kv.Key + ":");

@@ -239,6 +239,7 @@ namespace UnityEngine.UI
             }
         }
         public virtual void OnPointerClick(PointerEventData eventData) { if (IsActive() && interactable) isOn = !isOn; }
+        void Awake() { if (g != null && !g.toggles.Contains(this)) g.toggles.Add(this); }   // a copy joins its group
     }
 
     public class ToggleGroup : UIBehaviour
