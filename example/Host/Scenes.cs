@@ -5,6 +5,7 @@
  * scene under Scenes/; the scene names of the games are those of assets' gamedata table.
  */
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -43,5 +44,16 @@ namespace Host
             foreach (var t in components) go.AddComponent(t);
             return go;
         }
+
+        /// <summary>A child with a Text showing the given text.</summary>
+        public static Text Label(string name, Transform parent, string text = "")
+        {
+            var t = Make(name, parent, typeof(Text)).GetComponent<Text>();
+            t.text = text;
+            return t;
+        }
+
+        /// <summary>The object, switched off (as a scene saves a hidden panel).</summary>
+        public static GameObject Off(GameObject go) { go.SetActive(false); return go; }
     }
 }

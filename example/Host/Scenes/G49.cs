@@ -17,9 +17,6 @@ namespace Host
             Engine.RegisterScene("G49", G49Scene.Build);
             // the feature door's opening clip ends on its event openChoseAnim (the three-box pick)
             Animator.Declare("FeatureDoor", "Entry", 1f, a => a.GetComponent<G49.SPFeatureDoor>().openChoseAnim());
-            // Until the lobby's HUD prefab is merged: a bare P_PlayerUI (its Awake makes its children).
-            if (Resources.Load<GameObject>("PlayerUI").GetComponent<P_PlayerUI>() == null)
-                Engine.RegisterPrefab("PlayerUI", () => Make("PlayerUI", null, typeof(P_PlayerUI)));
         }
     }
 

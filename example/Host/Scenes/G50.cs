@@ -32,17 +32,6 @@ namespace Host
                     if (ev != null && a.enabled && bombed.Add(a)) ev.bearBomb();
                 });
             Animator.Declare("BonusGameAnim", "Entry", 3f, a => a.GetComponent<G50BearAnimEvent>().closeSelf());
-            // Until the lobby's HUD prefab lands: a bare PlayerUI (P_PlayerUI makes its own parts).
-            var hud = Resources.Load("PlayerUI") as GameObject;
-            if (hud == null || hud.GetComponent<P_PlayerUI>() == null)
-                Engine.RegisterPrefab("PlayerUI", () => Make("PlayerUI", null, typeof(P_PlayerUI)));
-        }
-
-        static Text Label(string name, Transform parent, string text = "")
-        {
-            var t = Make(name, parent, typeof(Text)).GetComponent<Text>();
-            t.text = text;
-            return t;
         }
 
         static GameObject Btn(string name, Transform parent, bool gameEvent = false)
@@ -52,7 +41,6 @@ namespace Host
             return b;
         }
 
-        static GameObject Off(GameObject go) { go.SetActive(false); return go; }
 
         static void BuildG50()
         {

@@ -29,7 +29,7 @@ namespace Host
 
     public static partial class Scenes
     {
-        static readonly string[] Rows = { "Bottom", "Middle", "Top", "Above" };
+        static readonly string[] RowNames = { "Bottom", "Middle", "Top", "Above" };
         static readonly string[] Symbols = { "L0", "L1", "L2", "L3", "H4", "H5", "H6", "H7", "WILD", "JP", "BONUS", "?" };
 
         static partial void RegisterGame40()
@@ -40,16 +40,6 @@ namespace Host
             Animator.Declare("EFF_Bonus", "Entry", 2f, a => ScriptableObject.CreateInstance<BounsGameOPenOver>().OnStateMachineExit(a, 0));
             foreach (string box in new[] { "PickBoxR", "PickBoxG", "PickBoxY" })
                 Animator.Declare(box, "Winning", 2.5f, a => ScriptableObject.CreateInstance<BounsOverTrigger>().OnStateExit(a, new AnimatorStateInfo(), 0));
-            // The HUD is the lobby's (shared.unity3d "PlayerUI"); a bare one only while none is built.
-            if (Resources.Load<GameObject>("PlayerUI").GetComponent<P_PlayerUI>() == null)
-                Engine.RegisterPrefab("PlayerUI", () => Make("PlayerUI", null, typeof(P_PlayerUI)));
-        }
-
-        static Text Label(string name, Transform parent, string text)
-        {
-            var t = Make(name, parent, typeof(Text)).GetComponent<Text>();
-            t.text = text;
-            return t;
         }
 
         static Button Btn(string name, Transform parent, string label, Action click = null, bool listener = false)
@@ -60,8 +50,6 @@ namespace Host
             if (click != null) b.onClick.AddListener(() => click());
             return b;
         }
-
-        static GameObject Off(GameObject go) { go.SetActive(false); return go; }
 
         /// <summary>A prefab (asset): an object with a Text label and the given components.</summary>
         static GameObject Asset(string name, string text, params Type[] components)
@@ -151,10 +139,10 @@ namespace Host
                 item._BoxWrap[r] = (RectTransform)Make("Reel" + r, boxes.transform).transform;
                 for (int row = 0; row < 4; row++)
                 {
-                    var cell = Make(Rows[row], col.transform, typeof(Image), typeof(Text), typeof(SpriteText));
+                    var cell = Make(RowNames[row], col.transform, typeof(Image), typeof(Text), typeof(SpriteText));
                     ((RectTransform)cell.transform).sizeDelta = new Vector2(150, 150);
-                    Make(Rows[row], item.ReplicationTarget[r]);
-                    Make(Rows[row], item._BoxWrap[r]);
+                    Make(RowNames[row], item.ReplicationTarget[r]);
+                    Make(RowNames[row], item._BoxWrap[r]);
                 }
             }
             item.showImage = Sprites(Symbols);
@@ -221,7 +209,7 @@ namespace Host
                     Btn("BTN_CLose", go.transform, "X");
                     return go;
                 }),
-                Asset("Panel_IDLogin", null),
+                Asset("Panel_IDLogin", (string)null),
                 Engine.BuildAsset(() =>
                 {
                     var go = Make("Panel_Info");
@@ -230,8 +218,8 @@ namespace Host
                     Btn("CloseBtn", go.transform, "關閉").gameObject.AddComponent<CloseAlertButton>();
                     return go;
                 }),
-                Asset("Panel_KeepTable", null),
-                Asset("Panel_LoginBox", null),
+                Asset("Panel_KeepTable", (string)null),
+                Asset("Panel_LoginBox", (string)null),
                 Engine.BuildAsset(() =>
                 {
                     var go = Make("Panel_TablePW", null, typeof(Alert_TablePW));

@@ -19,10 +19,6 @@ namespace Host
         static partial void RegisterStripper()
         {
             Engine.RegisterScene("MainGameScene", BuildStripper);
-            // until the lobby's HUD prefab lands: a bare P_PlayerUI (its Awake makes the parts it finds)
-            var ui = Resources.Load("PlayerUI") as GameObject;
-            if (ui == null || ui.GetComponent<P_PlayerUI>() == null)
-                Engine.RegisterPrefab("PlayerUI", () => Make("PlayerUI", null, typeof(P_PlayerUI)));
         }
 
         static GameObject Asset(string name, params Type[] components)
