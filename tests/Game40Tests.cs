@@ -321,7 +321,8 @@ public class Game40Tests
     // S16: the lucky wheel at the top bet: Play starts it in every round (it worked once), a MORE
     // stop gives a second spin, the count-up starts from 0 in every round (it started from the
     // last round's figure), the "1M" label keeps its size (it grew by half each round), and the
-    // wheel's own figure (reward x multiplier x bet, Storage's tables) is the server's win.
+    // wheel's own figure (reward x multiplier x bet, Storage's tables) is the server's win; the
+    // pointer shakes as the wheel turns.
     [Fact]
     public void LuckyWheelRounds()
     {
@@ -340,6 +341,8 @@ public class Game40Tests
             float z = wheel.eulerAngles.z;
             Click("LuckySpin/PlayBtn");
             Assert.True(Harness.Until(() => wheel.eulerAngles.z != z, 1f));
+            if (round == 0) // the pointer shakes as the rim's pegs pass it (SpinTrigger, C1)
+                Assert.True(Harness.Until(() => GameObject.Find("LuckySpin/WheelBody/Pointer").transform.localEulerAngles.z != 0, 5f));
             long first = -1;
             string last = null;
             bool second = false;

@@ -284,10 +284,20 @@ namespace Host
                 var wf = go.GetComponent<WheelOfFortune>();
                 wf.Aliquots = w == 0 ? 12 : 8;
                 wf.runTime = 5f;
-                wf.PointShake = Make("Pointer", st.WOF_MainObject.transform, typeof(Animator));
+                wf.PointShake = Make("Pointer", st.WOF_MainObject.transform, typeof(Animator), typeof(SpinTrigger), typeof(Rigidbody2D));
+                wf.PointShake.transform.localPosition = new Vector3(0, 100, 0);
+                var pin = wf.PointShake.AddComponent<BoxCollider2D>();
+                pin.isTrigger = true;
+                pin.size = new Vector2(80, 20);
                 wf.TextTarget = Make("Labels", go.transform);
                 wf.getBounsWheelText = new Text[wf.Aliquots];
-                for (int i = 0; i < wf.Aliquots; i++) wf.getBounsWheelText[i] = Label("Part" + i, wf.TextTarget.transform, "");
+                for (int i = 0; i < wf.Aliquots; i++)
+                {
+                    // each part's peg on the rim: the pointer shakes as the pegs pass it (SpinTrigger)
+                    wf.getBounsWheelText[i] = Label("Part" + i, wf.TextTarget.transform, "");
+                    wf.getBounsWheelText[i].transform.localPosition = Quaternion.Euler(0, 0, 360f * i / wf.Aliquots) * new Vector3(0, 100, 0);
+                    wf.getBounsWheelText[i].gameObject.AddComponent<BoxCollider2D>().size = new Vector2(10, 10);
+                }
                 st.RunT[w] = go;
             }
             st.WOF_Num = Label("WinNum", wof.transform, "0");
