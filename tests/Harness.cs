@@ -21,9 +21,12 @@ public static class Harness
     /// <summary>The server's ports: 21000 and up, or from TEST_PORT_BASE (runs side by side).</summary>
     static readonly int Base = int.Parse(Environment.GetEnvironmentVariable("TEST_PORT_BASE") ?? "21000");
 
+    /// <summary>The games whose scene runs in the NoNetwork mode (the start's --nonetwork).</summary>
+    public static string NoNetwork = "";
+
     public static Host.Settings Settings
     {
-        get { return new Host.Settings { Ip = "127.0.0.1", Port = Base.ToString(), HttpPort = Base + 80 }; }
+        get { return new Host.Settings { Ip = "127.0.0.1", Port = Base.ToString(), HttpPort = Base + 80, NoNetwork = NoNetwork }; }
     }
 
     static string Root()

@@ -387,9 +387,9 @@ public class StripperTests
     [Fact]
     public void NoNetworkModeAndDebugKeys()
     {
-        Host.Scenes.StripperNoNetwork = true;
+        Harness.NoNetwork = "47";
         try { ToLobby("g47nonet"); }
-        finally { Host.Scenes.StripperNoNetwork = false; }
+        finally { Harness.NoNetwork = ""; }
         Assert.Equal(0, S.Network.inst._LoadingPa);
         Assert.NotNull(Go("Loading"));
         Input.Press(KeyCode.RightBracket);

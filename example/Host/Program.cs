@@ -9,6 +9,7 @@
  *   wait SECONDS     lets the game run before the next command
  *   quit
  * Options: --ip 127.0.0.1 --port 20000 --http 20080 --assets <repo>/assets
+ *          --nonetwork 40,47,49,50   the games whose scene is set to the NoNetwork mode
  */
 using System;
 using System.Collections.Concurrent;
@@ -68,6 +69,8 @@ namespace Host
         public string Port = "20000";
         public int HttpPort = 20080;
         public string Assets = FindAssets();
+        /// <summary>Game numbers whose scene runs in the inspector's NoNetwork mode.</summary>
+        public string NoNetwork = "";
 
         public static Settings Parse(string[] args)
         {
@@ -80,6 +83,7 @@ namespace Host
                     case "--port": s.Port = args[i + 1]; break;
                     case "--http": s.HttpPort = int.Parse(args[i + 1]); break;
                     case "--assets": s.Assets = args[i + 1]; break;
+                    case "--nonetwork": s.NoNetwork = args[i + 1]; break;
                 }
             }
             return s;

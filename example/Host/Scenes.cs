@@ -45,6 +45,12 @@ namespace Host
             return go;
         }
 
+        /// <summary>The scene of this game is set to the NoNetwork mode (option --nonetwork).</summary>
+        public static NetworkType NetworkOf(int gameNo, NetworkType scene)
+        {
+            return System.Array.IndexOf(Settings.NoNetwork.Split(','), gameNo.ToString()) >= 0 ? NetworkType.NoNetwork : scene;
+        }
+
         /// <summary>A child with a Text showing the given text.</summary>
         public static Text Label(string name, Transform parent, string text = "")
         {

@@ -3,7 +3,7 @@
  * finds by name and tag, the components with the inspector values and arrays the code reads, the
  * prefabs it instantiates (alert panels, prize copies, boxes, big pictures), the button bindings the
  * scene holds and the animation events the code waits on. Art is text: every reel cell prints the
- * name of the symbol sprite it shows. SH_NETWORK_TYPE=NoNetwork sets the scene's network type.
+ * name of the symbol sprite it shows. --nonetwork 40 sets the scene's NoNetwork mode.
  */
 using System;
 using UnityEngine;
@@ -79,8 +79,7 @@ namespace Host
             var control = root.GetComponent<Control>();
             var server = root.GetComponent<SHServerModel>();
             server._TableList = new SHTableList { TotalPage = 4 };    // MachineLength 120 / MachinePerPage 30
-            NetworkType nt;
-            if (Enum.TryParse(Environment.GetEnvironmentVariable("SH_NETWORK_TYPE"), out nt)) server._NetworkType = nt;
+            server._NetworkType = NetworkOf(40, server._NetworkType);
             var test = root.GetComponent<SeeMyBigTestButton>();
             test.testLedMessageText = new[] { "測試跑馬燈一", "測試跑馬燈二" };
             test.m_MyEvent_pressDeleteTriggers = new UnityEngine.Events.UnityEvent();

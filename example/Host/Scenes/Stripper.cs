@@ -3,7 +3,7 @@
  * main game ("MainGame": SlotRun with the 5 reels, 100 pay lines, marquee), the effects and count
  * boards ("InFocus"), the alert host, the game's singletons, and the prefabs the code instantiates
  * (Control.Alerts, symbols, win and box effects, big pictures, the walking wild, the flop game).
- * Set StripperNoNetwork (or G47_NONETWORK=1) for the inspector's NoNetwork mode.
+ * --nonetwork 47 sets the inspector's NoNetwork mode.
  */
 using System;
 using UnityEngine;
@@ -14,8 +14,6 @@ namespace Host
 {
     public static partial class Scenes
     {
-        public static bool StripperNoNetwork = Environment.GetEnvironmentVariable("G47_NONETWORK") == "1";
-
         static partial void RegisterStripper()
         {
             Engine.RegisterScene("MainGameScene", BuildStripper);
@@ -74,7 +72,7 @@ namespace Host
             var sm = root.GetComponent<S.ServerModel>();
             sm._TableList = new SHTableList { TotalPage = 4 };   // 120 machines, 30 a page
             root.GetComponent<S.Model>()._ReelList = new S.ReelList[5];
-            if (StripperNoNetwork) root.GetComponent<S.Network>()._NetworkType = NetworkType.NoNetwork;
+            root.GetComponent<S.Network>()._NetworkType = NetworkOf(47, root.GetComponent<S.Network>()._NetworkType);
             var alert = Add<S.Alert>("Alert", null);
             alert.BG = Make("BG", alert.transform).transform;
             alert.Parent = alert.MyInstance = Make("AlertParent", alert.transform).transform;
@@ -82,7 +80,7 @@ namespace Host
             var dbg = Add<S.SeeMyBigTestButton>("TestButton", null);   // Delete key: "the host answers"
             dbg.m_MyEvent_pressDeleteTriggers = new UnityEngine.Events.UnityEvent();
             dbg.m_MyEvent_pressDeleteTriggers.AddListener(dbg.testEvent);
-            if (StripperNoNetwork) Add<Text>("Title", Make("Wrap", Add<S.Loading>("Loading", null).transform).transform).text = "Loading… (])";
+            if (NetworkOf(47, NetworkType.EngineerLogin) == NetworkType.NoNetwork) Add<Text>("Title", Make("Wrap", Add<S.Loading>("Loading", null).transform).transform).text = "Loading… (])";
 
             // ---- machine lobby
             var lobby = Make("Lobby", null);
