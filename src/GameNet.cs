@@ -5,7 +5,9 @@
  * GenericConnector for m_gameType and connects. Received bytes are polled every 0.1 s and one
  * package is handled each Update, which also copies the link state into isConnect. A ping (id 2,
  * C2S_DEFPing) goes out every 30 s; every package received restarts the 45 s watchdog, and when
- * it runs out the link is closed and onGameNetDisconnet is raised. Lives on across scenes.
+ * it runs out the link is closed and onGameNetDisconnet is raised. Close drops the link without
+ * that notice (the platform does so on its way back to its lobby); a send without a link is
+ * dropped. Lives on across scenes.
  */
 using System;
 using System.Collections;
@@ -86,12 +88,27 @@ public class GameNet : MonoBehaviour
 
     public void c2sCommand(int cmd, ArrayList data)
     {
-        conn.C2S_Command(cmd, data);
+        if (conn != null)
+        {
+            conn.C2S_Command(cmd, data);
+        }
     }
 
     public void Info_Disconnected()
     {
         print("斷線");
+        Close();
+        if (onGameNetDisconnet != null)
+        {
+            onGameNetDisconnet();
+        }
+    }
+
+    /// <summary>
+    /// 關閉連線，不通知斷線 (回到平台大廳時)
+    /// </summary>
+    public void Close()
+    {
         CancelInvoke("RecievingPackage");
         CancelInvoke("SingleSend");
         AliveStop();
@@ -101,10 +118,6 @@ public class GameNet : MonoBehaviour
             conn = null;
         }
         isConnect = false;
-        if (onGameNetDisconnet != null)
-        {
-            onGameNetDisconnet();
-        }
     }
 
     public void AliveStart()

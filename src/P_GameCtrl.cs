@@ -268,9 +268,12 @@ public class P_GameCtrl : MonoBehaviour
 
         if (scene == "Lobby")//下到大廳
         {
-            // Asks the server for data only when going to the Lobby from a scene other than Login.
+            // Coming back from a game (not from Login): closes the game link and asks the server for
+            // fresh data, which the lobby waits for before it draws the HUD.
             if (SceneManager.GetActiveScene().name != "Login")
             {
+                GameNet.instance.Close();
+                PlatformData.instance.isPlayerInfo = false;
                 Network.instance.C2S_GetData();
             }
         }

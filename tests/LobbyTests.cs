@@ -590,6 +590,30 @@ public class LobbyTests
         Assert.True(Wait(() => Obj("evaluate/closeButton") != null), "the rate prompt after a bonus game");
     }
 
+    // L7 L5 L21: back from a game the lobby waits for fresh data (overlay gone, level drawn, the
+    // level set meanwhile shared) and the game link is closed without the disconnect notice
+    [Fact]
+    public void ReturnFromAGameRefreshesTheLobbyAndClosesTheGameLink()
+    {
+        string account = Enter("back");
+        Assert.True(Harness.EnterGame(47));
+        Assert.True(Wait(() => Obj("LobbyAutopickBtn") != null));
+        Harness.Tell("level " + account + " 11 2");
+        Harness.Tell("status");                                     // its answer: the level is set
+        Assert.True(Wait(() => Harness.ServerSaid(account + "] gold")));
+
+        Click("PlayerUI/Home");
+        Assert.True(Wait(() => Application.loadedLevelName == "Lobby" && Obj("Lobby/PlayerUI/TopBG") != null));
+        Is("11", "BottonBG/LvTxt");
+        Assert.Equal("2", Shown("level_up/vip/Text"));
+        Click("level_up/closeButton");
+        Assert.True(Wait(() => Obj("level_up/star/Text") != null));
+        Is("11", "level_up/star/Text");
+        Assert.True(Wait(() => !P_GameCtrl.instance.loadingBar.gameObject.activeSelf));
+        Assert.True(Wait(() => Harness.ServerSaid(account + "] closed")));
+        Assert.False(Harness.Logged("斷線"));
+    }
+
     // L26: the quit prompt, and the disconnect notice when the server goes away
     [Fact]
     public void QuitPromptAndDisconnectNotice()
@@ -622,6 +646,19 @@ public class LobbyTests
             Assert.True(Engine.QuitRequested);
         }
         finally { if (!server.HasExited) server.Kill(); }
+    }
+
+    // L26 (games): after the game server drops the link, a send on it throws nothing
+    [Fact]
+    public void ASendAfterTheGameLinkDroppedThrowsNothing()
+    {
+        Enter("drop47");
+        Assert.True(Harness.EnterGame(47));
+        Assert.True(Wait(() => Obj("LobbyAutopickBtn") != null));
+        Harness.Tell("drop 47");
+        Assert.True(Wait(() => Harness.Logged("斷線"), 120f));        // the 45 s watchdog
+        Click("LobbyAutopickBtn");                                   // 1010 on the closed link
+        Assert.False(Harness.Logged("NullReferenceException"));
     }
 
     // ---- the rules the jobs rest on, on a lobby loaded without a server -------------------------

@@ -16,8 +16,8 @@
 // Standard input:
 //   next GAME MODE   the next spin of GAME (40, 47, 49, 50) ends in MODE (`help` lists the modes)
 //   msg TEXT         a system message to every game client (1001) and platform client (1017)
-//   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data
-//   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data
+//   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data, unless
+//                    it is in a game (the lobby's refresh on the way back carries it)
 //   drop GAME        closes every link of that game (the client's disconnect notice)
 //   status           connections and balances
 //   help
@@ -139,7 +139,7 @@ static class Program
                     var lv = a != null ? w[2].Split(' ') : null;
                     if (a == null || !int.TryParse(lv[0], out a.Level) || (lv.Length > 1 && !int.TryParse(lv[1], out a.Vip)))
                     { Console.WriteLine("usage: level ACCOUNT LEVEL [VIP]"); break; }
-                    World.PlatformOf(a)?.SendInfo();
+                    if (!World.Games.Any(c => c.Open && c.Acc == a)) World.PlatformOf(a)?.SendInfo();
                     break;
                 case "drop":                                             // closes the links of a game (the client sees a disconnect)
                     foreach (var c in World.Games.Where(c => c.Open && w.Length > 1 && c.Game.ToString() == w[1]).ToList()) c.Close();
