@@ -2058,10 +2058,7 @@ public class P_Lobby : MonoBehaviour
         for (int index = 1; index <= 10; index++)
         {
             Network.instance.C2S_GetEventValue(200004, 3010 + index);
-            if (index > plyaerLevel)
-            {
-                giftBtn[index - 1].interactable = false;
-            }
+            giftBtn[index - 1].interactable = index <= plyaerLevel;
         }
         Network.instance.C2S_GetVIPExpLog();
 

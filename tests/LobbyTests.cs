@@ -319,7 +319,7 @@ public class LobbyTests
     [Fact]
     public void VipPanelGivesTheGiftOfItsLevel()
     {
-        Enter("vip");
+        string account = Enter("vip");
         Click("L/Info");
         Click("VIPBtn");
         Is("VIP01", "VIP_bg/VIPLevel/Level");
@@ -332,6 +332,13 @@ public class LobbyTests
         Click("VIPBtn");
         Assert.True(Wait(() => Txt("VIP_bg/Log2") != null && Txt("VIP_bg/Log2").Contains("VIP禮物1")));
         Assert.Null(Obj("gift1/get"));
+
+        Click("VIP_bg/Close");                                      // a VIP-up in the same lobby: gift 2 works
+        Harness.Tell("level " + account + " 10 3");
+        Assert.True(Wait(() => PlatformData.instance.VIPLV == "3"));
+        Click("VIPBtn");
+        Click("gift2/get");
+        Assert.True(Wait(() => Txt("BottonBG/coinTxt") == "1004000"));
     }
 
     // L17: ranking pages: 25 rows are three pages; a game event of 4 rows pages without failing
