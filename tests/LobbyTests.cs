@@ -109,6 +109,7 @@ public class LobbyTests
         Assert.Equal("FB Test Friend", Shown("Friend/List/Friend0/name"));
         Click("InviteFB");
         Assert.True(Wait(() => Harness.Logged("local-request-1")));
+        Assert.True(Wait(() => Harness.ServerSaid("GET /graph/100000000000001/picture -> 200")));
 
         Harness.Start();
         Harness.Run(1f);
@@ -152,6 +153,7 @@ public class LobbyTests
         Click("TopBG/activity_btn");
         Click("activity_list/Grid/item");
         Click("activity/Button1");                                  // first entry, event 1: its web page
+        Assert.True(Wait(() => Harness.ServerSaid("GET /game_client/event/event01.png -> 200")));
         Assert.True(Harness.Logged("[OpenURL] http://www.park.example/event/serial"));
         Click("activity/Close");
         Click("Diarybtn");

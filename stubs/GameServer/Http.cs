@@ -1,6 +1,7 @@
 // Stand-in server (not the product's server): the HTTP side on 127.0.0.1: the partner sign-in look-up
 // at ServerModel.thirdLoginURL (FB_Manager, Google_Manager), the ranking at ServerModel.rankingURL,
-// the in-game marquee XML and any other file under the assets directory (e.g. /ingame/activity).
+// the in-game marquee XML, a blank profile picture at /graph/ID/picture and any other file under
+// the assets directory (e.g. /ingame/activity).
 using System.Net;
 using System.Text;
 
@@ -37,6 +38,7 @@ static class Http
             else if (path.EndsWith("/in_game_marquee.xml") && File.Exists(World.Set.Marquee))
             { body = File.ReadAllBytes(World.Set.Marquee); type = "text/xml; charset=utf-8"; }
             else if (AssetFile(path) is string f) { body = File.ReadAllBytes(f); type = Mime(f); }
+            else if (path.StartsWith("/graph/") && path.EndsWith("/picture")) { body = Blank; type = "image/png"; }
             else { status = 404; body = Text("not found"); }
         }
         Log.Line("[http] " + ctx.Request.HttpMethod + " " + ctx.Request.Url.PathAndQuery + " -> " + status + " "
@@ -53,6 +55,9 @@ static class Http
     }
 
     static byte[] Text(string s) => Encoding.UTF8.GetBytes(s);
+
+    /// <summary>A blank 1x1 PNG: the profile picture at ServerModel.graphURL + "/ID/picture".</summary>
+    static readonly byte[] Blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR42mNgAAIAAAUAAen63NgAAAAASUVORK5CYII=");
 
     /// <summary>"1,domain,account,password" for any non-empty user id (the SDK stand-ins' test user); "0" otherwise.</summary>
     static string ThirdLogin(string thirdType, string userId)
