@@ -85,10 +85,12 @@ public class LobbyTests
         }
 
         ScrollRect list = Obj("ScrollRect").GetComponent<ScrollRect>();
-        Obj("Lobby/Right").GetComponent<P_GameScrollBtn>().OnPointerDown(null);
-        Harness.Run(0.5f);
-        Obj("Lobby/Right").GetComponent<P_GameScrollBtn>().OnPointerUp(null);
-        Assert.InRange(list.horizontalNormalizedPosition, 0.1f, 1f);
+        Assert.Equal(3.0, Harness.Screen.Run("hold Lobby/Right 3"));
+        Assert.True(Wait(() => list.horizontalNormalizedPosition == 1f));
+        Harness.Screen.Release();
+        Harness.Screen.Show("Lobby/ScrollRect");
+        Assert.True(Harness.Logged("Lobby/ScrollRect [scroll] 1.00, 1.00"));
+        Assert.True(Obj("Grid/40").transform.localPosition.x > Obj("Grid/50").transform.localPosition.x, "the first tile wrapped to the end");
     }
 
     // L3 L4 L2 (partner): Facebook and Google sign in through their SDK stand-ins and the server's look-up

@@ -2,8 +2,9 @@
  * The start: a console program that does the engine's part and no more. It points the settings at
  * this machine, registers the scene builders and prefabs, loads the Login scene and runs the
  * player loop at real speed, printing Debug.Log lines. Typed commands (one a line):
- *   show [path]      the active texts, input fields and toggles under a path (all when omitted)
+ *   show [path]      the active texts, input fields, toggles and scroll positions under a path (all when omitted)
  *   click NAME[#N]   clicks the active button or toggle whose path ends in NAME (the N-th of them)
+ *   hold NAME SECONDS   holds the pointer down on a control (a scroll arrow) for that long
  *   type NAME TEXT   fills the active input field whose path ends in NAME, then ends the edit
  *   key KEY          presses a key (UnityEngine.KeyCode name) for one frame
  *   wait SECONDS     lets the game run before the next command
@@ -46,6 +47,7 @@ namespace Host
                 last = now;
                 if (now >= resumeAt)
                 {
+                    screen.Release();
                     string cmd;
                     if (commands.TryTake(out cmd))
                     {

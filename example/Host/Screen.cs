@@ -36,11 +36,15 @@ namespace Host
                     KeyCode k;
                     if (p.Length > 1 && Enum.TryParse(p[1], true, out k)) Input.Press(k); else Print("unknown key");
                     return 0;
+                case "hold":
+                    double held;
+                    if (p.Length < 2 || !Hold(p[1])) return 0;
+                    return p.Length > 2 && double.TryParse(p[2], NumberStyles.Float, CultureInfo.InvariantCulture, out held) ? held : 1;
                 case "wait":
                     double s;
                     return p.Length > 1 && double.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out s) ? s : 1;
                 case "quit": return -1;
-                default: Print("commands: show [path] | click NAME | type NAME TEXT | key KEY | wait SECONDS | quit"); return 0;
+                default: Print("commands: show [path] | click NAME | hold NAME SECONDS | type NAME TEXT | key KEY | wait SECONDS | quit"); return 0;
             }
         }
 
@@ -65,6 +69,9 @@ namespace Host
                 var button = go.GetComponents<Button>().FirstOrDefault(b => b.enabled);
                 if (input != null) Print(where + " [input] " + input.text);
                 else if (text != null && text.text.Length > 0) Print(where + ": " + text.text.Replace("\n", " / "));
+                var scroll = go.GetComponents<ScrollRect>().FirstOrDefault(r => r.enabled);
+                if (scroll != null) Print(where + " [scroll] " + scroll.horizontalNormalizedPosition.ToString("0.00", CultureInfo.InvariantCulture)
+                    + ", " + scroll.verticalNormalizedPosition.ToString("0.00", CultureInfo.InvariantCulture));
                 if (toggle != null) Print(where + (toggle.isOn ? " [x]" : " [ ]"));
                 else if (button != null && button.interactable && path.Length > 0) Print(where + " [button]");
             }
@@ -79,6 +86,26 @@ namespace Host
             if (go == null) { Print("no active button or toggle named " + name); return false; }
             ExecuteEvents.Click(go);
             return true;
+        }
+
+        GameObject pressed;
+
+        /// <summary>Puts the pointer down on the active control whose path ends in NAME (a scroll arrow); Release lifts it.</summary>
+        public bool Hold(string name)
+        {
+            Release();
+            pressed = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g, name) && g.GetComponents<IPointerDownHandler>().Length > 0);
+            if (pressed == null) { Print("no active control to hold named " + name); return false; }
+            foreach (var h in pressed.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData(null) { pointerPress = pressed });
+            return true;
+        }
+
+        /// <summary>Lifts the pointer that Hold put down (the start calls it when the hold's seconds are over).</summary>
+        public void Release()
+        {
+            if (pressed == null) return;
+            foreach (var h in pressed.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData(null) { pointerPress = pressed });
+            pressed = null;
         }
 
         static InputField Field(string name)

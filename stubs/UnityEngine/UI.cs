@@ -341,7 +341,13 @@ namespace UnityEngine.UI
         public float scrollSensitivity { get; set; } = 1f;
         public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
-        public float horizontalNormalizedPosition { get; set; }
+        float h;
+        /// <summary>As in Unity, moves the content: 0 shows its left end, 1 its right (the part wider than the view).</summary>
+        public float horizontalNormalizedPosition
+        {
+            get { return h; }
+            set { h = value; if (content != null) content.anchoredPosition = new Vector2(-value * Mathf.Max(0, content.sizeDelta.x - ((RectTransform)(viewport ?? transform)).sizeDelta.x), content.anchoredPosition.y); }
+        }
         public float verticalNormalizedPosition { get; set; } = 1f;
         public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
         public void StopMovement() { velocity = Vector2.zero; }

@@ -106,14 +106,21 @@ namespace Host
             var lobby = Make("Lobby", null, typeof(P_Lobby)).GetComponent<P_Lobby>();
             var t = lobby.transform;
 
-            // the game list: one tile a game of the gamedata table, named by its game number
-            var scroll = Make("ScrollRect", t, typeof(ScrollRect), typeof(UIScrollCtrl));
-            scroll.GetComponent<ScrollRect>().content = (RectTransform)At(scroll.transform, "Grid").transform;
+            // the game list: one tile a game of the gamedata table, named by its game number, in a row
+            // that wraps around (300 wide, 20 apart, laid out as the row's layout group does; two in view)
+            var scroll = Make("ScrollRect", t, typeof(ScrollRect), typeof(UIScrollCtrl), typeof(InfiniteHorizontalScroll));
+            var grid = (RectTransform)At(scroll.transform, "Grid").transform;
+            scroll.GetComponent<ScrollRect>().content = grid;
+            grid.gameObject.AddComponent<HorizontalLayoutGroup>().spacing = 20;
+            grid.sizeDelta = new Vector2(320 * PlatformData.instance.gamescene.GameNo.Count, 300);
+            ((RectTransform)scroll.transform).sizeDelta = new Vector2(640, 300);
             Make("Left", t, typeof(P_GameScrollBtn)).GetComponent<P_GameScrollBtn>().type = -1;
             Make("Right", t, typeof(P_GameScrollBtn));
             foreach (int no in PlatformData.instance.gamescene.GameNo)
             {
-                var tile = Make(no.ToString(), scroll.transform.FindChild("Grid"), typeof(Button), typeof(P_GameItem)).transform;
+                var tile = Make(no.ToString(), grid, typeof(Button), typeof(P_GameItem)).transform;
+                tile.gameObject.AddComponent<LayoutElement>().minWidth = 300;
+                tile.localPosition = new Vector3(320 * (grid.childCount - 1), 0, 0);
                 Label(tile, "JP0/Text");
                 Label(tile, "LOCK", "LOCK");
                 Label(tile, "PLAYNOW", "PLAY NOW");
@@ -194,10 +201,21 @@ namespace Host
             Tab(ent.transform, "Entertaincode_btn", etabs, false);
             At(ent.transform, "p02", false);
 
-            // VIP panel: ten gifts (a button inside each) and the log
+            // VIP panel: ten gifts (a button inside each) in a column that wraps around, and the log
             var vip = At(t, "VIP_bg", false);
             Close(vip);
-            for (int i = 1; i <= 10; i++) Btn(vip.transform, "ScrollRect/Items/gift" + i + "/get");
+            var gifts = At(vip.transform, "ScrollRect/Items");
+            gifts.AddComponent<VerticalLayoutGroup>().spacing = 10;
+            for (int i = 1; i <= 10; i++)
+            {
+                var gift = At(gifts.transform, "gift" + i);
+                gift.AddComponent<LayoutElement>().minHeight = 90;
+                gift.transform.localPosition = new Vector3(0, -100 * (i - 1), 0);
+                Btn(gift.transform, "get");
+            }
+            var list = gifts.transform.parent.gameObject;
+            list.AddComponent<ScrollRect>().content = (RectTransform)gifts.transform;
+            list.AddComponent<InfiniteVerticalScroll>();
 
             lobby.gameIssueViewObj = At(t, "GameIssue", false);
             Close(lobby.gameIssueViewObj);
