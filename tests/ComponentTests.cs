@@ -1,91 +1,84 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Scene components do their work in the player loop (C1, C2).</summary>
+/// <summary>The scene components the start's scenes place run in the player loop (C1, C2).</summary>
 public class ComponentTests
 {
-    static void Frames(int n, float dt = 0.05f) { for (int i = 0; i < n; i++) Engine.Frame(dt); }
-
-    [Fact]
-    public void DecorativeLoopsTurnScaleFillSortAndMove()
+    /// <summary>The active object whose path ends in the given one (null: none).</summary>
+    static Transform At(string path)
     {
-        Engine.Reset();
-        GameObject pin = null, spoke = null, bar = null, depth = null, mover = null, fade = null, pulse = null;
-        var copies = new[] { typeof(ROTA), typeof(G49.ROTA), typeof(STRIPPER.ROTA), typeof(QuestionTween), typeof(G49.QuestionTween), typeof(STRIPPER.QuestionTween) };
-        var tweened = new GameObject[copies.Length];
-        Engine.Build(() =>
-        {
-            for (int i = 0; i < copies.Length; i++)
-            {
-                tweened[i] = new GameObject(copies[i].FullName);
-                var c = tweened[i].AddComponent(copies[i]);
-                var speed = copies[i].GetField("Speed");
-                if (speed != null) speed.SetValue(c, 2);
-            }
-            bar = new GameObject("bar"); bar.AddComponent<CircularBar>(); bar.AddComponent<G49.CircularBar>(); bar.AddComponent<STRIPPER.CircularBar>();
-            depth = new GameObject("depth"); depth.AddComponent<UIDepth>().order = 7; depth.AddComponent<G49.UIDepth>(); depth.AddComponent<G50.UIDepth>();
-            mover = new GameObject("mover"); mover.AddComponent<testMove>(); mover.AddComponent<G49.testMove>(); mover.AddComponent<STRIPPER.testMove>();
-            fade = new GameObject("fade", typeof(CanvasGroup)); fade.AddComponent<FadeIn>();
-            pulse = new GameObject("pulse"); pulse.AddComponent<Pulse>();
-            pin = new GameObject("pin"); pin.AddComponent<BoxCollider2D>().isTrigger = true; pin.AddComponent<SpinTrigger>(); pin.AddComponent<G49.SpinTrigger>();
-            spoke = new GameObject("spoke", typeof(BoxCollider2D), typeof(Rigidbody2D));
-            spoke.transform.position = new Vector3(5, 0, 0);
-        });
-        var moved = mover.GetComponent<testMove>().ObjectPosY;
-        moved.anchoredPosition = new Vector2(3, 50);
-        Frames(2);
-        spoke.transform.position = new Vector3(0.5f, 0, 0);
-        Frames(8);
+        var go = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + path));
+        return go == null ? null : go.transform;
+    }
+    static bool Filling(string path) { var t = At(path); return t != null && t.GetComponent<Image>().fillAmount > 0.2f && t.GetComponent<Image>().fillAmount < 0.8f; }
+    static bool Turned(string path) { var t = At(path); return t != null && t.localEulerAngles.z != 0; }
+    static bool Pulsed(string path) { var t = At(path); return t != null && t.localScale.x > 1.05f; }
+    static bool Held(string path) { var t = At(path); return t != null && ((RectTransform)t).anchoredPosition.y == 0; }
+    static bool OnTop(string path) { var t = At(path); return t != null && t.GetComponents<Canvas>().Any(c => c.overrideSorting && c.sortingOrder == 20); }
+    static void Until(Func<bool> fact, float seconds = 30f) { Assert.True(Harness.Until(fact, seconds)); }
 
-        Assert.NotEqual(0f, pin.transform.localEulerAngles.z);
-        foreach (var go in tweened)
-            Assert.True(go.transform.localScale.x > 1.01f, go.name + " scales");
-        Assert.NotEqual(0f, tweened[0].transform.localEulerAngles.z);
-        Assert.InRange(bar.GetComponent<CircularBar>().circularSilder.fillAmount, 0.3f, 0.6f);
-        Assert.InRange(bar.GetComponent<STRIPPER.CircularBar>().circularSilder.fillAmount, 0.3f, 0.6f);
-        Assert.True(depth.GetComponent<Canvas>().overrideSorting);
-        Assert.Equal(new Vector2(3, 0), moved.anchoredPosition);
-        fade.GetComponent<FadeIn>().fadeInUpdate(0.4f);
-        Assert.Equal(0.4f, fade.GetComponent<CanvasGroup>().alpha);
-        Frames(30);
-        Assert.Null(pulse.GetComponent<Pulse>());
-        Assert.Equal(Vector3.one, pulse.transform.localScale);
+    static void Enter(string account, int game)
+    {
+        Harness.Start();
+        Harness.Login(account);
+        Assert.True(Harness.EnterGame(game));
     }
 
+    // C1, each game entered as a player does: the loading rings fill, the rays and the rainbow turn,
+    // the question mark and the description buttons pulse, the alert layers sort above the game, the
+    // test strips are held at y 0 and G49's reel pointer shakes as the symbols pass it.
     [Fact]
-    public void HighlightingControllersSetTheirObjectsState()
+    public void DecorativeLoopsRunInTheGamesScenes()
     {
-        Engine.Reset();
-        GameObject keys = null, flash = null, spectrum = null, occluder = null, wall = null, turn = null, doomed = null;
-        Engine.Build(() =>
-        {
-            keys = new GameObject("keys"); keys.AddComponent<HighlightingController>();
-            flash = new GameObject("flash"); flash.AddComponent<FlashingController>();
-            spectrum = new GameObject("spectrum"); spectrum.AddComponent<SpectrumController>();
-            occluder = new GameObject("occluder"); occluder.AddComponent<StaticOccluderController>();
-            wall = new GameObject("wall"); var w = wall.AddComponent<WallMovementController>(); w.moveY = true;
-            turn = new GameObject("turn"); var r = turn.AddComponent<RotationController>(); r.speedX = r.speedY = 0;
-            doomed = new GameObject("doomed"); doomed.AddComponent<DelayedDestroyController>();
-        });
+        Enter("c1g40", 40);
+        Until(() => Filling("Platform/LoadingBar/Circle") && OnTop("Alert"));
+        Until(() => At("LobbyAutopickBtn") != null && SHNetWork.inst.loadingYet);
+        Harness.Run(0.5f);
+        Assert.True(Harness.Screen.Click("LobbyAutopickBtn"));
+        Until(() => Turned("MainGame/Effs/Rays") && Pulsed("MainGame/Question") && Held("MainGame/TestStrip"));
+
+        Enter("c1g49", 49);
+        Until(() => Filling("Login/Circle") && OnTop("Alert"));
+        Until(() => G49.SPFakeSceneMgr.instance.sceneName == "Lobby");
+        Harness.Run(0.5f);
+        Assert.True(Harness.Screen.Click("LobbyAutopickBtn"));
+        Until(() => Turned("Slot/rainbowParticle") && Pulsed("G49MainGame(Clone)/MainGameDescriptionBtn") && Held("G49MainGame(Clone)/TestStrip"));
+        Harness.Run(0.5f);
+        Assert.True(Harness.Screen.Click("SPIN/Button"));
+        Until(() => Turned("Reels/Pointer"), 10f);
+
+        Enter("c1g50", 50);
+        Until(() => OnTop("Alert"));
+
+        Harness.NoNetwork = "47";
+        try { Enter("c1g47", 47); }
+        finally { Harness.NoNetwork = ""; }
+        Until(() => Filling("Loading/Wrap/Circle"));
+        Input.Press(KeyCode.RightBracket);
+        Until(() => Turned("MainGame/Effs/Rays") && Pulsed("MainGame/MainGameDescriptionBtn") && Held("MainGame/TestStrip"));
+    }
+
+    // C2, in the lobby after logging in: Tab / Z switch tile 40's highlight, tile 47 starts to flash,
+    // tile 49's colour runs through the hues, the left arrow is an occluder, the cloud drifts, the
+    // coin turns and the welcome sign goes.
+    [Fact]
+    public void HighlightingDecorationsRunInTheLobby()
+    {
+        Harness.Start();
+        Harness.Login("c2lobby");
+        Func<string, HighlightableObject> ho = p => At(p).GetComponent<HighlightableObject>();
+        Assert.NotNull(At("Lobby/Welcome"));
         Input.Press(KeyCode.Tab);
-        Frames(1);
-        Assert.True(keys.GetComponent<HighlightableObject>().constantly);
+        Until(() => ho("Grid/40").constantly, 1f);
         Input.Press(KeyCode.Z);
-        Frames(1);
-        Assert.False(keys.GetComponent<HighlightableObject>().constantly);
-        Assert.True(occluder.GetComponent<HighlightableObject>().occluder);
-        Assert.True(spectrum.GetComponent<HighlightableObject>().constantly);
-        var red = spectrum.GetComponent<HighlightableObject>().constantColor;
-        Assert.True(red.r == 1f && red.g < 0.1f && red.b == 0f);
-        Frames(20);
-        Assert.False(flash.GetComponent<HighlightableObject>().flashing);
-        Assert.True(spectrum.GetComponent<HighlightableObject>().constantColor.g > 0.5f);
-        Assert.True(wall.transform.position.y > 0.5f && wall.transform.position.x == 0);
-        Assert.InRange(turn.transform.eulerAngles.z, 43f, 45f);
-        Frames(40);
-        Assert.True(flash.GetComponent<HighlightableObject>().flashing);
-        Assert.True(doomed == null);
+        Until(() => !ho("Grid/40").constantly, 1f);
+        Assert.True(ho("Lobby/Left").occluder);
+        Color hue = ho("Grid/49").constantColor;
+        float x = At("Lobby/Cloud").position.x, y = At("Lobby/Coin").localEulerAngles.y;
+        Until(() => ho("Grid/47").flashing && At("Lobby/Welcome") == null && ho("Grid/49").constantColor != hue
+            && At("Lobby/Cloud").position.x != x && At("Lobby/Coin").localEulerAngles.y != y, 20f);
     }
 }

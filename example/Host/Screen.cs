@@ -68,6 +68,22 @@ namespace Host
                 if (toggle != null) Print(where + (toggle.isOn ? " [x]" : " [ ]"));
                 else if (button != null && button.interactable && path.Length > 0) Print(where + " [button]");
             }
+            if (path.Length > 0)
+                foreach (var go in Engine.Objects.Where(g => g.activeInHierarchy && EndsWith(g, path))) Print(State(go));
+        }
+
+        /// <summary>The object a path names: its transform, and the fill, sort order or highlight its scene components change.</summary>
+        static string State(GameObject go)
+        {
+            Transform t = go.transform;
+            string s = Engine.PathOf(go) + " @ pos " + t.localPosition + " rot " + t.localEulerAngles + " scale " + t.localScale;
+            var image = go.GetComponents<Image>().FirstOrDefault();
+            var canvas = go.GetComponents<Canvas>().FirstOrDefault(c => c.overrideSorting);
+            var ho = go.GetComponents<HighlightableObject>().FirstOrDefault();
+            if (image != null) s += " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+            if (canvas != null) s += " order " + canvas.sortingOrder;
+            if (ho != null) s += " highlight " + (ho.constantly ? ho.constantColor.ToString() : "off") + (ho.flashing ? " flashing" : "") + (ho.occluder ? " occluder" : "");
+            return s;
         }
 
         public bool Click(string name)

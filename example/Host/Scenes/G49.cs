@@ -91,6 +91,9 @@ namespace Host
             debug.m_MyEvent_pressDeleteTriggers = new UnityEngine.Events.UnityEvent();
             debug.m_MyEvent_pressDeleteTriggers.AddListener(debug.testLedMessage);
             Make("Control", null, typeof(G49.Control));
+            alert.AddComponent<G49.UIDepth>().order = 20;                   // the alert layer above the game
+            var ring = Make("Circle", GameObject.Find("Login").transform, typeof(Image), typeof(G49.CircularBar));   // the login screen's loading ring
+            Get<G49.CircularBar>(ring).circularSilder = Get<Image>(ring);
         }
 
         // ---------------------------------------------------------------- alert boxes
@@ -256,7 +259,30 @@ namespace Host
                 Btn(b, root.transform, true);
             var mute = Make("MuteBtn", root.transform, typeof(Toggle));
             mute.AddComponent<G49.MuteBtn>().SoundToggle = Get<Toggle>(mute);
+            Loops(root.transform, ui, game);
             return root;
+        }
+
+        /// <summary>
+        /// The main game's decorative loops: the rainbow turns, the description button pulses, a test
+        /// strip (symbol height 140) is held at y 0, and a pointer at reel 3's second row shakes as the
+        /// reel's symbols pass it (SpinTrigger).
+        /// </summary>
+        static void Loops(Transform root, G49.SPMainGameUI ui, G49.SPMainGame game)
+        {
+            ui.rainbowParticle.AddComponent<G49.ROTA>().Speed = 3;
+            root.Find("MainGameDescriptionBtn").gameObject.AddComponent<G49.QuestionTween>();
+            var strip = Make("TestStrip", root, typeof(G49.testMove)).GetComponent<G49.testMove>();
+            strip.ObjectPosY = (RectTransform)strip.transform;
+            strip.ObjectPosY.anchoredPosition = new Vector2(0, 140);
+            strip.addSpeed = 100;
+            G49.SPColumn reel = game.m_ColumnAnim[2];
+            foreach (var slot in reel.slotComps) slot.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
+            var pointer = Make("Pointer", reel.transform.parent, typeof(Rigidbody2D), typeof(G49.SpinTrigger));
+            pointer.transform.localPosition = new Vector3(0, -60, 0);           // the second row of the stopped reel (-175 + 115)
+            var pin = pointer.AddComponent<BoxCollider2D>();
+            pin.isTrigger = true;
+            pin.size = new Vector2(10, 10);
         }
 
         static G49.SPColumn Reel(int column, Transform parent)

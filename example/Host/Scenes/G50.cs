@@ -54,6 +54,7 @@ namespace Host
             var alert = Make("Alert", null, typeof(Alert)).GetComponent<Alert>();
             Off(Make("BG", alert.transform));
             Off(Make("AlertParent", alert.transform));
+            alert.gameObject.AddComponent<G50.UIDepth>().order = 20;             // the alert layer above the game
             alert.MessageBoxList = new[] { InfoPanel(), ConfirmPanel(), IntoTablePanel(), Asset("Panel_KeepTable"), PwPanel(), Asset("Panel_LoginBox"), Asset("Panel_IDLogin") };
 
             Make("G50Network", null, typeof(G50Network));

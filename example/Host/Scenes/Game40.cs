@@ -194,6 +194,7 @@ namespace Host
 
             BuildBonusPick(mgi, main.transform);
             BuildLuckySpin(mgi, main.transform);
+            Game40Loops(main.transform, item, alert);
 
             // ---- the alert panels (Control.Alerts order: ConfirmBox, IDLogin, Info, KeepTable, LoginBox, TablePW)
             control.Alerts = new[]
@@ -314,6 +315,21 @@ namespace Host
                 Btn("SecondSpinBtn", wof.transform, "再轉一次", () => st.SecBtnEve()).gameObject,
             };
             wof.SetActive(false);
+        }
+
+        /// <summary>
+        /// The game's decorative loops: the question mark pulses, light rays behind the effects turn,
+        /// the alert layer is drawn above the game, and a test strip (symbol height 140) is held at y 0.
+        /// </summary>
+        static void Game40Loops(Transform main, Game_Item item, GameObject alert)
+        {
+            item.Question.gameObject.AddComponent<QuestionTween>();
+            Make("Rays", main.FindChild("Effs"), typeof(ROTA)).GetComponent<ROTA>().Speed = 4;
+            alert.AddComponent<UIDepth>().order = 20;
+            var strip = Make("TestStrip", main, typeof(testMove)).GetComponent<testMove>();
+            strip.ObjectPosY = (RectTransform)strip.transform;
+            strip.ObjectPosY.anchoredPosition = new Vector2(0, 140);
+            strip.addSpeed = 100;
         }
     }
 }

@@ -90,6 +90,8 @@ namespace Host
             var bar = Make("LoadingBar", root.transform, typeof(LoadingBar)).GetComponent<LoadingBar>();
             ctrl.loadingBar = bar;
             bar.loadingText = Label(bar.transform, "loadingText", "Loading");
+            var ring = Make("Circle", bar.transform, typeof(Image), typeof(CircularBar));     // the loading ring
+            ring.GetComponent<CircularBar>().circularSilder = ring.GetComponent<Image>();
             var msg = Make("MessageBox", root.transform);
             ctrl.messageBox = Make("Box", msg.transform, typeof(Text));
             Btn(msg.transform, "CloseBtn", ctrl.onCloseMsgBtn);
@@ -201,6 +203,29 @@ namespace Host
 
             lobby.gameIssueViewObj = At(t, "GameIssue", false);
             Close(lobby.gameIssueViewObj);
+            Highlights(t);
+        }
+
+        /// <summary>
+        /// The lobby's highlighting decorations: Tab / Q / Z switch tile 40's highlight, tile 47 flashes
+        /// after 10 s, tile 49's highlight runs through the hues, a cloud drifts over the list (a moving
+        /// occluder with its Toggle Occluder button), the left arrow occludes what lies beneath it, a coin
+        /// turns and the welcome sign goes after 10 s.
+        /// </summary>
+        static void Highlights(Transform t)
+        {
+            Transform grid = t.FindChild("ScrollRect/Grid");
+            grid.FindChild("40").gameObject.AddComponent<HighlightingController>();
+            grid.FindChild("47").gameObject.AddComponent<FlashingController>().flashingDelay = 10f;
+            grid.FindChild("49").gameObject.AddComponent<SpectrumController>().speed = 200f;
+            var cloud = Make("Cloud", t, typeof(OccluderController), typeof(WallMovementController)).GetComponent<WallMovementController>();
+            cloud.moveX = true;
+            cloud.amplitude = new Vector3(300, 0, 0);
+            At(t, "Left").AddComponent<StaticOccluderController>();
+            var coin = Make("Coin", t, typeof(RotationController)).GetComponent<RotationController>();
+            coin.speedX = coin.speedZ = 0;
+            coin.speedY = 90;
+            Label(t, "Welcome", "歡迎光臨").gameObject.AddComponent<DelayedDestroyController>().destroyDelay = 10f;
         }
 
         // ---- the shared and lobby bundles' prefabs ----------------------------------------------

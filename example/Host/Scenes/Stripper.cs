@@ -207,6 +207,26 @@ namespace Host
                 Asset("Panel_BackSave"), ConfirmBox(), IdLogin(), StripperInfoPanel(), Asset("Panel_KeepTable"),
                 Asset("Panel_LoginBox"), Asset("Panel_NoMoney"), Asset("Panel_OffLine"), TablePassword(),
             };
+            StripperLoops(main.transform);
+        }
+
+        /// <summary>
+        /// The game's decorative loops: light rays behind the effects turn, the description button
+        /// pulses, a test strip (symbol height 140) is held at y 0, and the NoNetwork loading screen's
+        /// ring fills.
+        /// </summary>
+        static void StripperLoops(Transform main)
+        {
+            Make("Rays", main.FindChild("Effs"), typeof(S.ROTA)).GetComponent<S.ROTA>().Speed = 4;
+            main.FindChild("MainGameDescriptionBtn").gameObject.AddComponent<S.QuestionTween>();
+            var strip = Add<S.testMove>("TestStrip", main);
+            strip.ObjectPosY = (RectTransform)strip.transform;
+            strip.ObjectPosY.anchoredPosition = new Vector2(0, 140);
+            strip.addSpeed = 100;
+            var wrap = GameObject.Find("Loading/Wrap");
+            if (wrap == null) return;
+            var ring = Make("Circle", wrap.transform, typeof(Image), typeof(S.CircularBar));
+            ring.GetComponent<S.CircularBar>().circularSilder = ring.GetComponent<Image>();
         }
 
         static GameObject ConfirmBox()
