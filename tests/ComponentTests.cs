@@ -62,8 +62,8 @@ public class ComponentTests
     }
 
     // C2, in the lobby after logging in: Tab / Z switch tile 40's highlight, tile 47 starts to flash,
-    // tile 49's colour runs through the hues, the left arrow is an occluder, the cloud drifts, the
-    // coin turns and the welcome sign goes.
+    // tile 49's colour runs through the hues, the left arrow is an occluder, the cloud drifts and its
+    // OnGUI button makes it one, the coin turns and the welcome sign goes.
     [Fact]
     public void HighlightingDecorationsRunInTheLobby()
     {
@@ -76,6 +76,8 @@ public class ComponentTests
         Input.Press(KeyCode.Z);
         Until(() => !ho("Grid/40").constantly, 1f);
         Assert.True(ho("Lobby/Left").occluder);
+        Assert.True(Harness.Screen.Click("Toggle Occluder"));
+        Until(() => ho("Lobby/Cloud").occluder, 1f);
         Color hue = ho("Grid/49").constantColor;
         float x = At("Lobby/Cloud").position.x, y = At("Lobby/Coin").localEulerAngles.y;
         Until(() => ho("Grid/47").flashing && At("Lobby/Welcome") == null && ho("Grid/49").constantColor != hue

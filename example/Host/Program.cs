@@ -2,8 +2,10 @@
  * The start: a console program that does the engine's part and no more. It points the settings at
  * this machine, registers the scene builders and prefabs, loads the Login scene and runs the
  * player loop at real speed, printing Debug.Log lines. Typed commands (one a line):
- *   show [path]      the active texts, input fields and toggles under a path (all when omitted)
- *   click NAME[#N]   clicks the active button or toggle whose path ends in NAME (the N-th of them)
+ *   show [path]      the active texts, input fields and toggles under a path (all when omitted,
+ *                    with OnGUI's texts); for the object the path names its transform and state
+ *   click NAME[#N]   clicks the active button or toggle whose path ends in NAME (the N-th of them),
+ *                    else the OnGUI button of that text
  *   type NAME TEXT   fills the active input field whose path ends in NAME, then ends the edit
  *   key KEY          presses a key (UnityEngine.KeyCode name) for one frame
  *   wait SECONDS     lets the game run before the next command

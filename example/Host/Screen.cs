@@ -70,6 +70,8 @@ namespace Host
             }
             if (path.Length > 0)
                 foreach (var go in Engine.Objects.Where(g => g.activeInHierarchy && EndsWith(g, path))) Print(State(go));
+            else
+                foreach (var s in GUI.Drawn) Print("[gui] " + s);
         }
 
         /// <summary>The object a path names: its transform, and the fill, sort order or highlight its scene components change.</summary>
@@ -92,6 +94,7 @@ namespace Host
             if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash); else nth = 1;
             var go = Engine.Objects.Where(g => g.activeInHierarchy && EndsWith(g, name)
                 && g.GetComponents<IPointerClickHandler>().Length > 0).Skip(nth - 1).FirstOrDefault();
+            if (go == null && GUI.Press(name)) return true;                // a button drawn by OnGUI
             if (go == null) { Print("no active button or toggle named " + name); return false; }
             ExecuteEvents.Click(go);
             return true;

@@ -2,7 +2,7 @@
  * Stand-in for the Unity engine: the player loop. Engine is the stand-in's own entry point for the
  * host (example/Host) and the tests: it registers scene builders and prefabs, runs frames, and
  * does the engine's part (Awake/OnEnable on AddComponent, Start before the first Update,
- * Update/LateUpdate, coroutines, Invoke, Destroy at frame end, scene loads, field filling).
+ * Update/LateUpdate/OnGUI, coroutines, Invoke, Destroy at frame end, scene loads, field filling).
  * An exception in one callback is logged and the loop goes on, as in Unity.
  */
 using System;
@@ -155,6 +155,9 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (var mb in Behaviours().ToArray())
                 if (mb.started && Live(mb)) CallByName(mb, "LateUpdate", null, false);
+            foreach (var mb in Behaviours().ToArray())
+                if (mb.started && Live(mb)) CallByName(mb, "OnGUI", null, false);
+            GUI.EndPass();
             Animator.Tick();
             RunCoroutines(true);
             FlushDestroy();
