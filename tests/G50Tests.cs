@@ -81,7 +81,7 @@ public class G50Tests
         Wait(() => Txt("PageTxt") == "1/3" && Txt("Table/LobbyMachine0/NO") == "1");
 
         Click("LobbyInfoBtn");                                            // B6
-        Assert.True(Shown("Embed_Panel_Info/Page/Page1"));
+        Wait(() => Shown("Embed_Panel_Info/Page/Page1"));
         Click("Embed_Panel_Info/RightBtn");
         Assert.True(Shown("Page/Page2") && !Shown("Page/Page1"));
         Click("PageNum/4");
@@ -92,6 +92,7 @@ public class G50Tests
         Click("Embed_Panel_Info/CloseBtn");
         Harness.Run(0.1f);
         Assert.False(Shown("Embed_Panel_Info"));
+        Assert.False(Harness.Logged("Exception"));                        // the panel's buttons are the game's own, not STRIPPER's
     }
 
     [Fact]

@@ -34,7 +34,7 @@ namespace Host
             Animator.Declare("BonusGameAnim", "Entry", 3f, a => a.GetComponent<G50BearAnimEvent>().closeSelf());
         }
 
-        static GameObject Btn(string name, Transform parent, bool gameEvent = false)
+        static GameObject G50Btn(string name, Transform parent, bool gameEvent = false)
         {
             var b = Make(name, parent, typeof(Button));
             if (gameEvent) b.AddComponent<buttonEvent>();
@@ -54,7 +54,7 @@ namespace Host
             var alert = Make("Alert", null, typeof(Alert)).GetComponent<Alert>();
             Off(Make("BG", alert.transform));
             Off(Make("AlertParent", alert.transform));
-            alert.MessageBoxList = new[] { InfoPanel(), ConfirmPanel(), IntoTablePanel(), Asset("Panel_KeepTable"), PwPanel(), Asset("Panel_LoginBox"), Asset("Panel_IDLogin") };
+            alert.MessageBoxList = new[] { InfoPanel(), ConfirmPanel(), IntoTablePanel(), G50Asset("Panel_KeepTable"), PwPanel(), G50Asset("Panel_LoginBox"), G50Asset("Panel_IDLogin") };
 
             Make("G50Network", null, typeof(G50Network));
             Make("Global", null, typeof(Global));
@@ -66,7 +66,7 @@ namespace Host
             Make("Control", null, typeof(Control));
         }
 
-        static GameObject Asset(string name) { return Engine.BuildAsset(() => Make(name)); }
+        static GameObject G50Asset(string name) { return Engine.BuildAsset(() => Make(name)); }
 
         static GameObject G50Login()
         {
@@ -88,10 +88,10 @@ namespace Host
                 {
                     var page = Label("Page" + i, pages.transform, "G50 rules page " + i + "/4");
                     page.gameObject.SetActive(i == 1);
-                    var light = Make("Light", Btn(i.ToString(), nums.transform).transform);
+                    var light = Make("Light", G50Btn(i.ToString(), nums.transform).transform);
                     light.SetActive(i == 1);
                 }
-                foreach (var b in new[] { "CloseBtn", "RightBtn", "LeftBtn" }) Btn(b, p.transform);
+                foreach (var b in new[] { "CloseBtn", "RightBtn", "LeftBtn" }) G50Btn(b, p.transform);
                 return p;
             });
         }
@@ -107,7 +107,7 @@ namespace Host
                 for (int i = 0; i < msgs.Length; i++)
                     list[i] = Off(Label(((Alert.msgTxet)i).ToString(), p.transform, msgs[i]).gameObject);
                 p.GetComponent<Alert_ConfirmBox>().MsgList = list;
-                foreach (var b in new[] { "CloseBtn", "ConfirmExit", "CancelExit" }) Btn(b, p.transform);
+                foreach (var b in new[] { "CloseBtn", "ConfirmExit", "CancelExit" }) G50Btn(b, p.transform);
                 return p;
             });
         }
@@ -119,7 +119,7 @@ namespace Host
                 var p = Make("Panel_IntoTable", null, typeof(Alert_IntoTable));
                 Label("Text", p.transform, "您保留的機台:");
                 Label("machineTxt", p.transform);
-                foreach (var b in new[] { "closeBtn", "ConfirmExit", "CancelExit" }) Btn(b, p.transform);
+                foreach (var b in new[] { "closeBtn", "ConfirmExit", "CancelExit" }) G50Btn(b, p.transform);
                 return p;
             });
         }
@@ -131,16 +131,16 @@ namespace Host
                 var p = Make("Panel_TablePw", null, typeof(Alert_TablePW));
                 var pw = p.GetComponent<Alert_TablePW>();
                 pw.PW = Make("InputField", Make("Password", Make("Hud", p.transform).transform).transform, typeof(InputField)).GetComponent<InputField>();
-                pw.GoTable = Btn("ConfirmExit", p.transform).GetComponent<Button>();
-                pw.CancelTable = Btn("CancelExit", p.transform).GetComponent<Button>();
-                pw.CloseBtn = Btn("returnGame", p.transform).GetComponent<Button>();
+                pw.GoTable = G50Btn("ConfirmExit", p.transform).GetComponent<Button>();
+                pw.CancelTable = G50Btn("CancelExit", p.transform).GetComponent<Button>();
+                pw.CloseBtn = G50Btn("returnGame", p.transform).GetComponent<Button>();
                 return p;
             });
         }
 
         // ---- lobby ------------------------------------------------------------------------------
 
-        static Sprite[] Sprites(int n)
+        static Sprite[] G50Sprites(int n)
         {
             var s = new Sprite[n];
             for (int i = 0; i < n; i++) s[i] = new Sprite { name = BearNames[i] };
@@ -156,17 +156,17 @@ namespace Host
             table.tag = "LobbyTable";
             for (int i = 0; i < 30; i++)
             {
-                var row = Btn("LobbyMachine" + i, table.transform, true);
+                var row = G50Btn("LobbyMachine" + i, table.transform, true);
                 Label("NO", row.transform);
                 Label("Time", Off(Make("Hold", row.transform)).transform);
                 Label("Name", row.transform);
                 Label("Text", Off(Make("Occupied", row.transform, typeof(Image))).transform, "佔用");
             }
             ui.PageTxt = Label("PageTxt", root.transform);
-            ui.bearImgList = Sprites(5);
+            ui.bearImgList = G50Sprites(5);
             foreach (var b in new[] { "LobbyPageNextBtn", "LobbyPageLastBtn", "LobbyInfoBtn", "LobbyAutopickBtn", "LobbyExitBtn",
                 "LobbyRaceBtn", "LobbyRankBtn", "LobbyPayBtn" })
-                Btn(b, root.transform, true);
+                G50Btn(b, root.transform, true);
             return root;
         }
 
@@ -218,7 +218,7 @@ namespace Host
             ui.WinMoneyTextAnim = Off(Make("WinMoneyTextAnim", main, typeof(Text), typeof(G50WinLineCount))).GetComponent<G50WinLineCount>();
             ui.Tooltip = Off(Make("Tooltip", main));
             Label("Text", ui.Tooltip.transform);
-            ui.BearImageList = Sprites(8);
+            ui.BearImageList = G50Sprites(8);
             ui.BearItemList = new GameObject[8];
             for (int t = 0; t < 8; t++) ui.BearItemList[t] = Engine.BuildAsset(() => Bear(t));
             ui.LineList = new GameObject[5];
@@ -230,16 +230,16 @@ namespace Host
             var led = marquee.GetComponent<LedMessage>();
             led.LedMessageText = Label("LedMessageText", marquee.transform);
             led.RunSpeed = 100;                                                 // slides 50 units in half a second
-            var mute = Btn("MuteBtn", main).AddComponent<MuteBtn>();
+            var mute = G50Btn("MuteBtn", main).AddComponent<MuteBtn>();
             mute.audioOn = Label("audioOn", mute.transform, "音效開").gameObject;
             mute.audioOff = Label("audioOff", mute.transform, "音效關").gameObject;
 
             var buttons = Make("Buttons", main).transform;
             foreach (var b in new[] { "MainGameExitBtn", "MainGameDepositBtn", "MainGameRankBtn", "MainGameCompetitionBtn", "Auto",
                 "MainGameBetsplusBtn", "MainGameBetsBetsMinusBtn", "MainGameSpinBtn", "MainGameStopBtn", "MainGameDescriptionBtn" })
-                Btn(b, buttons, true);
+                G50Btn(b, buttons, true);
             foreach (var b in new[] { "MainGameDepositPlusBtn", "MainGameDepositMinusBtn" })
-                Btn(b, buttons, true).GetComponent<buttonEvent>().type = 1;
+                G50Btn(b, buttons, true).GetComponent<buttonEvent>().type = 1;
             return root;
         }
 

@@ -19,7 +19,7 @@ namespace Host
             Engine.RegisterScene("MainGameScene", BuildStripper);
         }
 
-        static GameObject Asset(string name, params Type[] components)
+        static GameObject StripperAsset(string name, params Type[] components)
         {
             return Engine.BuildAsset(() =>
             {
@@ -35,7 +35,7 @@ namespace Host
         }
 
         /// <summary>A button of the scene that reports its name to STRIPPER.Control (buttonEvent).</summary>
-        static GameObject Btn(string name, Transform parent)
+        static GameObject StripperBtn(string name, Transform parent)
         {
             return Make(name, parent, typeof(Button), typeof(S.buttonEvent));
         }
@@ -89,14 +89,14 @@ namespace Host
             table.tag = "LobbyTable";
             for (int i = 0; i < 30; i++)
             {
-                var slot = Btn("Slot" + i, table.transform).transform;
+                var slot = StripperBtn("Slot" + i, table.transform).transform;
                 Add<Text>("NO", slot);
                 Add<Text>("Time", Make("Hold", slot).transform);
                 Add<Text>("Name", slot);
                 Add<Text>("Text", Make("Occupied", slot).transform).text = "有人";
             }
             foreach (var n in new[] { "LobbyPageNextBtn", "LobbyPageLastBtn", "LobbyInfoBtn", "LobbyAutopickBtn", "LobbyExitBtn" })
-                Btn(n, lobby.transform);
+                StripperBtn(n, lobby.transform);
             lobby.SetActive(false);
 
             // ---- main game
@@ -114,7 +114,7 @@ namespace Host
             var bigPicTarget = Make("BigPics", slotRun.transform).transform;
             item.showImage = new Sprite[12];
             for (int s = 0; s < 12; s++) item.showImage[s] = new Sprite { name = "Symbol" + s };
-            item.SymbolObject = Asset("Symbol", typeof(Image));
+            item.SymbolObject = StripperAsset("Symbol", typeof(Image));
             item.Question = Effect("Question", 1f).GetComponent<Image>();
             item.otherItem = new Image[11];
             for (int s = 0; s < 11; s++) item.otherItem[s] = Effect("Win" + s, 2f).GetComponent<Image>();
@@ -137,7 +137,7 @@ namespace Host
             foreach (var n in new[] { "MainGameExitBtn", "MainGameDepositBtn", "MainGameRankBtn", "MainGameCompetitionBtn",
                 "Auto", "MainGameDepositPlusBtn", "MainGameDepositMinusBtn", "MaxBets", "MainGameBetsplusBtn",
                 "MainGameBetsBetsMinusBtn", "MainGameSpinBtn", "MainGameStopBtn", "MainGameDescriptionBtn" })
-                Btn(n, main.transform);
+                StripperBtn(n, main.transform);
 
             mgi.BigPicTarget = bigPicTarget.gameObject;
             mgi.BigPic = new BigPicObject[5];
@@ -145,7 +145,7 @@ namespace Host
             {
                 mgi.BigPic[k] = new BigPicObject { ItemImage = new GameObject[9] };
                 for (int s = 0; s < 9; s++)
-                    mgi.BigPic[k].ItemImage[s] = Asset("Big" + (5 - k) + "x" + s, typeof(Text), typeof(S.MainGame_BigPicRun));
+                    mgi.BigPic[k].ItemImage[s] = StripperAsset("Big" + (5 - k) + "x" + s, typeof(Text), typeof(S.MainGame_BigPicRun));
             }
             mgi.FreeSpinUI = Make("FreeSpinUI", main.transform);
             mgi.FreeSpinUI.SetActive(false);
@@ -153,7 +153,7 @@ namespace Host
             mgi.Effs = Make("Effs", main.transform);
             Add<Animator>("EFF_JP", mgi.Effs.transform).gameObject.SetActive(false);
             Make("EFFCamera", mgi.Effs.transform).SetActive(false);
-            mgi.WildBrustObject = Asset("BigWild", typeof(Text), typeof(Animator), typeof(CanvasGroup));
+            mgi.WildBrustObject = StripperAsset("BigWild", typeof(Text), typeof(Animator), typeof(CanvasGroup));
             mgi.JackpotGame = Engine.BuildAsset(() =>
             {
                 var go = Make("FlopGame", null, typeof(S.FlopGamePrefabs));
@@ -201,11 +201,11 @@ namespace Host
             var ctrl = Add<S.Control>("Control", null);
             ctrl.LobbyObject = lobby;
             ctrl.GameMainObject = main;
-            ctrl.WinLineCount = Asset("EFF_WinLineCount", typeof(Text));
+            ctrl.WinLineCount = StripperAsset("EFF_WinLineCount", typeof(Text));
             ctrl.Alerts = new[]
             {
-                Asset("Panel_BackSave"), ConfirmBox(), IdLogin(), StripperInfoPanel(), Asset("Panel_KeepTable"),
-                Asset("Panel_LoginBox"), Asset("Panel_NoMoney"), Asset("Panel_OffLine"), TablePassword(),
+                StripperAsset("Panel_BackSave"), ConfirmBox(), IdLogin(), StripperInfoPanel(), StripperAsset("Panel_KeepTable"),
+                StripperAsset("Panel_LoginBox"), StripperAsset("Panel_NoMoney"), StripperAsset("Panel_OffLine"), TablePassword(),
             };
         }
 
