@@ -2604,6 +2604,7 @@ public class Control : MonoBehaviour {
 	public void S2C_setTableList_Inner(int Type, string data) {
 		SHServerModel.inst._TableList.MyType = Type;
 		SHServerModel.inst._TableList.MyData = data;
+		SHServerModel.inst._TableList.TotalPage = SHModel.inst.MachineLength / SHModel.inst.MachinePerPage;
 
 		int TableMax = 60;
 		int VMax = 11;

@@ -78,7 +78,6 @@ namespace Host
                 typeof(Global), typeof(SeeMyBigTestButton));
             var control = root.GetComponent<Control>();
             var server = root.GetComponent<SHServerModel>();
-            server._TableList = new SHTableList { TotalPage = 4 };    // MachineLength 120 / MachinePerPage 30
             server._NetworkType = NetworkOf(40, server._NetworkType);
             var test = root.GetComponent<SeeMyBigTestButton>();
             test.testLedMessageText = new[] { "測試跑馬燈一", "測試跑馬燈二" };
