@@ -506,6 +506,8 @@ public class Control : MonoBehaviour {
 	void keepTable(){
 		Audio.inst.BTN_Click ();
 		SHServerModel.inst._TableList.Keep = 1;
+		SHServerModel.inst._TableList.KeepCount = SHServerModel.inst._playerItem.KeepCount;
+		SHServerModel.inst._TableList.SuperKeepCount = SHServerModel.inst._playerItem.SuperKeepCount;
 
 		if (!SHNetWork.inst.isNoNetwork ()) {
 			SHNetWork.inst.C2S_ExitTable ();
@@ -517,6 +519,8 @@ public class Control : MonoBehaviour {
 	void noKeepTable(){
 		Audio.inst.BTN_Click ();
 		SHServerModel.inst._TableList.Keep = 0;
+		SHServerModel.inst._TableList.KeepCount = 0;
+		SHServerModel.inst._TableList.SuperKeepCount = 0;
 		if (!SHNetWork.inst.isNoNetwork ()) {
 			SHNetWork.inst.C2S_ExitTable ();
 		} else {

@@ -127,6 +127,7 @@ public class Game40Tests
         Assert.True(Harness.Until(() => Active("AlertParent/savemachine_msg(Clone)/savemachine_vip/Keep")));
         Click("savemachine_vip/Keep");
         Assert.True(Harness.Until(() => State == "LobbyScene" && Active("LobbyMachine13/Hold")));
+        Assert.EndsWith("<- 1011 [1, \"1234\", 2, 1]", Harness.ServerLine("g40keep] <- 1011"));   // the keep items go along
         Assert.Matches("^0:(29|30)$", Shown("LobbyMachine13/Hold/Time"));
 
         Click("LobbyMachine15");

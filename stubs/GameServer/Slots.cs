@@ -45,7 +45,7 @@ abstract class GameConn : Conn
             case 1009: r.I(); SendList(r.I()); break;
             case 1010: r.I(); Enter(r.I(-1), r.S()); break;
             case 1015: Confirm(r.I(), r.I(), r.I(-1)); break;
-            case 1011: Exit(r.I()); break;
+            case 1011: Exit(r.I()); r.S(); r.I(); r.I(); break;         // then the password and the keep items: read for the log
             case 1012: Spin(r); break;
             default: Other(cmd, r); break;
         }
