@@ -1701,7 +1701,7 @@ public class Control : MonoBehaviour {
 		StopCoroutine ("WinLineLoop");
 		StopCoroutine ("DoWinLine");	StopCoroutine ("DoSlotRotate");
 		StopCoroutine ("EndReel");	StopCoroutine ("DoSlotRotateRoll");
-		StopCoroutine ("DoBigPic_Coroutine");	StopCoroutine ("DoFreeGame1_Couroutine");
+		StopCoroutine ("DoBigPicCoroutine");	StopCoroutine ("DoFreeGame1_Couroutine");
 		StopCoroutine ("DoFreeGame2_Couroutine");	StopCoroutine ("DoFreeGame3_Couroutine");
 		StopCoroutine ("DoJP_Couroutine");	StopCoroutine ("CheckWinBox");
 		StopCoroutine ("DoCheckNormalCountBoard");	StopCoroutine ("WinLineCountBoxAnimation");
