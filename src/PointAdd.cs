@@ -6,8 +6,10 @@ using UnityEngine;
 /// The win count-up, added to Control's object for one result (NewWinGold) and removed by DoExit.
 /// SetMyPin(pin) counts the shown win (WinPoint) up to the lines won so far, the WinPointSlice
 /// entries 0..pin; pin -1, the last slice or a pin past the slices count it up to the server's
-/// figure RealWinPoint. The shown balance NowPoint moves with it and reaches RealNowPoint together
-/// with the win. Each count takes CountUpTimes steps of CountUpInterval seconds with the PointAdd
+/// figure RealWinPoint. The shown balance NowPoint moves with it and reaches, with the win, the
+/// balance this spin has reached: RealNowPoint less the feature wins the server has booked but the
+/// game has not shown yet (LaterWins: jackpot, bonus pick, lucky wheel; the game's OnSlotStop shows
+/// them). Each count takes CountUpTimes steps of CountUpInterval seconds with the PointAdd
 /// sound, and every call advances _States.PointAddTimes. This one works on the root game's
 /// SHServerModel / SHModel / Audio; STRIPPER.PointAdd gives it STRIPPER's.
 /// </summary>
@@ -20,6 +22,7 @@ public class PointAdd : MonoBehaviour
 	protected virtual IList<long> WinPointSlice { get { return Bonus.WinPointSlice; } }
 	protected virtual long RealWinPoint { get { return Bonus.RealWinPoint; } }
 	protected virtual long RealNowPoint { get { return Bonus.RealNowPoint; } }
+	protected virtual long LaterWins { get { return Bonus.MyJP_WinPoint + Bonus.MyFreeGame1_WinPoint + Bonus.MyFreeGame2_WinPoint; } }
 	protected virtual long WinPoint { get { return Bonus.WinPoint; } set { Bonus.WinPoint = value; } }
 	protected virtual long NowPoint { get { return Bonus.NowPoint; } set { Bonus.NowPoint = value; } }
 	protected virtual int PointAddTimes { get { return SHServerModel.inst._States.PointAddTimes; } set { SHServerModel.inst._States.PointAddTimes = value; } }
@@ -42,7 +45,7 @@ public class PointAdd : MonoBehaviour
 		PointAddTimes++;
 
 		StopAllCoroutines();
-		StartCoroutine(CountUp(winGoal, RealNowPoint - (RealWinPoint - winGoal)));
+		StartCoroutine(CountUp(winGoal, RealNowPoint - LaterWins - (RealWinPoint - winGoal)));
 	}
 
 	IEnumerator CountUp(long winGoal, long nowGoal)

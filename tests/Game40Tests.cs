@@ -332,10 +332,14 @@ public class Game40Tests
         Click("MaxBets");
         for (int round = 0; round < 2; round++)
         {
-            Tell(round == 0 ? "wheelmore" : "wheel");
+            Tell(round == 0 ? "wheelmore" : "wheelline");
             Click("MainGameSpinBtn");
-            Assert.True(Harness.Until(() => Active("LuckySpin/PlayBtn") && Shown("MultiplierWheel/Labels/Part0") == "MORE"
-                && Shown("LuckySpin/RemnantTime") == "14", 90f));
+            Assert.True(Harness.Until(() => State == "OnSlotShow", 60f));
+            long shown = 0;
+            Assert.True(Harness.Until(() => (shown = System.Math.Max(shown, Bonus.NowPoint)) > 0 && Active("LuckySpin/PlayBtn")
+                && Shown("MultiplierWheel/Labels/Part0") == "MORE" && Shown("LuckySpin/RemnantTime") == "14", 90f));
+            if (round == 1) // the line's win is counted into the balance, the wheel's not before it is shown
+                Assert.Equal(Bonus.RealNowPoint - Bonus.MyFreeGame2_WinPoint, shown);
             Assert.Equal("1M", Shown("RewardWheel/Labels/Part0"));
             Assert.Equal(1.5f, GameObject.Find("RewardWheel/Labels/Part0").transform.localScale.x);
             Transform wheel = GameObject.Find("LuckySpin/WheelBody/RewardWheel").transform;
@@ -360,6 +364,7 @@ public class Game40Tests
             Assert.True(first >= 0 && first < 100000);
             Assert.Equal(Bonus.MyFreeGame2_WinPoint.ToString("N0"), last);
             Assert.True(Harness.Until(() => State == "OnSlotStop", 30f));
+            Assert.Equal(Bonus.RealNowPoint, Bonus.NowPoint);
         }
     }
 

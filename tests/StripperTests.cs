@@ -334,14 +334,16 @@ public class StripperTests
     public void JackpotPlaysTheFlopGame()
     {
         ToTable("g47jp", 26);
-        Spin("jp1");
+        Spin("jpline");
         Assert.True(Harness.Until(ResultIn, 5f));
         Assert.Equal(72, S.Model.inst._ReelList[4].RandomReel.Length);                  // 2+ jackpots before reel 5
         Assert.True(Harness.Until(() => Go("STRIPPER/JP_Prize") != null, 10f));
         Assert.True(Harness.Until(() => Go("Boxes/Reel4/2").transform.childCount > 0, 10f));
-        Assert.True(Harness.Until(() => Go("JackpotGame") != null, 30f));
+        long balance = 0;
+        Assert.True(Harness.Until(() => (balance = Math.Max(balance, MB.NowPoint)) > 0 && Go("JackpotGame") != null, 30f));
         long jp = Sent("g47jp t26", 1031)[1][0];
         Assert.Equal(jp, MB.MyJP_WinPoint);
+        Assert.Equal(MB.RealNowPoint - jp, balance);                    // the line's win counted in, the jackpot not before the flop
         Harness.Run(0.3f);
         var cards = Go("JackpotGame").GetComponent<S.FlopGamePrefabs>().Cards;
         var shown = new List<int>();
@@ -356,6 +358,7 @@ public class StripperTests
         Assert.EndsWith("/asset/Movie/Jackpot.mp4", Go("Count_Jackpot/Movie").GetComponent<MediaPlayerCtrl>().m_strFileName);
         Assert.True(Harness.Until(() => State == "OnSlotStop", 10f));
         Assert.Null(Go("JackpotGame"));
+        Assert.Equal(MB.RealNowPoint, MB.NowPoint);
     }
 
     // T18 T19: the marquee shows the XML messages, an award (1001) comes in yellow, also when the

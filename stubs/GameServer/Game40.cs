@@ -21,6 +21,7 @@ sealed class Game40 : GameConn
         "free     free spins, mode 12 (6 x 1027 with the moving wild reel)",
         "free0    free spins that win nothing (a reel of bonus symbols blocks every line)",
         "wheelmore  lucky wheel that stops on MORE and spins again",
+        "wheelline  lucky wheel whose reels also pay the top line",
         "bigwin   reels 1-3 all one high symbol (every line wins)",
         "lose     no line win",
         "small    a line win under 8 x the total bet",
@@ -48,7 +49,7 @@ sealed class Game40 : GameConn
     static int Mode(string m) => m switch
     {
         "jp1" or "6" => 6, "jp2" or "7" => 7, "jp3" or "8" => 8,
-        "pick" or "10" => 10, "wheel" or "11" => 11, "free" or "12" => 12, "free0" => 102, "wheelmore" => 103,
+        "pick" or "10" => 10, "wheel" or "11" => 11, "free" or "12" => 12, "free0" => 102, "wheelmore" => 103, "wheelline" => 106,
         "bigwin" => 100, "lose" => 101, "normal" or "0" => 0, "small" => 104,
         _ when Grid(m) != null => 105,
         _ => -1,
@@ -78,7 +79,7 @@ sealed class Game40 : GameConn
         int tries = 0;
         do { grid = mode == 105 ? Grid(asked) : Draw(mode); res = Lines.All(grid, L, 8, Pay, lineBet); }
         while ((mode == 101 && res.total > 0 || mode == 104 && (res.total == 0 || res.total >= 8 * tb)) && ++tries < 500);
-        int wireMode = mode == 102 ? 12 : mode == 103 ? 11 : mode >= 100 ? 0 : mode;
+        int wireMode = mode == 102 ? 12 : mode == 103 || mode == 106 ? 11 : mode >= 100 ? 0 : mode;
 
         double jp = 0;
         if (mode >= 6 && mode <= 8) jp = World.TakePool(40, 0);
@@ -152,7 +153,8 @@ sealed class Game40 : GameConn
         if (feature)
         {
             for (int i = 0; i < 15; i++) if (g[i] == 9 || g[i] == 10) g[i] = World.R(8);
-            for (int reel = 1; reel <= 3; reel++) g[World.R(3) * 5 + reel] = 10;
+            for (int reel = 1; reel <= 3; reel++) g[(mode == 106 ? 1 + World.R(2) : World.R(3)) * 5 + reel] = 10;
+            if (mode == 106) g[0] = g[1] = g[2] = 4;                      // the top line pays
         }
         else if (mode >= 6 && mode <= 8)
         {

@@ -19,6 +19,7 @@ sealed class Game47 : GameConn
         "normal      no feature",
         "superspin   Super Spin, mode 10 (bonus on reels 1, 3, 5; 5 x 1027 free spins)",
         "jp1 jp2 jp3 jackpot 1-3, modes 20/21/22 (jackpot on reels 3-5; 1031 with the pool)",
+        "jpline      jackpot 1 whose reels also pay the top line",
         "wildburst   Wild Burst, mode 30 + mask (reel 5 all wild, a random set of reels 1-4 wild)",
         "bigwin      reels 1-3 all one high symbol",
         "lose        no line win",
@@ -45,6 +46,7 @@ sealed class Game47 : GameConn
             case "jp1": return 20;
             case "jp2": return 21;
             case "jp3": return 22;
+            case "jpline": return 103;
             case "wildburst": return 30;
             case "bigwin": return 100;
             case "lose": return 101;
@@ -76,6 +78,7 @@ sealed class Game47 : GameConn
         int tries = 0;
         do { grid = Draw(mode); res = Lines.All(grid, L, 8, Pay, lineBet); }
         while ((mode == 101 && res.total > 0 || mode == 102 && (res.total == 0 || res.total >= 8 * tb)) && ++tries < 500);
+        if (mode == 103) mode = 20;
         int wireMode = mode >= 100 ? 0 : mode;
 
         double jp = mode >= 20 && mode <= 22 ? World.TakePool(47, mode - 20) : 0;
@@ -122,10 +125,11 @@ sealed class Game47 : GameConn
             for (int reel = 2; reel < 5; reel++) Clear(g, reel, 9);
             foreach (int reel in new[] { 0, 2, 4 }) if (!Has(g, reel, 10)) g[World.R(3) * 5 + reel] = 10;
         }
-        else if (mode >= 20 && mode <= 22)
+        else if (mode >= 20 && mode <= 22 || mode == 103)
         {
             Clear(g, 4, 10);
-            for (int reel = 2; reel < 5; reel++) if (!Has(g, reel, 9)) g[World.R(3) * 5 + reel] = 9;
+            if (mode == 103) g[0] = g[1] = g[2] = 0;                      // the top line pays
+            for (int reel = 2; reel < 5; reel++) if (!Has(g, reel, 9)) g[(mode == 103 ? 1 + World.R(2) : World.R(3)) * 5 + reel] = 9;
         }
         else if (mode >= 30 && mode <= 45)
         {
