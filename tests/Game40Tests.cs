@@ -312,6 +312,7 @@ public class Game40Tests
         Tell("pick");
         Click("MainGameSpinBtn");
         Assert.True(Harness.Until(() => Shown("BonusPick/Countdown") == "9", 60f));
+        Assert.DoesNotContain(Engine.Objects, g => g.activeInHierarchy && g.name.StartsWith("Prize"));   // last round's stay hidden
         Click("BonusBtn/Box1");
         Harness.Run(0.1f);
         Assert.Equal("1,200", Shown("PickBoxG/Image/Prize8x"));

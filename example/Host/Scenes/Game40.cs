@@ -36,10 +36,15 @@ namespace Host
         {
             Engine.RegisterScene("SH", BuildSH);
             // the animations the code waits on: the bonus intro ends in BounsGameOPenOver, the
-            // opened pick box's state in BounsOverTrigger
+            // opened pick box's state in BounsOverTrigger; a closed box hides the prizes in its
+            // Image (those of the last pick too) until its Winning / Non-Winning clip shows them
             Animator.Declare("EFF_Bonus", "Entry", 2f, a => ScriptableObject.CreateInstance<BounsGameOPenOver>().OnStateMachineExit(a, 0));
             foreach (string box in new[] { "PickBoxR", "PickBoxG", "PickBoxY" })
+            {
                 Animator.Declare(box, "Winning", 2.5f, a => ScriptableObject.CreateInstance<BounsOverTrigger>().OnStateExit(a, new AnimatorStateInfo(), 0));
+                foreach (string state in new[] { "Entry", "Winning", "Non-Winning" })
+                    Animator.Declare(box, state, 0f, a => { foreach (Transform prize in a.transform.Find("Image")) prize.gameObject.SetActive(state != "Entry"); });
+            }
         }
 
         static Button Btn(string name, Transform parent, string label, Action click = null, bool listener = false)
