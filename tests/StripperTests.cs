@@ -326,6 +326,8 @@ public class StripperTests
         }
         Assert.True(Harness.Until(() => State == "OnSlotStop", 15f));
         Assert.False(Go("InFocus/EFF_WildBrust").transform.GetChild(0).gameObject.activeSelf);
+        Spin("lose");                                                                   // the big wilds scroll off and go
+        Assert.True(Harness.Until(() => Enumerable.Range(0, 5).All(r => Go("BigPics/Reel" + r).transform.childCount == 0), 20f));
     }
 
     // T14 T17 (C3 StripperMovieCtrl): jackpots on reels 3 and 4 hold reel 5 back with its box; jackpot 1 opens the flop game; the cards play the drama ending on

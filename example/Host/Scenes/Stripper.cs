@@ -153,7 +153,7 @@ namespace Host
             mgi.Effs = Make("Effs", main.transform);
             Add<Animator>("EFF_JP", mgi.Effs.transform).gameObject.SetActive(false);
             Make("EFFCamera", mgi.Effs.transform).SetActive(false);
-            mgi.WildBrustObject = StripperAsset("BigWild", typeof(Text), typeof(Animator), typeof(CanvasGroup));
+            mgi.WildBrustObject = StripperAsset("BigWild", typeof(Text), typeof(Animator), typeof(CanvasGroup), typeof(S.MainGame_BigPicRun));
             mgi.JackpotGame = Engine.BuildAsset(() =>
             {
                 var go = Make("FlopGame", null, typeof(S.FlopGamePrefabs));
