@@ -214,6 +214,21 @@ public class G49Tests
         Assert.True(Until(() => Sent(1012) >= sent + 4, 30));           // the next spin with no click
         Click("SPIN/Button_stop");
         Assert.False(M._Auto.isAuto);
+
+        Assert.True(Until(Idle, 10));                                     // "+10" then spin: ten spins, no more
+        Click("MainGameDepositPlusBtn");
+        Assert.Equal(10, M._Auto.AutoSpinTimes);
+        sent = Sent(1012);
+        for (int n = 0; n < 10; n++)
+        {
+            int acks = Harness.ServerCount("next spin of game 49");
+            Harness.Tell("next 49 lose");
+            Assert.True(Until(() => Harness.ServerCount("next spin of game 49") > acks, 5));
+            if (n == 0) Click("SPIN/Button");
+            Assert.True(Until(() => Sent(1012) == sent + n + 1, 30));
+        }
+        Assert.True(Until(() => !M._Auto.isAutoAndPlay && Idle() && Shown("SPIN/Button"), 30));
+        Assert.Equal(sent + 10, Sent(1012));
     }
 
     // P16, P17: a wild on reel 3 bursts, turns the reel wild and plays the two re-spin layers with

@@ -933,8 +933,15 @@ namespace G49
             yield return new WaitForSeconds( dTime);
             if (!isPlayeingMvoie)
             {
-                Control.inst.RunBar();
-
+                if (SPServerModel.inst._Auto.isAuto || SPServerModel.inst._Auto.AutoSpinTimes > 0)
+                {
+                    Control.inst.RunBar();
+                }
+                else
+                {
+                    SPServerModel.inst._Auto.isAutoAndPlay = false;
+                    View.inst.resetBtnState();
+                }
             }
         }
 
