@@ -506,6 +506,8 @@ public class Control : MonoBehaviour {
 	void keepTable(){
 		Audio.inst.BTN_Click ();
 		SHServerModel.inst._TableList.Keep = 1;
+		SHServerModel.inst._TableList.KeepCount = SHServerModel.inst._playerItem.KeepCount;
+		SHServerModel.inst._TableList.SuperKeepCount = SHServerModel.inst._playerItem.SuperKeepCount;
 
 		if (!SHNetWork.inst.isNoNetwork ()) {
 			SHNetWork.inst.C2S_ExitTable ();
@@ -517,6 +519,8 @@ public class Control : MonoBehaviour {
 	void noKeepTable(){
 		Audio.inst.BTN_Click ();
 		SHServerModel.inst._TableList.Keep = 0;
+		SHServerModel.inst._TableList.KeepCount = 0;
+		SHServerModel.inst._TableList.SuperKeepCount = 0;
 		if (!SHNetWork.inst.isNoNetwork ()) {
 			SHNetWork.inst.C2S_ExitTable ();
 		} else {
@@ -1697,7 +1701,7 @@ public class Control : MonoBehaviour {
 		StopCoroutine ("WinLineLoop");
 		StopCoroutine ("DoWinLine");	StopCoroutine ("DoSlotRotate");
 		StopCoroutine ("EndReel");	StopCoroutine ("DoSlotRotateRoll");
-		StopCoroutine ("DoBigPic_Coroutine");	StopCoroutine ("DoFreeGame1_Couroutine");
+		StopCoroutine ("DoBigPicCoroutine");	StopCoroutine ("DoFreeGame1_Couroutine");
 		StopCoroutine ("DoFreeGame2_Couroutine");	StopCoroutine ("DoFreeGame3_Couroutine");
 		StopCoroutine ("DoJP_Couroutine");	StopCoroutine ("CheckWinBox");
 		StopCoroutine ("DoCheckNormalCountBoard");	StopCoroutine ("WinLineCountBoxAnimation");
@@ -2604,6 +2608,7 @@ public class Control : MonoBehaviour {
 	public void S2C_setTableList_Inner(int Type, string data) {
 		SHServerModel.inst._TableList.MyType = Type;
 		SHServerModel.inst._TableList.MyData = data;
+		SHServerModel.inst._TableList.TotalPage = SHModel.inst.MachineLength / SHModel.inst.MachinePerPage;
 
 		int TableMax = 60;
 		int VMax = 11;

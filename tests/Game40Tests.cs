@@ -127,6 +127,7 @@ public class Game40Tests
         Assert.True(Harness.Until(() => Active("AlertParent/savemachine_msg(Clone)/savemachine_vip/Keep")));
         Click("savemachine_vip/Keep");
         Assert.True(Harness.Until(() => State == "LobbyScene" && Active("LobbyMachine13/Hold")));
+        Assert.EndsWith("<- 1011 [1, \"1234\", 2, 1]", Harness.ServerLine("g40keep] <- 1011"));   // the keep items go along
         Assert.Matches("^0:(29|30)$", Shown("LobbyMachine13/Hold/Time"));
 
         Click("LobbyMachine15");
@@ -311,6 +312,7 @@ public class Game40Tests
         Tell("pick");
         Click("MainGameSpinBtn");
         Assert.True(Harness.Until(() => Shown("BonusPick/Countdown") == "9", 60f));
+        Assert.DoesNotContain(Engine.Objects, g => g.activeInHierarchy && g.name.StartsWith("Prize"));   // last round's stay hidden
         Click("BonusBtn/Box1");
         Harness.Run(0.1f);
         Assert.Equal("1,200", Shown("PickBoxG/Image/Prize8x"));
@@ -331,10 +333,14 @@ public class Game40Tests
         Click("MaxBets");
         for (int round = 0; round < 2; round++)
         {
-            Tell(round == 0 ? "wheelmore" : "wheel");
+            Tell(round == 0 ? "wheelmore" : "wheelline");
             Click("MainGameSpinBtn");
-            Assert.True(Harness.Until(() => Active("LuckySpin/PlayBtn") && Shown("MultiplierWheel/Labels/Part0") == "MORE"
-                && Shown("LuckySpin/RemnantTime") == "14", 90f));
+            Assert.True(Harness.Until(() => State == "OnSlotShow", 60f));
+            long shown = 0;
+            Assert.True(Harness.Until(() => (shown = System.Math.Max(shown, Bonus.NowPoint)) > 0 && Active("LuckySpin/PlayBtn")
+                && Shown("MultiplierWheel/Labels/Part0") == "MORE" && Shown("LuckySpin/RemnantTime") == "14", 90f));
+            if (round == 1) // the line's win is counted into the balance, the wheel's not before it is shown
+                Assert.Equal(Bonus.RealNowPoint - Bonus.MyFreeGame2_WinPoint, shown);
             Assert.Equal("1M", Shown("RewardWheel/Labels/Part0"));
             Assert.Equal(1.5f, GameObject.Find("RewardWheel/Labels/Part0").transform.localScale.x);
             Transform wheel = GameObject.Find("LuckySpin/WheelBody/RewardWheel").transform;
@@ -359,6 +365,7 @@ public class Game40Tests
             Assert.True(first >= 0 && first < 100000);
             Assert.Equal(Bonus.MyFreeGame2_WinPoint.ToString("N0"), last);
             Assert.True(Harness.Until(() => State == "OnSlotStop", 30f));
+            Assert.Equal(Bonus.RealNowPoint, Bonus.NowPoint);
         }
     }
 

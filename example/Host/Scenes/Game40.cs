@@ -36,10 +36,15 @@ namespace Host
         {
             Engine.RegisterScene("SH", BuildSH);
             // the animations the code waits on: the bonus intro ends in BounsGameOPenOver, the
-            // opened pick box's state in BounsOverTrigger
+            // opened pick box's state in BounsOverTrigger; a closed box hides the prizes in its
+            // Image (those of the last pick too) until its Winning / Non-Winning clip shows them
             Animator.Declare("EFF_Bonus", "Entry", 2f, a => ScriptableObject.CreateInstance<BounsGameOPenOver>().OnStateMachineExit(a, 0));
             foreach (string box in new[] { "PickBoxR", "PickBoxG", "PickBoxY" })
+            {
                 Animator.Declare(box, "Winning", 2.5f, a => ScriptableObject.CreateInstance<BounsOverTrigger>().OnStateExit(a, new AnimatorStateInfo(), 0));
+                foreach (string state in new[] { "Entry", "Winning", "Non-Winning" })
+                    Animator.Declare(box, state, 0f, a => { foreach (Transform prize in a.transform.Find("Image")) prize.gameObject.SetActive(state != "Entry"); });
+            }
         }
 
         static Button Btn(string name, Transform parent, string label, Action click = null, bool listener = false)
@@ -78,7 +83,6 @@ namespace Host
                 typeof(Global), typeof(SeeMyBigTestButton));
             var control = root.GetComponent<Control>();
             var server = root.GetComponent<SHServerModel>();
-            server._TableList = new SHTableList { TotalPage = 4 };    // MachineLength 120 / MachinePerPage 30
             server._NetworkType = NetworkOf(40, server._NetworkType);
             var test = root.GetComponent<SeeMyBigTestButton>();
             test.testLedMessageText = new[] { "測試跑馬燈一", "測試跑馬燈二" };
