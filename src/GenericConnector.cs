@@ -208,7 +208,9 @@ internal class GenericConnector : IConnector
 	{
         if (conn.socket == null)
             return;
-        try { conn.socket.Shutdown(SocketShutdown.Both); } catch (Exception) { }
+        try { conn.socket.Shutdown(SocketShutdown.Both); }
+        catch (SocketException) { }         // the link is down already (reset, or never made)
+        catch (ObjectDisposedException) { } // closed by an earlier Quit (the finalizer quits again)
         conn.socket.Close();
 	}
 

@@ -1,8 +1,8 @@
 // Stand-in server (not the product's server): game server 47, STRIPPER (src/STRIPPER/Network.cs,
 // Control.cs). 5 reels x 3 rows, 100 lines (Model.DoSetWinLine), symbols 0-3 high, 4-7 low, 8 wild,
 // 9 jackpot (reels 3-5), 10 bonus (reels 1, 3, 5). Spin 1012 [100, lineBet] -> 1026 [A BarNo 15,
-// A LineSymbols 100, A LineCount 100, IA LineWin 100, D win, D balance, I mode]. Modes (WinModeDef as
-// shared/notes/analysis-STRIPPER.md reads it): 0 none, 10 Super Spin (+5 x 1027), 20-22 jackpot 1-3
+// A LineSymbols 100, A LineCount 100, IA LineWin 100, D win, D balance, I mode]. Modes (as src/STRIPPER's
+// WinModeDef and Control read them): 0 none, 10 Super Spin (+5 x 1027), 20-22 jackpot 1-3
 // (+1031 [k, amount]), 30 + mask Wild Burst (reel 5 wild, mask bits = reels 1-4 wild). Pools 1020-1022.
 using System.Net.Sockets;
 

@@ -1,9 +1,10 @@
 // Stand-in server (not the product's server): a plain stand-in, on 127.0.0.1, for the servers the
 // client in src/ talks to, which cannot be had: the platform server (game type 0, src/Network.cs),
 // the chat server (-1, src/ChatNetwork.cs), the game servers 40 (src/SHNetWork.cs), 47
-// (src/STRIPPER/Network.cs), 49 (the G49 SPNetwork table of shared/notes/analysis-G49.md 5.2) and 50
+// (src/STRIPPER/Network.cs), 49 (the S2C table of src/G49/SPNetwork.cs) and 50
 // (src/G50/G50Network.cs), and the HTTP sign-in look-up / ranking / marquee. Wire format and cipher:
-// brief/PROTOCOL.md, written here with its own small codec (Wire.cs).
+// those that src/GenericConnector.cs, GenericDataParser.cs and GenericEncryptor.cs read, written here
+// with its own small codec (Wire.cs).
 //
 // Usage:  dotnet run --project stubs/GameServer [-- options]
 //   --ip 127.0.0.1   --platform 20000   --chat 20001   --http 20080
@@ -14,9 +15,9 @@
 //   --gold N         starting balance of a new account (default 1000000)
 //   --seed N         fixed random seed
 // Standard input:
-//   next GAME MODE   the next spin of GAME (40, 47, 49, 50) ends in MODE (`help` lists the modes)
+//   next GAME MODE   the next spin of GAME (40, 47, 49, 50) ends in MODE (`help` lists the modes);
+//                    the server answers "next spin of game GAME: MODE" when it has taken it
 //   msg TEXT         a system message to every game client (1001) and platform client (1017)
-//   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data
 //   level ID LV [VIP] sets an account's level (and VIP level) and sends it the player data
 //   drop GAME        closes every link of that game (the client's disconnect notice)
 //   status           connections and balances

@@ -1,5 +1,5 @@
-// Stand-in server (not the product's server): its own small codec for the wire format and cipher of
-// brief/PROTOCOL.md, and one connection object per client socket.
+// Stand-in server (not the product's server): its own small codec for the wire format and cipher that
+// src/GenericDataParser.cs and src/GenericEncryptor.cs read, and one connection object per client socket.
 using System.Net.Sockets;
 using System.Text;
 

@@ -23,32 +23,19 @@ namespace UnityEngine.Purchasing
     }
     public interface IStoreController
     {
-        ProductCollection products { get; }
-        void InitiatePurchase(Product product);
         void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public class ProductDefinition
     {
         public string id { get; private set; }
-        public ProductType type { get; private set; }
-        public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        public ProductDefinition(string id) { this.id = id; }
     }
     public class Product
     {
         public ProductDefinition definition { get; private set; }
-        public bool availableToPurchase { get { return true; } }
-        public bool hasReceipt { get { return false; } }
         public string receipt { get { return null; } }
-        public string transactionID { get { return null; } }
         internal Product(ProductDefinition d) { definition = d; }
-    }
-    public class ProductCollection
-    {
-        public Product[] all { get; private set; }
-        internal ProductCollection(Product[] all) { this.all = all; }
-        public Product WithID(string id) { return all.FirstOrDefault(p => p.definition.id == id); }
     }
     public class PurchaseEventArgs { public Product purchasedProduct { get; private set; } }
 
@@ -61,29 +48,28 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
-        public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition(id, type)); return this; }
+        public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition(id)); return this; }
     }
 
     public static class UnityPurchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            var store = new Store(listener, new ProductCollection(builder.products.Select(d => new Product(d)).ToArray()));
+            var store = new Store(listener, builder.products.Select(d => new Product(d)).ToArray());
             Engine.Schedule(Time.time, () => listener.OnInitialized(store, store));
         }
 
         class Store : IStoreController, IExtensionProvider
         {
             readonly IStoreListener listener;
-            public ProductCollection products { get; private set; }
-            public Store(IStoreListener l, ProductCollection p) { listener = l; products = p; }
-            public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
-            public void InitiatePurchase(Product product)
+            readonly Product[] products;
+            public Store(IStoreListener l, Product[] p) { listener = l; products = p; }
+            public void InitiatePurchase(string productId)
             {
+                Product product = products.FirstOrDefault(p => p.definition.id == productId);
                 Debug.Log("Purchasing stand-in: purchase of " + (product == null ? "an unknown product" : product.definition.id) + " refused (unpaid)");
                 Engine.Schedule(Time.time, () => listener.OnPurchaseFailed(product, product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined));
             }
-            public void ConfirmPendingPurchase(Product product) { }
         }
     }
 }
