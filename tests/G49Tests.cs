@@ -1,6 +1,6 @@
-// Game 49 (G49, issue 10): each job through the program (login, the platform lobby's tile, the
-// game's lobby and main game against the stand-in server, `next 49 MODE` for the features), then the
-// rules of analysis-G49.md §0 and the faults mended.
+// Game 49 (G49): each job through the program (login, the platform lobby's tile, the game's lobby
+// and main game against the stand-in server, `next 49 MODE` for the features), then the game's rules
+// (re-spin layers, scatters, win classes, the cells of the 40 lines) and the faults mended.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,8 +34,8 @@ public class G49Tests
         Harness.Start();
         Harness.Login(account);
         Assert.True(Harness.EnterGame(49));
-        Assert.True(Until(() => G49.SPFakeSceneMgr.instance != null && G49.SPFakeSceneMgr.instance.sceneName == "Lobby"));
-        Harness.Run(0.5f);
+        Assert.True(Wait(() => G49.SPFakeSceneMgr.instance != null && G49.SPFakeSceneMgr.instance.sceneName == "Lobby"
+            && Txt("Table/LobbyMachine0/NO") == "1", 30));
     }
 
     /// <summary>... and sits at a table: each test its own from 10 up (the earlier tests' links still hold
@@ -44,14 +44,13 @@ public class G49Tests
     {
         Lobby(account);
         Click("LobbyMachine" + table);
-        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame", 10));
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame"));
         Harness.Run(0.5f);
     }
 
     static void Spin(string mode)
     {
-        Harness.Tell("next 49 " + mode);
-        Harness.Run(0.3f);
+        Harness.Next(49, mode);
         int sent = Sent(1012);
         Click("SPIN/Button");
         Assert.True(Until(() => Sent(1012) > sent && Bonus.LastTotalBet > 0, 5));
@@ -70,16 +69,16 @@ public class G49Tests
         Assert.True(Shown("LobbyMachine7/Occupied"));                  // the stand-in's table 8 is taken
 
         Input.Press(KeyCode.RightArrow);                                // page 2 (tables 31-60)
-        Assert.True(Until(() => Txt("LobbyMachine30/NO") == "31", 5));
+        Assert.True(Until(() => Txt("LobbyMachine30/NO") == "31"));
         Click("LobbyPageLastBtn");
         Click("LobbyPageLastBtn");                                      // wraps round to page 4
-        Assert.True(Until(() => Txt("LobbyMachine119/NO") == "120", 5));
+        Assert.True(Until(() => Txt("LobbyMachine119/NO") == "120"));
 
         Click("LobbyMachine97");
-        Assert.True(Until(() => Shown("Embed_ConfirmBox/Msg/TablePlaying"), 5));
+        Assert.True(Until(() => Shown("Embed_ConfirmBox/Msg/TablePlaying")));
         Click("CancelExit");
         Click("LobbyMachine119");
-        Assert.True(Until(() => Shown("Embed_ConfirmBox/Msg/TableFull"), 5));
+        Assert.True(Until(() => Shown("Embed_ConfirmBox/Msg/TableFull")));
         Click("CloseBtn");
         Click("LobbyMachine93");
         Assert.True(Wait(() => Shown("Embed_TablePW/Hud/Password/InputField")));
@@ -88,7 +87,7 @@ public class G49Tests
         Assert.True(Wait(() => Shown("Embed_TablePW/ConfirmExit")));    // wrong: asked again
         Harness.Screen.Type("Hud/Password/InputField", "1234");
         Click("Embed_TablePW/ConfirmExit");
-        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame", 5));
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame"));
         Harness.Run(0.5f);
 
         Assert.Equal("94", Txt("PLAY/machine_num/Text"));
@@ -123,11 +122,9 @@ public class G49Tests
         Assert.False(Shown("Embed_Panel_Info"));
 
         Click("MuteBtn");
-        Harness.Run(2);
-        Assert.True(AudioListener.volume == 0 && AudioListener.pause && !G49.Model.inst.isSound);
+        Assert.True(Until(() => AudioListener.volume == 0 && AudioListener.pause && !G49.Model.inst.isSound, 5));
         Click("MuteBtn");
-        Harness.Run(2);
-        Assert.True(AudioListener.volume > 0.9f && !AudioListener.pause && G49.Model.inst.isSound);
+        Assert.True(Until(() => AudioListener.volume > 0.9f && !AudioListener.pause && G49.Model.inst.isSound, 5));
     }
 
     // P5, P7, P8, P27, P28: auto-pick, leave keeping the table, the return prompt, leave without
@@ -137,7 +134,7 @@ public class G49Tests
     {
         Lobby("g49keep");
         Click("LobbyAutopickBtn");
-        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame", 5));
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame"));
         int kept = Bonus.TableNo;
         Harness.Run(0.5f);
 
@@ -150,10 +147,10 @@ public class G49Tests
         int other = Enumerable.Range(0, 30).First(i => i != kept && i % 10 != 3 && i % 30 != 29
             && !Shown("LobbyMachine" + i + "/Occupied") && !Shown("LobbyMachine" + i + "/Hold"));
         Click("LobbyMachine" + other);
-        Assert.True(Until(() => Shown("Embed_IntoTable/machineTxt"), 5));
+        Assert.True(Until(() => Shown("Embed_IntoTable/machineTxt")));
         Assert.Equal((kept + 1).ToString(), Txt("Embed_IntoTable/machineTxt"));
         Click("Embed_IntoTable/ConfirmExit");
-        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame", 5));
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "MainGame"));
         Assert.Equal(kept, Bonus.TableNo);
         Harness.Run(0.5f);
 
@@ -173,11 +170,12 @@ public class G49Tests
         Assert.True(Engine.QuitRequested);
 
         Click("PlayerUI/Home");                                         // the platform's home: its lobby
-        Assert.True(Until(() => Application.loadedLevelName == "Lobby", 10));
+        Assert.True(Until(() => Application.loadedLevelName == "Lobby"));
     }
 
-    // P13-P15 and the space key: a spin swaps spin for stop and books the bet; the stop button ends a
-    // plain spin early; space spins again and again; auto spins on by itself until stopped.
+    // P13-P15 and the space key: a spin swaps spin for stop and books the bet; the stop button ends the
+    // reels at once unless a scatter pair makes reel 5 listen; space spins again and again; auto spins on
+    // by itself until stopped.
     [Fact]
     public void SpinQuickStopSpaceAndAuto()
     {
@@ -185,29 +183,26 @@ public class G49Tests
         long coin = Bonus.NowPoint;
         Spin("lose");
         Assert.True(Until(() => Shown("SPIN/Button_stop") && !Shown("SPIN/Button"), 2));
-        float start = Time.time;
-        Assert.True(Until(Idle, 10));
-        float full = Time.time - start;
+        Assert.True(Until(Idle));
         Assert.True(Shown("SPIN/Button") && !Shown("SPIN/Button_stop"));
         Assert.Equal(coin - 80, Bonus.NowPoint);
 
+        var result = G.instance.lineCtrl.LinesCountInfo;
         Spin("lose");
-        start = Time.time;
-        Harness.Run(0.3f);
+        Assert.True(Until(() => G.instance.lineCtrl.LinesCountInfo != result));   // the result is read
         Click("SPIN/Button_stop");
-        Assert.True(Until(Idle, 10));
-        if (!G.instance.isListen) Assert.True(Time.time - start < full - 0.3f);
+        Assert.Equal(!G.instance.isListen, G.instance.m_ColumnAnim.All(c => c.runCount == c.endCount));
+        Assert.True(Until(Idle));
 
         int sent = Sent(1012);
-        Harness.Tell("next 49 lose");
+        Harness.Next(49, "lose");
         Input.Press(KeyCode.Space);
-        Assert.True(Until(() => Sent(1012) == sent + 1, 2) && Until(Idle, 10));
-        Harness.Tell("next 49 lose");
-        Harness.Run(0.3f);
+        Assert.True(Until(() => Sent(1012) == sent + 1, 2) && Until(Idle));
+        Harness.Next(49, "lose");
         Input.Press(KeyCode.Space);
-        Assert.True(Until(() => Sent(1012) == sent + 2, 2) && Until(Idle, 10));
+        Assert.True(Until(() => Sent(1012) == sent + 2, 2) && Until(Idle));
 
-        Harness.Tell("next 49 normal");
+        Harness.Next(49, "normal");
         Click("Auto");
         Assert.True(M._Auto.isAuto);
         Click("SPIN/Button");
@@ -217,37 +212,45 @@ public class G49Tests
     }
 
     // P16, P17: a wild on reel 3 bursts, turns the reel wild and plays the two re-spin layers with
-    // reels 4 and then 2 added; each layer's lines are shown and their money reaches the win text.
+    // reels 4 and then 2 added; the lines won are shown and their money reaches the win text.
     [Fact]
     public void WildRespinsPlayTheLaterLayersAndCountTheirLines()
     {
         Table("g49wild", 11);
         Spin("wild");
-        Assert.True(Until(() => M._States.RunbarSendTime == 1 && G.instance.mainGameUI.WildBomb.activeSelf, 5));
+        Assert.True(Until(() => M._States.RunbarSendTime == 1 && G.instance.mainGameUI.WildBomb.activeSelf));
         var effect = G49.SPWildEffect.instance.m_effect;
-        Assert.True(Until(() => G.instance.lineCtrl.m_lines.Any(l => l.activeSelf), 10));
-        Assert.True(Until(() => G.instance.nowWildCount == 1 && effect.isOpen(0) && effect.isOpen(1) && !effect.isOpen(2), 60));
-        Assert.True(Until(() => G.instance.nowWildCount == 2 && effect.isOpen(2), 60));
+        bool lines = false, layer1 = false, layer2 = false;               // a layer may win nothing: watch them all
+        Assert.True(Until(() =>
+        {
+            lines |= G.instance.lineCtrl.m_lines.Any(l => l.activeSelf);
+            layer1 |= G.instance.nowWildCount == 1 && effect.isOpen(0) && effect.isOpen(1) && !effect.isOpen(2);
+            layer2 |= G.instance.nowWildCount == 2 && effect.isOpen(2);
+            return layer2 && Idle() && Txt("PLAY/WIN/Text") == Money(Bonus.WinPoint);
+        }, 200));                                                         // up to 40 lines a layer, 1 s each
+        Assert.True(lines && layer1);
         Assert.Equal(0, G.instance.totalWildCount);
-        Assert.True(Until(() => Idle() && Txt("PLAY/WIN/Text") == Money(Bonus.WinPoint), 60));   // up to 40 lines, 1 s each
         Assert.True(Bonus.WinPoint > 0);
     }
 
     // P19 jackpot and P25: three jackpot scatters take the pool (1021 with the player's id), the
-    // jackpot board counts it and hands it to the win text; the ticker shows the pool.
+    // jackpot board counts it and hands it to the win text; the ticker shows the pool the server
+    // pushes after taking it.
     [Fact]
     public void JackpotTakesThePoolThenTheTickerFollows()
     {
         Table("g49jp", 12);
-        Assert.True(Until(() => pipe.GetStringFromNumber(Bonus.LinkBonus) == Txt("PlayerUI/JP/JP0/Text"), 1));
+        Assert.True(Until(() => Bonus.LinkBonus > 0 && pipe.GetStringFromNumber(Bonus.LinkBonus) == Txt("PlayerUI/JP/JP0/Text")));
+        int pushes = Harness.ServerCount("g49jp t12] -> 1020 [");
         Spin("jackpot");
         Assert.True(Until(() => G.instance.mainGameUI.VIP_SpecialWin[2].activeSelf, 30));
         Assert.True(Bonus.MyJP_WinPoint > 0);
         Assert.True(Until(() => Txt("JackPotWin/WinMoney/moneyTxt") == Money(Bonus.MyJP_WinPoint), 10));
         Assert.True(Until(() => !G.instance.mainGameUI.VIP_SpecialWin[2].activeSelf, 10));
         Assert.True(Until(() => Txt("PLAY/WIN/Text") == Money(Bonus.WinPoint + Bonus.MyJP_WinPoint), 5));
-        Assert.True(Until(() => Bonus.LinkBonus < Bonus.MyJP_WinPoint, 10));   // the pool starts again
-        Assert.True(Until(() => pipe.GetStringFromNumber(Bonus.LinkBonus) == Txt("PlayerUI/JP/JP0/Text"), 1));
+        Assert.True(Until(() => Harness.ServerCount("g49jp t12] -> 1020 [") > pushes));
+        long pool = long.Parse(Harness.ServerLine("g49jp t12] -> 1020 [").Split('[').Last().TrimEnd(']'));
+        Assert.True(Until(() => Bonus.RealLinkBonus == pool && pipe.GetStringFromNumber(pool) == Txt("PlayerUI/JP/JP0/Text")));
     }
 
     // P18, P20, P21, P24 (+ the HUD spin refused in a feature, the music level after its big win):
@@ -258,8 +261,8 @@ public class G49Tests
     {
         Table("g49prize", 14);
         Spin("bonus1");
-        Assert.True(Until(() => G.instance.mainGameUI.listenEffect.activeSelf, 10));
-        Assert.True(Until(Idle, 10));
+        Assert.True(Until(() => G.instance.mainGameUI.listenEffect.activeSelf));
+        Assert.True(Until(Idle));
         foreach (int pos in G.instance.fretureSlotPos)
             Assert.Contains(G.instance.lineCtrl.m_slots[pos].transform.Cast<Transform>(), t => t.name.StartsWith("ScatterListen"));
         Assert.True(Until(() => Shown("BoxPick/Box1"), 20));
@@ -328,7 +331,7 @@ public class G49Tests
         Table("g49led", 18);
         string[] xml = M._ServerMessage.XmlMessages;
         Assert.Equal(3, xml.Length);
-        Assert.True(Until(() => xml.Contains(Txt("MarqueeBackground/LedMessageText")), 5));
+        Assert.True(Until(() => xml.Contains(Txt("MarqueeBackground/LedMessageText"))));
         Harness.Tell("msg 第八台開出大獎");
         Assert.True(Until(() => Txt("MarqueeBackground/LedMessageText") == "第八台開出大獎", 20));
         Input.Press(KeyCode.Delete);
@@ -359,8 +362,9 @@ public class G49Tests
         Assert.True(Engine.QuitRequested);
     }
 
-    // §0.3, §0.4: re-spins from the 255 layers, jackpot / feature on 3 scatters of layer 0 only, the
-    // listen flag on two, and the big / mega class of win / total bet.
+    // The rules: a re-spin for each layer after the first that is not all 255, jackpot / feature on 3
+    // scatters of layer 0 only, the listen flag on two (not when the second is on reel 5), and the big
+    // (8 x) / mega (20 x) class of win / total bet (a jackpot keeps its class).
     [Fact]
     public void LayerZeroRulesRespinCountAndWinClass()
     {
@@ -396,7 +400,7 @@ public class G49Tests
         g.isJackPot = false; g.winType = 0;
     }
 
-    // §0.2: the cells each of the 40 lines animates (row per reel; cell = row * 5 + reel).
+    // The cells each of the 40 lines animates (row per reel; cell = row * 5 + reel).
     [Fact]
     public void FortyLinesAnimateTheirCells()
     {
@@ -407,7 +411,7 @@ public class G49Tests
         var lines = G.instance.lineCtrl;
         G49.Control.inst.S2C_RunBAR_Inner(Enumerable.Range(0, 60).Select(i => i < 20 ? i % 8 : 255).ToArray(),
             new int[120], new int[120], new int[120], 0, Bonus.NowPoint, 0);
-        Assert.True(Until(Idle, 10));
+        Assert.True(Until(Idle));
         for (int l = 0; l < 40; l++)
         {
             lines.destroyBarAnim();
@@ -454,7 +458,7 @@ public class G49Tests
         Harness.Login("g49nonet");
         Assert.True(Harness.EnterGame(49));                            // loaded, no Update yet
         M._NetworkType = NetworkType.NoNetwork;
-        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "Lobby", 5));
+        Assert.True(Until(() => G49.SPFakeSceneMgr.instance.sceneName == "Lobby"));
         Assert.Equal("LobbyScene", M._States.FSMState);
     }
 }

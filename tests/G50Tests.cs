@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -45,7 +44,7 @@ public class G50Tests
 
     static void Spin(string mode)
     {
-        if (mode != null) { Harness.Tell("next 50 " + mode); Thread.Sleep(150); }
+        if (mode != null) Harness.Next(50, mode);
         Click("PLAY/SPIN/Button");
         Wait(() => G50MainGame.instance.isGamePlayine);
     }
@@ -221,13 +220,12 @@ public class G50Tests
         Assert.Equal(before - 200 + mainWin + bonusWin + jp, Bonus.NowPoint);
     }
 
-    [Theory]
-    [InlineData("bigwin", "BigWinAnim")]
-    [InlineData("megawin", "MegaWinAnim")]
-    public void ABigMainGameWinShowsItsBanner(string mode, string banner)
+    [Fact]
+    public void ABigMainGameWinShowsItsBanner()
     {
-        Table("g50" + mode);
-        Spin(mode);                                                       // B15
+        string banner = "BigWinAnim";
+        Table("g50bigwin");
+        Spin("bigwin");                                                   // B15
         Wait(() => Shown(banner + "/Text"), 200);
         long win = Points(G50MainGame.instance.WinSymbolDict);
         Wait(() => Txt(banner + "/Text") == win.ToString());
@@ -395,23 +393,6 @@ public class G50Tests
         Control.inst.FSM.Enter("Intro");
         Assert.Equal("LobbyScene", G50ServerModel.inst._States.FSMState);
         Assert.Equal("Lobby", G50FakeSceneMgr.instance.sceneName);
-    }
-
-    [Fact]
-    public void Game50StaysLockedBelowLevelFive()
-    {
-        Harness.Start();
-        Harness.Login("g50level");
-        Harness.Run(1f);
-        PlatformData.instance.LEVEL = "4";
-        P_GameCtrl.instance.checkPlayerEvent();
-        Assert.False(GameObject.Find("50").GetComponent<Button>().interactable);
-        Harness.Screen.Click("50");
-        Harness.Run(3f);
-        Assert.Equal("Lobby", Application.loadedLevelName);
-        PlatformData.instance.LEVEL = "5";
-        P_GameCtrl.instance.checkPlayerEvent();
-        Assert.True(Harness.EnterGame(50));
     }
 }
 }

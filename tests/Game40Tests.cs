@@ -4,7 +4,6 @@
 // faults mended on them. Each test sits at its own table (the server keeps earlier players seated).
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -40,11 +39,7 @@ public class Game40Tests
         Assert.True(Harness.Until(() => State == "MainGameScene"));
     }
 
-    static void Tell(string mode)
-    {
-        Harness.Tell("next 40 " + mode);
-        Thread.Sleep(300);
-    }
+    static void Tell(string mode) { Harness.Next(40, mode); }
 
     /// <summary>
     /// One spin (its result mode told to the server first), watched frame by frame until it is over;
@@ -58,12 +53,6 @@ public class Game40Tests
         int[] ticks = (int[])States.SlotRotateTime.Clone();
         Assert.True(Harness.Until(() => { if (watch != null) watch(); return State == "OnSlotStop"; }, seconds));
         return ticks;
-    }
-
-    static void Dump(string file)
-    {
-        Harness.Screen.Show("");
-        lock (Harness.Log) System.IO.File.WriteAllLines("/tmp/g40/" + file, Harness.Log);
     }
 
     static string Grid(params int[] cells) { return "grid:" + string.Join(",", cells); }
@@ -150,12 +139,13 @@ public class Game40Tests
         Click("savemachine_vip/NoKeep");
         Assert.True(Harness.Until(() => State == "LobbyScene" && Shown("LobbyMachine" + table + "/NO") != null));
         Assert.False(Active("LobbyMachine" + table + "/Hold"));
-        Assert.True(Harness.Until(() => Harness.ServerSaid("g40auto] <- 1011 [0,"), 1f));
+        Assert.True(Harness.Until(() => Harness.ServerSaid("g40auto] <- 1011 [0,")));
     }
 
     // S7, S8, S9, S10, S18: the machine's number and bet show; the bets are the G40 bets up to the
     // VIP level's limit, stepping round both ways; a spin costs the total bet; stop cuts every
-    // reel to its last ticks; auto counts down by ten-spin steps and 100 is endless.
+    // reel to its last ticks; auto counts down by ten-spin steps and 100 is endless; without the
+    // bet in hand the spin brings the no-money box (one centred button that closes it).
     [Fact]
     public void BetsSpinStopAndAutoSpin()
     {
@@ -202,6 +192,17 @@ public class Game40Tests
         Click("MainGameStopBtn");
         Assert.Equal(0, SHServerModel.inst._Auto.AutoSpinTimes);
         Assert.True(Harness.Until(() => State == "OnSlotStop" && !SHServerModel.inst._Auto.isAutoAndPlay));
+
+        int spins = Harness.ServerCount("g40spin t1] <- 1012");          // too few coins: the no-money box, no spin
+        Bonus.RealNowPoint = Bonus.TotalBet - 1;
+        Click("MainGameSpinBtn");
+        Assert.Equal(0, States.RunbarSendTime);
+        Assert.True(Harness.Until(() => Shown("Embed_Panel_ConfirmBox/H1") == "金幣不夠" && !Active("Embed_Panel_ConfirmBox/BTN_1")));
+        Assert.Equal("你的金幣不夠了", Shown("Embed_Panel_ConfirmBox/P/Span"));
+        Assert.Equal(0f, GameObject.Find("Embed_Panel_ConfirmBox/BTN_0").transform.localPosition.x);
+        Click("Embed_Panel_ConfirmBox/BTN_0");
+        Assert.True(Harness.Until(() => !Active("Embed_Panel_ConfirmBox")));
+        Assert.Equal(spins, Harness.ServerCount("g40spin t1] <- 1012"));
     }
 
     // S11, S12, S13: the 1024 result is read into the lines, the reels and the win slices; stacked
@@ -243,19 +244,21 @@ public class Game40Tests
         Assert.True(Active("BigPics/Reel0/BigPic_H4x3(Clone)"));
 
         var wins = new List<string>();
+        System.Action seen = () => { string w = Shown("PLAY/WIN/Text"); if (wins.LastOrDefault() != w) wins.Add(w); };
         big = false;
-        Spin(Grid(0, 0, 0, 5, 6, 1, 2, 3, 5, 6, 2, 3, 1, 6, 5), () =>
+        Spin(Grid(0, 0, 0, 5, 6, 1, 2, 3, 5, 6, 2, 2, 2, 6, 5), () =>
         {
-            string w = Shown("PLAY/WIN/Text");
-            if (wins.LastOrDefault() != w) wins.Add(w);
+            seen();
             big |= Active("MainGame/BigWin_Count") || Active("MainGame/BonusWin_Count") || Active("MainGame/EFF_MegaWin");
         });
         Assert.False(big);
         Assert.True(States.isCarousel);
         Assert.True(Active("Lines/Line2") || Harness.Until(() => Active("Lines/Line2"), 10f));
         long win = Bonus.RealWinPoint;
-        Assert.True(Harness.Until(() => Shown("PLAY/WIN/Text") == win.ToString("N0") && Bonus.NowPoint == Bonus.RealNowPoint, 30f));
+        Assert.True(Harness.Until(() => { seen(); return Shown("PLAY/WIN/Text") == win.ToString("N0") && Bonus.NowPoint == Bonus.RealNowPoint; }, 30f));
         Assert.True(win > 0 && win < 8 * 150);
+        Assert.True(Bonus.WinPointSlice.Length > 1);                 // the count stops at each line's figure
+        Assert.Contains(Bonus.WinPointSlice[0].ToString("N0"), wins);
     }
 
     // The reels' ticks: reel r turns 10 + 5r ticks; bonus symbols on reels 2 and 3 add 42 to reels
@@ -356,7 +359,8 @@ public class Game40Tests
                 return false;
             }, 120f));
             Assert.True(second || round == 1);
-            Assert.True(first >= 0 && first < 100000);
+            Storage st = MainGameInterface.inst.WOF.GetComponent<Storage>();   // counts from 0 up to the reward wheel's figure
+            Assert.InRange(first, 1, (int)st.LuckySpinRewardTable[st.ReceiveData[0]] * MainGameInterface.inst.RecWOFTotalBet);
             Assert.Equal(Bonus.MyFreeGame2_WinPoint.ToString("N0"), last);
             Assert.True(Harness.Until(() => State == "OnSlotStop", 30f));
         }

@@ -63,6 +63,17 @@ public static class Harness
     /// <summary>A line on the server's standard input, such as "next 40 free".</summary>
     public static void Tell(string line) { server.StandardInput.WriteLine(line); server.StandardInput.Flush(); }
 
+    /// <summary>Tells the server the result mode of a game's next spin and waits until it says it took it.</summary>
+    public static void Next(int game, string mode)
+    {
+        string taken = "next spin of game " + game + ": " + mode;
+        int before = ServerCount(taken);
+        Tell("next " + game + " " + mode);
+        var until = DateTime.Now.AddSeconds(30);
+        while (ServerCount(taken) == before && DateTime.Now < until) Thread.Sleep(5);
+        Xunit.Assert.True(ServerCount(taken) > before, taken);
+    }
+
     /// <summary>A fresh engine with the start's scenes registered and the Login scene loaded.</summary>
     public static void Start()
     {
@@ -90,10 +101,16 @@ public static class Harness
 
     public static bool Logged(string text) { lock (Log) return Log.Any(l => l.Contains(text)); }
 
+    /// <summary>Waits until the Login scene has read its tables (the game list is in, the loading bar gone).</summary>
+    public static bool Ready()
+    {
+        return Until(() => PlatformData.instance.gamescene?.GameNo != null && !P_GameCtrl.instance.loadingBar.gameObject.activeSelf);
+    }
+
     /// <summary>Types an account and password into the Login form and waits for the lobby.</summary>
     public static void Login(string account, string password = "pw")
     {
-        Run(1f);
+        Ready();
         Screen.Type("accountInput", account);
         Screen.Type("passwordInput", password);
         Screen.Click("loginBtn");
@@ -103,7 +120,8 @@ public static class Harness
     /// <summary>Clicks a game's tile in the lobby and waits until its scene is loaded.</summary>
     public static bool EnterGame(int gameNo, float seconds = 60f)
     {
-        Run(1f);
+        Until(() => GameObject.Find(gameNo.ToString())?.GetComponent<UnityEngine.UI.Button>().interactable == true);
+        Run(0.1f);                                                      // the tile binds its click in Start
         Screen.Click(gameNo.ToString());
         string scene = PlatformData.instance.gamescene.Scene[PlatformData.instance.gamescene.GameNo.IndexOf(gameNo)];
         return Until(() => Application.loadedLevelName == scene, seconds);

@@ -1,4 +1,4 @@
-// The platform's jobs (issue 7, L1-L28) as a player runs them: the host's Login and Lobby scenes
+// The platform's jobs (L1-L28) as a player runs them: the host's Login and Lobby scenes
 // against the stand-in server, typed names and clicks; then the rules those jobs rest on.
 using System;
 using System.Collections.Generic;
@@ -26,7 +26,7 @@ public class LobbyTests
         Assert.True(Harness.Screen.Click(name), "click " + name);
     }
     static void Type(string name, string text) { Assert.True(Harness.Screen.Type(name, text), "type " + name); }
-    static bool Wait(Func<bool> done, float seconds = 20f) { return Harness.Until(done, seconds); }
+    static bool Wait(Func<bool> done, float seconds = 60f) { return Harness.Until(done, seconds); }
     static string Box() { return Txt("MessageBox/Box"); }
     static void Is(string expected, string path) { Assert.True(Wait(() => Txt(path) == expected), path + ": " + Txt(path)); }
     static void CloseBox() { Click("MessageBox/CloseBtn"); }
@@ -50,14 +50,16 @@ public class LobbyTests
     public void LoginRepliesThenTheLobbyShowsTheHudAndTiles()
     {
         Harness.Start();
-        Harness.Run(1f);
+        Assert.True(Harness.Ready());
         Assert.Equal(new[] { 40, 47, 49, 50 }, PlatformData.instance.gamescene.GameNo);
-        Assert.True(Wait(() => !P_GameCtrl.instance.loadingBar.gameObject.activeSelf));
 
         Click("loginBtn");
         Assert.Equal("請輸入帳號。", Box());
         CloseBox();
         Type("accountInput", "baduser");
+        Click("loginBtn");
+        Assert.Equal("請輸入密碼。", Box());
+        CloseBox();
         Type("passwordInput", "x");
         Click("loginBtn");
         Assert.True(Wait(() => Box() != null));
@@ -96,7 +98,7 @@ public class LobbyTests
     public void FacebookGoogleAndPartnerLoginsReachTheLobby()
     {
         Harness.Start();
-        Harness.Run(1f);
+        Harness.Ready();
         Click("fbLoginBtn");
         Assert.True(Wait(() => Obj("Signin_bg/Close") != null));
         Assert.Equal("100000000000001@FB", PlatformData.instance.ID);
@@ -108,16 +110,16 @@ public class LobbyTests
         Click("FBF");
         Assert.Equal("FB Test Friend", Shown("Friend/List/Friend0/name"));
         Click("InviteFB");
-        Assert.True(Wait(() => Harness.Logged("local-request-1")));
+        Assert.True(Wait(() => Harness.Logged("Come play this great game  _____")));
 
         Harness.Start();
-        Harness.Run(1f);
+        Harness.Ready();
         Click("googleLoginBtn");
         Assert.True(Wait(() => Obj("Lobby") != null));
         Assert.Equal("g-test-user-0001@GOOGLE", PlatformData.instance.ID);
 
         Harness.Start();
-        Harness.Run(1f);
+        Harness.Ready();
         string partner = NewAccount("partner");
         Type("accountInput", partner);
         Type("passwordInput", "pw");
@@ -342,7 +344,10 @@ public class LobbyTests
         Click("ranking");
         Assert.Equal("1", Shown("rankList/0/rank"));
         Is("本周富豪榜", "Rank/title/Text");
-        Assert.True(Obj("Image/self/rank") != null || Obj("Image/norank") != null);
+        string self;                                                // the server's list ends in the player's own rank or -1
+        lock (Harness.Log) self = Harness.Log.Last(l => l.StartsWith("0:1,")).Split(':').Last();
+        if (self == "-1") Assert.True(Obj("Image/norank") != null && Obj("Image/self") == null);
+        else { Is(self, "Image/self/rank"); Assert.Null(Obj("Image/norank")); }
         Click("Image_list/PageDown");
         Click("Image_list/PageDown");
         Is("21", "rankList/0/rank");
@@ -469,18 +474,28 @@ public class LobbyTests
         string accountB = NewAccount("chatB"), nickB = "玩家" + accountB.Substring(accountB.Length - 6);
         var said = new List<string>();
         Process other = Run("example/Host", "--port " + Harness.Settings.Port + " --http " + Harness.Settings.HttpPort, said);
+        int Marks() { lock (said) return said.Count(l => l.StartsWith("commands:")); }
+        bool Said(string text) { lock (said) return said.Any(l => l.Contains(text)); }
+        void B(params string[] commands)                            // B runs them; its answer to "?" marks the end
+        {
+            int marks = Marks();
+            foreach (string c in commands) other.StandardInput.WriteLine(c);
+            other.StandardInput.WriteLine("?");
+            other.StandardInput.Flush();
+            Assert.True(Wait(() => Marks() > marks, 300f), string.Join("; ", commands));
+        }
+        void BShows(string path, string text) { for (int i = 0; i < 600 && !Said(text); i++) B("show " + path); Assert.True(Said(text), text); }
         try
         {
-            foreach (string c in new[] { "wait 1", "type accountInput " + accountB, "type passwordInput pw", "click loginBtn", "wait 5",
-                "click Signin_bg/Close", "click activity/Close", "click L/talk", "type Inputbox/InputField 哈囉", "click send_btn",
-                "wait 1", "click talk/Close", "wait 8", "show PlayerUI/missMsgCount", "click L/talk", "show talk/lobbyMsg",
-                "click L/Info", "click FriendBtn", "click FriendSearch", "type searchPlayer " + nickA, "click searchBTN", "wait 1",
-                "click FriendInfo/message", "type setInputmessage 晚上見", "click Message/OK", "wait 5", "quit" })
-                other.StandardInput.WriteLine(c);
-            other.StandardInput.Flush();
+            Assert.True(Wait(() => Said("\"GameNo\""), 300f), "B read its tables");
+            B("type accountInput " + accountB, "type passwordInput pw", "click loginBtn");
+            BShows("Signin_bg", "Signin_bg/Close [button]");
+            B("click Signin_bg/Close");
+            BShows("activity", "activity/Close [button]");
+            B("click activity/Close", "click L/talk", "type Inputbox/InputField 哈囉", "click send_btn");
 
             Assert.True(Wait(() => Txt("missMsgCount") == "1", 300f), "the lobby line arrived");
-            Harness.Run(30f);                                       // B closes its chat (3 s)
+            B("click talk/Close");
             Click("L/talk");
             Is("[" + nickB + "]說:", "lobbyMsg/allMsg/ChatMsg(Clone)/name");
             Is("哈囉", "lobbyMsg/allMsg/ChatMsg(Clone)/msg");
@@ -490,6 +505,9 @@ public class LobbyTests
             Type("Inputbox/InputField", "悄悄話");
             Click("send_btn");
             Assert.Equal("你對[" + nickB + "]密傳:", Shown("privateMsg/allMsg/ChatMsg(Clone)/name"));
+            BShows("PlayerUI/missMsgCount", "Lobby/PlayerUI/missMsgCount: 1");
+            B("click L/talk");
+            BShows("talk/lobbyMsg", "[" + nickA + "]對你密傳:");
             Click("Friends_Button");
             Assert.Equal("沒有好友", Shown("FriendList/noFriend"));
             Click("FriendListPanel");
@@ -499,89 +517,70 @@ public class LobbyTests
             Assert.Equal(nickB, Shown("FriendList/Grid/FriendBtn(Clone)/Text"));
             Assert.Null(Obj("FriendList/noFriend"));
 
+            B("click L/Info", "click FriendBtn", "click FriendSearch", "type searchPlayer " + nickA, "click searchBTN");
+            BShows("FriendInfo", "FriendInfo/message [button]");
+            B("click FriendInfo/message", "type setInputmessage 晚上見", "click Message/OK");
             Assert.Equal("來自 [ " + nickB + " ] ", Shown("Lobby/Message/title", 300f));
             Is("晚上見", "Message/setInputmessage/Text");
+            other.StandardInput.WriteLine("quit");
+            other.StandardInput.Flush();
             Assert.True(other.WaitForExit(30000));
-            lock (said)
-            {
-                Assert.Contains("Lobby/PlayerUI/missMsgCount: 1", said);
-                Assert.Contains(said, l => l.Contains("[" + nickA + "]對你密傳:"));
-            }
         }
         finally { if (!other.HasExited) other.Kill(); }
     }
 
     static string Shown(string path, float seconds) { Assert.True(Wait(() => Obj(path) != null, seconds), path); return Txt(path); }
 
-    /// <summary>A game scene as the games take the HUD: the game's lobby panel, and home goes back.</summary>
-    class FakeGame : MonoBehaviour
-    {
-        void Start()
-        {
-            P_GameCtrl.instance.setPlayerUI(transform.Find("LobbyUI"), false);
-            P_GameCtrl.instance.playerUI.homeRegister(() => P_GameCtrl.instance.ChangeScene("Lobby"));
-        }
-    }
-
-    // L7 L25: a tile starts its game (1007 -> 1005 -> its scene), the HUD serves the game, home goes
-    // back; chat opened in the game leaves the lobby's rate prompt for the return; the cat button is free again
+    // L7 L25: a tile starts its game (1007 -> 1005 -> its scene); the HUD serves the game's lobby and
+    // main game (home, bet, spin, stop, auto, the figures); chat opened in the game after a bonus game
+    // leaves the lobby's rate prompt for the return; home goes back and frees the lobby's buttons
     [Fact]
     public void TileStartsItsGameTheHudServesItAndHomeReturns()
     {
         Enter("game");
-        Engine.RegisterScene("SH", () => new GameObject("FakeGame").AddComponent<FakeGame>());
         Click("40");
         Assert.True(Wait(() => Application.loadedLevelName == "SH"));
         Assert.True(Harness.ServerSaid("<- 1007 [40, 0]"));
         Assert.Equal(40, PlatformData.instance.gameType);
         Assert.Equal((int.Parse(Harness.Settings.Port) + 40).ToString(), PlatformData.instance.gamePort);
         Assert.Equal(P_GameCtrl.PlatformState.inGame, P_GameCtrl.instance.state);
-        Assert.True(Wait(() => Obj("FakeGame/LobbyUI/PlayerUI/Home") != null));
+        MachineState states = SHServerModel.inst._States;
+        MachineBonus bonus = SHServerModel.inst._machineBonus;
+        Assert.True(Wait(() => states.FSMState == "LobbyScene" && Obj("PlayerUI/Home") != null));
         Assert.NotNull(Obj("PlayerUI/JP"));
         Assert.Null(Obj("PlayerUI/TopBG"));
         Assert.NotNull(Obj("LOBY/disable"));
         Assert.False(Obj("Diarybtn").GetComponent<Button>().interactable);
 
-        P_PlayerUI ui = P_GameCtrl.instance.playerUI;
-        var calls = new List<string>();
-        P_GameCtrl.instance.setPlayerUI(Obj("FakeGame").transform.Find("Main"), true);
-        ui.spinRegister(() => calls.Add("spin"));
-        ui.spinStopRegister(() => calls.Add("stop"));
-        ui.autoRegister(() => calls.Add("auto"));
-        ui.betUpRegister(() => calls.Add("up"));
-        ui.betDownRegister(() => calls.Add("down"));
-        Assert.Null(Obj("BottonBG/LOBY"));
-        Click("PLAY/SPIN/Button");
-        Click("PLAY/AUTO");
+        Click("LobbyAutopickBtn");
+        Assert.True(Wait(() => states.FSMState == "MainGameScene"));
+        Is((bonus.TableNo + 1).ToString(), "machine_num/Text");
+        Is("150", "totalbet/Txt");
         Click("totalbet/up");
+        Is("250", "totalbet/Txt");
         Click("totalbet/down");
-        ui.setSpinActive(false);
-        ui.setSpinStopActive(true);
-        Click("SPIN/Button_stop");
-        Assert.Equal(new[] { "spin", "auto", "spin", "up", "down", "stop" }, calls);
-        ui.upDataJP("1,234", 1);
-        ui.upDataCoinTxt("99,000");
-        ui.upDataWinCoinTxt("500");
-        ui.upDataTotalBetTxt("1,000");
-        ui.upDataMachineNo("7");
-        Is("1,234", "JP/JP1/Text");
-        Assert.Null(Obj("JP/JP0"));
-        Is("99,000", "BottonBG/coinTxt");
-        Is("500", "PLAY/WIN/Text");
-        Is("1,000", "totalbet/Txt");
-        Is("7", "machine_num/Text");
+        Is("150", "totalbet/Txt");
+        Assert.True(Wait(() => bonus.RealLinkBonus > 0 && Txt("JP/JP0/Text") == bonus.RealLinkBonus.ToString("N0")));
+        Harness.Next(40, "lose");
+        Click("PLAY/AUTO");                                          // auto on, and it spins
+        Assert.True(SHServerModel.inst._Auto.isAuto);
+        Assert.True(Wait(() => states.FSMState == "OnRotate"));
+        Click("SPIN/Button_stop");                                   // stops the reels and the auto run
+        Assert.All(states.SlotRotateTime, t => Assert.True(t <= 5));
+        Assert.True(Wait(() => states.FSMState == "OnSlotStop"));
+        Assert.False(SHServerModel.inst._Auto.isAuto);
+        Is(bonus.RealNowPoint.ToString("N0"), "BottonBG/coinTxt");
 
-        bool kept = false;
-        P_GameCtrl.instance.ExitPanel(Obj("FakeGame").transform, () => kept = true, () => { });
-        Assert.Equal("30", Shown("savemachine_vip/time/value"));
-        Click("savemachine_vip/Keep");
-        Assert.True(kept);
-
-        PlatformData.instance.isInbonusGame = true;                 // a bonus game was played
-        P_GameCtrl.instance.setPlayerUI(Obj("FakeGame").transform.Find("LobbyUI"), false);
+        Harness.Next(40, "pick");                                    // a bonus game
+        Click("PLAY/SPIN/Button");
+        Assert.True(Wait(() => PlatformData.instance.isInbonusGame && states.FSMState == "OnSlotStop", 120f));
         Click("L/talk");
         Click("talk/Close");
         Assert.True(PlatformData.instance.isInbonusGame);
+        Click("PlayerUI/Home");
+        Assert.Equal("30", Shown("savemachine_vip/time/value"));
+        Click("savemachine_vip/Keep");
+        Assert.True(Wait(() => states.FSMState == "LobbyScene" && Obj("PlayerUI/Home") != null));
         Click("PlayerUI/Home");
         Assert.True(Wait(() => Application.loadedLevelName == "Lobby" && Obj("Lobby/PlayerUI/TopBG") != null));
         Assert.True(Harness.ServerSaid("<- 1010 [-1]"));
@@ -630,7 +629,7 @@ public class LobbyTests
     static void Connected()
     {
         Harness.Start();
-        Assert.True(Wait(() => !P_GameCtrl.instance.loadingBar.gameObject.activeSelf));
+        Assert.True(Harness.Ready());
         Network.instance.ConnectToServer(ServerModel.inst.ip, ServerModel.inst.port);
         Assert.True(Wait(() => Network.instance.isConnect));
     }

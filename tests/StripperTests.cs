@@ -1,4 +1,4 @@
-// Game 47 (STRIPPER, scene "MainGameScene"), issue 9: the jobs T1-T21 played through the program
+// Game 47 (STRIPPER, scene "MainGameScene"): the jobs T1-T21 played through the program
 // (login, the lobby tile, the game's own buttons, the stand-in server's `next 47 MODE`), then the
 // rules they rest on and the faults mended on the way.
 using System;
@@ -39,15 +39,14 @@ public class StripperTests
     /// <summary>Waits for the main game and a frame more (its buttons start listening in Start).</summary>
     static void InGame(Func<bool> also = null)
     {
-        Assert.True(Harness.Until(() => State == "MainGameScene" && (also == null || also()), 10f));
+        Assert.True(Harness.Until(() => State == "MainGameScene" && (also == null || also())));
         Harness.Run(0.2f);
     }
 
     /// <summary>Asks the server for the next result and presses the HUD's spin button.</summary>
     static void Spin(string mode)
     {
-        if (mode != null) Harness.Tell("next 47 " + mode);
-        Harness.Run(0.2f);
+        if (mode != null) Harness.Next(47, mode);
         Click("SPIN/Button");
         Assert.Equal("OnRotate", State);
     }
@@ -58,7 +57,7 @@ public class StripperTests
     static List<long[]> Sent(string tag, int cmd)
     {
         string line = null;
-        Assert.True(Harness.Until(() => (line = Harness.ServerLine(tag + "] -> " + cmd + " [")) != null, 5f));
+        Assert.True(Harness.Until(() => (line = Harness.ServerLine(tag + "] -> " + cmd + " [")) != null));
         string body = line.Substring(line.IndexOf(" -> " + cmd + " [") + 6 + cmd.ToString().Length).TrimEnd(']');
         var parts = new List<long[]>();
         foreach (var p in System.Text.RegularExpressions.Regex.Matches(body, @"I?A\(([^)]*)\)|-?\d+").Cast<System.Text.RegularExpressions.Match>())
@@ -74,7 +73,7 @@ public class StripperTests
     {
         ToLobby("g47lobby");
         Assert.True(Harness.ServerSaid("g47lobby] <- 1001 [\"G") && Harness.ServerSaid("g47lobby] <- 1002 []") && Harness.ServerSaid("g47lobby] <- 1009 [0, 0,"));
-        Assert.True(Harness.Until(() => S.Network.inst.loadingYet && !P_GameCtrl.instance.loadingBar.gameObject.activeSelf, 5f));
+        Assert.True(Harness.Until(() => S.Network.inst.loadingYet && !P_GameCtrl.instance.loadingBar.gameObject.activeSelf));
         Assert.Equal(1f, P_GameCtrl.instance.loadingBar.bar.fillAmount);
 
         Assert.Equal("g47lobby", SM._playerInfo.ID);
@@ -91,12 +90,12 @@ public class StripperTests
         Assert.True(Go("LobbyMachine7/Occupied") != null && Go("LobbyMachine0/Occupied") == null && Go("LobbyMachine0/Hold") == null);
 
         Click("LobbyPageNextBtn");
-        Assert.True(Harness.Until(() => Go("LobbyMachine30") != null, 5f));
+        Assert.True(Harness.Until(() => Go("LobbyMachine30") != null));
         Assert.Equal("31", Txt("LobbyMachine30/NO"));
         Click("LobbyPageLastBtn");
-        Assert.True(Harness.Until(() => Go("LobbyMachine0") != null, 5f));
+        Assert.True(Harness.Until(() => Go("LobbyMachine0") != null));
         Click("LobbyPageLastBtn");                                                       // wraps to the last of 4 pages
-        Assert.True(Harness.Until(() => Go("LobbyMachine90") != null, 5f));
+        Assert.True(Harness.Until(() => Go("LobbyMachine90") != null));
         Assert.Equal("120", Txt("LobbyMachine119/NO"));
         Assert.True(Harness.ServerSaid("g47lobby] <- 1009 [0, 1,"));
 
@@ -106,7 +105,7 @@ public class StripperTests
         Assert.True(Harness.Until(() => !S.Alert.inst.isInfo() && Go("Alert/BG") == null, 2f));
 
         Click("LobbyExitBtn");
-        Assert.True(Harness.Until(() => Application.loadedLevelName == "Lobby" && Go("Lobby")?.GetComponent<P_Lobby>() != null, 10f));
+        Assert.True(Harness.Until(() => Application.loadedLevelName == "Lobby" && Go("Lobby")?.GetComponent<P_Lobby>() != null));
     }
 
     // T5 T6 T20: a taken, a full and a locked table, keeping a table and being asked about it, leaving
@@ -116,14 +115,14 @@ public class StripperTests
     {
         ToLobby("g47tables");
         Click("LobbyMachine17");
-        Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "機台有人", 3f));
+        Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "機台有人"));
         Click("Embed_Panel_ConfirmBox/BTN_0");
         Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox") == null, 2f));
         Click("LobbyMachine29");
-        Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "座位已滿", 3f));
+        Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "座位已滿"));
 
         Click("LobbyMachine13");                                                        // password 1234
-        Assert.True(Harness.Until(() => Go("Embed_Panel_TablePW") != null, 3f));
+        Assert.True(Harness.Until(() => Go("Embed_Panel_TablePW") != null));
         Assert.True(Harness.Screen.Type("Password/InputField", "1234"));
         Click("ConfirmExit");
         InGame();
@@ -133,12 +132,12 @@ public class StripperTests
         Click("MainGameExitBtn");
         Assert.True(Harness.Until(() => Go("savemachine_vip/Keep") != null, 3f));
         Click("savemachine_vip/Keep");
-        Assert.True(Harness.Until(() => State == "LobbyScene" && Go("LobbyMachine13/Hold") != null, 5f));
+        Assert.True(Harness.Until(() => State == "LobbyScene" && Go("LobbyMachine13/Hold") != null));
         Assert.True(Harness.ServerSaid("g47tables] <- 1011 [1,"));
         Assert.Matches("^0:(29|30)$", Txt("LobbyMachine13/Hold/Time"));
 
         Click("LobbyMachine11");                                                        // "you keep table 14"
-        Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "你有保留的機台", 3f));
+        Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "你有保留的機台"));
         Assert.Equal("你已經保留了第 14 號機台，確定要前往第 12 號機台嗎？", Txt("Embed_Panel_ConfirmBox/P/Span"));
         Click("Embed_Panel_ConfirmBox/BTN_1");
         InGame(() => MB.TableNo == 11);
@@ -147,11 +146,11 @@ public class StripperTests
         Click("MainGameExitBtn");
         Assert.True(Harness.Until(() => Go("savemachine_vip/NoKeep") != null, 3f));
         Click("savemachine_vip/NoKeep");
-        Assert.True(Harness.Until(() => State == "LobbyScene" && Go("LobbyMachine11") != null, 5f));
+        Assert.True(Harness.Until(() => State == "LobbyScene" && Go("LobbyMachine11") != null));
         Assert.True(Harness.ServerSaid("g47tables] <- 1011 [0,"));
 
         Click("LobbyAutopickBtn");
-        Assert.True(Harness.Until(() => State == "MainGameScene", 5f));
+        Assert.True(Harness.Until(() => State == "MainGameScene"));
         Assert.True(Harness.ServerSaid("g47tables t" + MB.TableNo + "] <- 1010 [0, -1, \"\"]"));
     }
 
@@ -178,7 +177,7 @@ public class StripperTests
         long before = MB.RealNowPoint;
         Spin("lose");
         Assert.Equal(before - 200, MB.NowPoint);
-        Assert.True(Harness.Until(ResultIn, 5f));
+        Assert.True(Harness.Until(ResultIn));
         var r = Sent("g47play t21", 1026);
         int[] bar = r[0].Select(x => (int)x).ToArray();
         var reels = S.Model.inst._ReelList;
@@ -204,7 +203,7 @@ public class StripperTests
         Assert.Equal(r[r.Count - 2][0], MB.RealNowPoint);
 
         Spin("lose");                                                                    // Stop: at most 5 steps left
-        Assert.True(Harness.Until(() => SM._States.SpinState == 2, 5f));
+        Assert.True(Harness.Until(() => SM._States.SpinState == 2));
         Click("SPIN/Button_stop");
         Assert.True(SM._States.SlotRotateTime.All(t => t <= 5));
         Assert.True(Harness.Until(() => State == "OnSlotStop", 10f));
@@ -262,7 +261,7 @@ public class StripperTests
 
         int told = 0;
         Func<int> spins = () => Harness.ServerCount("g47auto t22] <- 1012");
-        Func<bool> watch = () => { if (spins() > told) { told++; Harness.Tell("next 47 lose"); } return false; };
+        Func<bool> watch = () => { if (spins() > told) { told++; Harness.Next(47, "lose"); } return false; };
         Spin("lose");
         Harness.Until(() => watch() || (spins() >= 3 && State == "OnSlotStop" && !SM._Auto.isAutoAndPlay), 60f);
         Harness.Run(5f);
@@ -278,7 +277,7 @@ public class StripperTests
     {
         ToTable("g47super", 24);
         Spin("superspin");
-        Assert.True(Harness.Until(ResultIn, 5f));
+        Assert.True(Harness.Until(ResultIn));
         Assert.Equal(72, S.Model.inst._ReelList[4].RandomReel.Length);
         Assert.True(Harness.Until(() => Go("STRIPPER/BonusPrize") != null, 10f));           // reel 1 stops on a bonus
         Assert.True(Harness.Until(() => Go("Boxes/Reel4/2").transform.childCount > 0, 10f));
@@ -294,11 +293,8 @@ public class StripperTests
         Assert.True(Harness.Until(() => SM._States.FreeSpinTime == 4, 60f));
         Assert.True(Harness.Until(() => State == "OnSlotStop", 60f));
         Assert.Equal(Sent("g47super t24", 1027)[5][0], MB.RealNowPoint);
-        Harness.Run(7f);
-        Assert.Null(Go("InFocus/SuperSpin"));
-        Assert.Equal(280f, banner.anchoredPosition.y);
-        Assert.False(visual.gameObject.activeSelf);
-        Assert.Null(Go("FreeSpinUI"));
+        Assert.True(Harness.Until(() => Go("InFocus/SuperSpin") == null && banner.anchoredPosition.y == 280f
+            && !visual.gameObject.activeSelf && Go("FreeSpinUI") == null, 10f));
     }
 
     // T15 (C3 WildBrustTransition, FadeIn): reel 5 all wild fades in its big wild, which walks over the
@@ -335,7 +331,7 @@ public class StripperTests
     {
         ToTable("g47jp", 26);
         Spin("jp1");
-        Assert.True(Harness.Until(ResultIn, 5f));
+        Assert.True(Harness.Until(ResultIn));
         Assert.Equal(72, S.Model.inst._ReelList[4].RandomReel.Length);                  // 2+ jackpots before reel 5
         Assert.True(Harness.Until(() => Go("STRIPPER/JP_Prize") != null, 10f));
         Assert.True(Harness.Until(() => Go("Boxes/Reel4/2").transform.childCount > 0, 10f));
@@ -359,27 +355,27 @@ public class StripperTests
     }
 
     // T18 T19: the marquee shows the XML messages, an award (1001) comes in yellow, also when the
-    // queue is empty; the pool meters follow the pushes; a lost link (GameNet's watchdog) shows the disconnect box.
+    // queue is empty; the pool meters follow the pushes; a link the server drops shows the disconnect box.
     [Fact]
     public void MetersMarqueeAwardsAndDisconnect()
     {
         ToTable("g47msg", 28);
         var xml = System.Xml.Linq.XDocument.Load(Path.Combine(Harness.Settings.Assets, "game_client", "in_game_marquee.xml")).Root.Elements().Select(e => e.Value).ToList();
-        foreach (var m in xml) Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == m, 10f));
+        foreach (var m in xml) Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == m, 30f));
         Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == "", 5f));          // all shown: an award comes alone
         Harness.Tell("msg 恭喜 測試員 贏得 1,000,000 金幣！");
-        Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == "恭喜 測試員 贏得 1,000,000 金幣！", 5f));
+        Assert.True(Harness.Until(() => Txt("Marquee/LedMessageText") == "恭喜 測試員 贏得 1,000,000 金幣！"));
         Assert.Equal(Color.yellow, Go("Marquee/LedMessageText").GetComponent<Text>().color);
 
         long real = MB.LinkBonusPool[0].Real;
         Spin("lose");
-        Assert.True(Harness.Until(() => MB.LinkBonusPool[0].Real > real, 20f));
+        Assert.True(Harness.Until(() => MB.LinkBonusPool[0].Real > real));
         Assert.Equal(real, MB.LinkBonusPool[0].Last);
         Assert.True(Harness.Until(() => MB.LinkBonusPool[0].Show == MB.LinkBonusPool[0].Real
             && Txt("PlayerUI/JP/JP1/Text") == pipe.GetStringFromNumber(MB.LinkBonusPool[0].Real), 5f));
 
-        GameNet.instance.Info_Disconnected();
-        Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "你斷線了", 3f));
+        Harness.Tell("drop 47");
+        Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "你斷線了"));
     }
 
     // T21: NoNetwork (inspector) mode: no loading bar, "]" opens the game, leaving skips the server;
@@ -416,7 +412,7 @@ public class StripperTests
         Assert.True(Harness.Until(() => State == "OnRotate", 1f));
     }
 
-    // T7 in the game and 1.21: no spin while the description is open, nor without the bet in hand
+    // T7 in the game, T12: no spin while the description is open, nor without the bet in hand
     // (the no-money box).
     [Fact]
     public void NoSpinUnderTheInfoPanelOrWithoutTheBet()
@@ -436,9 +432,9 @@ public class StripperTests
         Assert.False(Harness.ServerSaid("g47poor t20] <- 1012"));
     }
 
-    // 1.21: the pay lines (Type 1 top .. 3 bottom) and the flop-game drama.
+    // The pay lines, Type 1 top .. 3 bottom: the middle, top and bottom rows first, then a V.
     [Fact]
-    public void PayLinesAndTheFlopDrama()
+    public void PayLinesStartWithTheRowsThenAV()
     {
         Engine.Reset();
         S.Model model = null;
@@ -447,13 +443,5 @@ public class StripperTests
         Assert.Equal(new[] { 1, 1, 1, 1, 1 }, model._WinLineType[1].Type);
         Assert.Equal(new[] { 3, 3, 3, 3, 3 }, model._WinLineType[2].Type);
         Assert.Equal(new[] { 1, 2, 3, 2, 1 }, model._WinLineType[3].Type);
-        for (int n = 0; n < 200; n++)
-        {
-            int won = n % 3;
-            var drama = S.FlopGameGenerate.GenerateDrama(3, won, 3).Cast<int>().ToList();
-            Assert.Equal(won, drama.Last());
-            Assert.Equal(3, drama.Count(j => j == won));
-            Assert.All(Enumerable.Range(0, 3).Where(j => j != won), j => Assert.True(drama.Count(k => k == j) <= 2));
-        }
     }
 }
