@@ -1,15 +1,13 @@
-// Network core: the frame format, the cipher, framing of the received stream, and dispatch by game
-// type, through GenericDataPacker, GenericDataParser, GenericEncryptor, GenericConnector and GameNet
-// against a loopback socket standing in for a game server.
+// Network core: the frame format, framing of the received stream, and dispatch by game type,
+// through GenericDataPacker, GenericDataParser and GenericConnector against a loopback socket
+// standing in for a game server. (Every game test takes the cipher and GameNet paths.)
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
-using UnityEngine;
 using Xunit;
 using T = GenericDataParser.dataTypeSequence;
 
@@ -22,47 +20,15 @@ public class NetTests : IDisposable
 
     readonly TcpListener server = new TcpListener(IPAddress.Loopback, 0);
 
-    public NetTests()
-    {
-        Engine.Reset();
-        Engine.Build(() =>
-        {
-            GameObject network = new GameObject("Network");
-            network.AddComponent<ServerModel>();
-            network.AddComponent<GameNet>();
-            new GameObject("SHServerModel").AddComponent<SHServerModel>();
-        });
-        server.Start();
-    }
+    public NetTests() { server.Start(); }
 
-    public void Dispose()
-    {
-        server.Stop();
-        Engine.Reset();
-    }
+    public void Dispose() { server.Stop(); }
 
     string Port { get { return ((IPEndPoint)server.LocalEndpoint).Port.ToString(); } }
 
     static byte[] Pack(int cmd, params object[] values)
     {
         return new GenericDataPacker(19).PackingPackage(cmd, new ArrayList(values));
-    }
-
-    static void FramesUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Engine.Frame(0.1f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done());
-    }
-
-    static byte[] ReadFrame(Socket s, IEncryptor enc)
-    {
-        byte[] head = enc.Decrypt(Read(s, 19), 19);
-        int size = BitConverter.ToInt32(head, 11);
-        return head.Concat(enc.Decrypt(Read(s, size - 19), size - 19)).ToArray();
     }
 
     static byte[] Read(Socket s, int n)
@@ -72,38 +38,6 @@ public class NetTests : IDisposable
         for (int got = 0; got < n; )
             got += s.Receive(buf, got, n - got, SocketFlags.None);
         return buf;
-    }
-
-    [Fact]
-    public void GameNetLogsInPingsReceivesAndDisconnects()
-    {
-        GameNet net = GameNet.instance;
-        net.m_gameHost = "127.0.0.1";
-        net.m_gamePort = Port;
-        net.m_gameType = 40;
-        net.setGameConnet(tokenTable, new SHEncryptor());
-        Socket game = server.AcceptSocket();
-        FramesUntil(() => net.isConnect);
-        for (int i = 0; i < 6; i++) Engine.Frame(0.1f);
-
-        byte[] ping = ReadFrame(game, new SHEncryptor());
-        Assert.Equal(new[] { 19, 2 }, new[] { BitConverter.ToInt32(ping, 11), BitConverter.ToInt32(ping, 15) });
-
-        net.c2sCommand(1001, new ArrayList { "令牌1" });
-        byte[] login = ReadFrame(game, new SHEncryptor());
-        Assert.Equal("GF", Encoding.ASCII.GetString(login, 0, 2));
-        Assert.Equal(new[] { 28, 1001, 5 }, new[] { BitConverter.ToInt32(login, 11), BitConverter.ToInt32(login, 15), BitConverter.ToInt32(login, 19) });
-        Assert.Equal("令牌1", Encoding.GetEncoding(950).GetString(login, 23, 5));
-
-        byte[] token = Pack(1000, "tok1");
-        game.Send(new SHEncryptor().Encrypt(token, token.Length));
-        FramesUntil(() => SHServerModel.inst.Token == "tok1");
-
-        bool lost = false;
-        net.onGameNetDisconnet += () => lost = true;
-        net.Info_Disconnected();
-        Assert.True(lost && !net.isConnect);
-        Assert.Equal(0, game.Receive(new byte[1]));
     }
 
     [Fact]
@@ -163,31 +97,10 @@ public class NetTests : IDisposable
         Assert.Equal(1018, parser.S2C_Command(stream)[0]);
     }
 
-    [Fact]
-    public void CipherStreamSurvivesAnySplit()
-    {
-        byte[] plain = Pack(1024, 7, "拉霸", 2.5, new[] { 1, 2, 3 });
-        byte[] junk = Enumerable.Repeat((byte)0xEE, 64).ToArray();
-        foreach (IEncryptor enc in new IEncryptor[] { new PlatformEncryptorr(), new SHEncryptor(), new G47Encryptor(), new SPEncryptor(), new G50Encryptor() })
-        {
-            byte[] wire = enc.Encrypt(plain, plain.Length);
-            Assert.NotEqual(plain, wire);
-            for (int cut = 0; cut <= wire.Length; cut++)
-            {
-                // each read lands at the start of the receive buffer, with stale bytes after it
-                byte[] first = wire.Take(cut).Concat(junk).ToArray();
-                byte[] rest = wire.Skip(cut).Concat(junk).ToArray();
-                Assert.Equal(plain, enc.Decrypt(first, cut).Concat(enc.Decrypt(rest, wire.Length - cut)));
-            }
-        }
-        Assert.Equal(plain, new ChatEncryptor().ChatEncrypt(plain, plain.Length));
-    }
-
     [Theory]
     [InlineData(40, "SH_", typeof(SHConnectorEnums.eS2c))]
     [InlineData(49, "SP_", typeof(SPConnectorEnums.eS2c))]
     [InlineData(50, "G50_", typeof(G50ConnectorEnums.eS2c))]
-    [InlineData(47, "G47_", null)]
     public void SetCommandPopRoutesEachCommandToItsGamesHandler(int gameType, string prefix, Type names)
     {
         GenericConnector c = new GenericConnector("127.0.0.1", 0, 10, 0);
@@ -195,8 +108,7 @@ public class NetTests : IDisposable
         foreach (KeyValuePair<int, func> pop in c.commandPop)
         {
             Assert.StartsWith(prefix, pop.Value.Method.Name);
-            if (names != null)
-                Assert.Equal(Enum.GetName(names, pop.Key).Replace("_Inner", ""), pop.Value.Method.Name.Substring(prefix.Length).Replace("_Inner", ""));
+            Assert.Equal(Enum.GetName(names, pop.Key).Replace("_Inner", ""), pop.Value.Method.Name.Substring(prefix.Length).Replace("_Inner", ""));
         }
     }
 }

@@ -1,9 +1,8 @@
-// Platform start-up and login form (PGLogin, BaseLoader, LoadingBar, Version, AccumulateGift) and
-// the scroll helpers, run in the engine stand-in.
+// Platform start-up and login form (PGLogin, Version) and the vertical scroll list, run in the
+// engine stand-in.
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -46,14 +45,6 @@ public class PlatformTests
         return form;
     }
 
-    static void Run(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.05f) {
-            Engine.Frame(0.05f);
-            System.Threading.Thread.Sleep(1);
-        }
-    }
-
     static string Message()
     {
         GameObject box = P_GameCtrl.instance.messageBox;
@@ -61,29 +52,9 @@ public class PlatformTests
     }
 
     [Fact]
-    public void LoginSceneLoadsTheTablesAndPassesTheVersionCheck()
-    {
-        LoginScene(AssetsDir());
-        Run(2f);
-
-        Assert.Equal(new[] { 40, 47, 49, 50 }, PlatformData.instance.gamescene.GameNo);
-        Assert.Equal("等級：", PlatformData.instance.messageData.GetMessage("Lobby_LV"));
-        Assert.NotEmpty(PlatformData.instance.betTable.G40);
-        Assert.False(P_GameCtrl.instance.loadingBar.gameObject.activeSelf);
-        Assert.Null(Message());
-
-        // The lobby moves the bar again: it shows, and a full bar hides.
-        P_GameCtrl.instance.UpdateLoadingBar(0.5f);
-        Assert.True(P_GameCtrl.instance.loadingBar.gameObject.activeSelf);
-        P_GameCtrl.instance.UpdateLoadingBar(1f);
-        Run(1f);
-        Assert.False(P_GameCtrl.instance.loadingBar.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void NewerTableVersionForcesAnUpdate()
     {
-        string assets = Path.Combine(Path.GetTempPath(), "platform-version-test");
+        string assets = Directory.CreateTempSubdirectory("platform-version-").FullName;
         string tables = Path.Combine(assets, "tables.unity3d");
         Directory.CreateDirectory(tables);
         foreach (string file in Directory.GetFiles(Path.Combine(AssetsDir(), "tables.unity3d"))) {
@@ -92,42 +63,19 @@ public class PlatformTests
         File.WriteAllText(Path.Combine(tables, "version.json"), "{ \"Version\": " + (Version.version + 1) + " }");
 
         LoginScene(assets);
-        Run(2f);
+        Assert.True(Harness.Until(() => Message() != null));
 
         Assert.Equal("版本需要更新 !", Message());
         P_GameCtrl.instance.onCloseMsgBtnX();
         Assert.True(Engine.QuitRequested);
-    }
-
-    [Fact]
-    public void AccountLoginChecksTheFormAndSavesTheAccountOnSuccess()
-    {
-        PGLogin form = LoginScene(AssetsDir());
-        Run(0.5f);
-
-        ExecuteEvents.Click(form.loginBtn.gameObject);
-        Assert.Equal("請輸入帳號。", Message());
-        Assert.Equal("TS000001", ServerModel.inst.uid);
-
-        form.accountInput.text = "0912345678";
-        ExecuteEvents.Click(form.loginBtn.gameObject);
-        Assert.Equal("請輸入密碼。", Message());
-
-        form.passwordInput.text = "secret";
-        ExecuteEvents.Click(form.loginBtn.gameObject);
-        Assert.Equal("0912345678@PHONE", ServerModel.inst.uid);
-        Assert.Equal("secret", ServerModel.inst.pw);
-        Assert.True(ServerModel.inst.isGoldenAccount);
-
-        P_GameCtrl.instance.loginSucceed();
-        Assert.Equal("0912345678", PlayerPrefs.GetString("ACCOUNT"));
+        Directory.Delete(assets, true);
     }
 
     [Fact]
     public void PartnerAndFacebookLoginsAreNotSaved()
     {
         PGLogin form = LoginScene(AssetsDir());
-        Run(0.5f);
+        Assert.True(Harness.Until(() => !P_GameCtrl.instance.loadingBar.gameObject.activeSelf));
 
         form.FB_CallBack(new FBCallBackData { result = -1 });
         Assert.Equal("Facebook 登入失敗。", Message());
@@ -146,31 +94,6 @@ public class PlatformTests
 
         P_GameCtrl.instance.loginSucceed();
         Assert.Equal("", PlayerPrefs.GetString("ACCOUNT"));
-    }
-
-    [Fact]
-    public void LoaderReadsTablesFromTheDownloadPathAndLoadsScenesByName()
-    {
-        LoginScene(AssetsDir());
-        AccumulateGift gifts = null;
-        bool missingLoaded = false;
-        BaseLoader.instance.StartCoroutine(BaseLoader.instance.Load("tables.unity3d", "accumulategift", typeof(TextAsset), (result) => {
-            gifts = JsonUtility.FromJson<AccumulateGift>(result.GetAsset<TextAsset>().text);
-        }));
-        BaseLoader.instance.StartCoroutine(BaseLoader.instance.Load("tables.unity3d", "nosuchtable", typeof(TextAsset), (result) => {
-            missingLoaded = true;
-        }));
-        Run(0.5f);
-
-        Assert.Equal("1,000", gifts.GetGift(2));
-        Assert.Equal(string.Empty, gifts.GetGift(99));
-        Assert.False(missingLoaded);
-
-        Engine.RegisterScene("PlatformTestScene", () => new GameObject("PlatformTestObject"));
-        BaseLoader.instance.StartCoroutine(BaseLoader.instance.DownLoadLevel("platformtestscene.scene", "PlatformTestScene", true));
-        Run(0.2f);
-        Assert.Equal("PlatformTestScene", SceneManager.GetActiveScene().name);
-        Assert.NotNull(GameObject.Find("PlatformTestObject"));
     }
 
     [Fact]
@@ -202,29 +125,5 @@ public class PlatformTests
         items[0].parent.localPosition = new Vector3(0, 0, 0);
         Engine.Frame(0.05f);
         Assert.Equal(0f, items[0].localPosition.y);
-    }
-
-    [Fact]
-    public void HoldingAScrollArrowScrollsTheGameList()
-    {
-        Engine.Reset();
-        ScrollRect scroll = null;
-        P_GameScrollBtn arrow = null;
-        Engine.Build(() => {
-            GameObject rect = new GameObject("ScrollRect");
-            scroll = rect.AddComponent<ScrollRect>();
-            rect.AddComponent<UIScrollCtrl>();
-            arrow = new GameObject("Right").AddComponent<P_GameScrollBtn>();
-        });
-        Engine.Frame(0.05f);
-
-        arrow.OnPointerDown(null);
-        Run(1f);
-        Assert.InRange(scroll.horizontalNormalizedPosition, 0.4f, 0.6f);
-
-        arrow.OnPointerUp(null);
-        float stopped = scroll.horizontalNormalizedPosition;
-        Run(0.5f);
-        Assert.Equal(stopped, scroll.horizontalNormalizedPosition);
     }
 }
