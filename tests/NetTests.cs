@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using UnityEngine;
 using Xunit;
 using T = GenericDataParser.dataTypeSequence;
 
@@ -20,9 +21,23 @@ public class NetTests : IDisposable
 
     readonly TcpListener server = new TcpListener(IPAddress.Loopback, 0);
 
-    public NetTests() { server.Start(); }
+    public NetTests()
+    {
+        Engine.Reset();
+        Engine.Build(() =>
+        {
+            GameObject network = new GameObject("Network");
+            network.AddComponent<ServerModel>();                // the code page strings use
+            network.AddComponent<GameNet>();                    // its watchdog restarts on each package
+        });
+        server.Start();
+    }
 
-    public void Dispose() { server.Stop(); }
+    public void Dispose()
+    {
+        server.Stop();
+        Engine.Reset();
+    }
 
     string Port { get { return ((IPEndPoint)server.LocalEndpoint).Port.ToString(); } }
 
