@@ -37,7 +37,7 @@ public class ComponentTests
         Until(() => Filling("Platform/LoadingBar/Circle") && OnTop("Alert"));
         Until(() => At("LobbyAutopickBtn") != null && SHNetWork.inst.loadingYet);
         Harness.Run(0.5f);
-        Assert.True(Harness.Screen.Click("LobbyAutopickBtn"));
+        Assert.True(Harness.Screen.Click("LobbyMachine25"));          // a table no game-40 test sits at
         Until(() => Turned("MainGame/Effs/Rays") && Pulsed("MainGame/Question") && Held("MainGame/TestStrip"));
 
         Enter("c1g49", 49);

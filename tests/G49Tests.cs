@@ -194,34 +194,37 @@ public class G49Tests
         Assert.Equal(!G.instance.isListen, G.instance.m_ColumnAnim.All(c => c.runCount == c.endCount));
         Assert.True(Until(Idle));
 
-        int sent = Sent(1012);
+        int sent = Sent(1012), got = Harness.ServerCount("g49spin t10] <- 1012");
+        Func<int, bool> taken = k => Until(() => Sent(1012) == sent + k, 30)   // the server has spin k before the next mode is told
+            && System.Threading.SpinWait.SpinUntil(() => Harness.ServerCount("g49spin t10] <- 1012") >= got + k, 30000);
         Harness.Next(49, "lose");
         Input.Press(KeyCode.Space);
-        Assert.True(Until(() => Sent(1012) == sent + 1, 2) && Until(Idle));
+        Assert.True(taken(1) && Until(Idle));
         Harness.Next(49, "lose");
         Input.Press(KeyCode.Space);
-        Assert.True(Until(() => Sent(1012) == sent + 2, 2) && Until(Idle));
+        Assert.True(taken(2) && Until(Idle));
 
         Harness.Next(49, "normal");
         Click("Auto");
         Assert.True(M._Auto.isAuto);
         Click("SPIN/Button");
-        Assert.True(Until(() => Sent(1012) >= sent + 4, 30));           // the next spin with no click
+        Assert.True(taken(3));
+        Harness.Next(49, "lose");
+        Assert.True(taken(4));                                             // the next spin with no click
         Click("SPIN/Button_stop");
         Assert.False(M._Auto.isAuto);
 
         Assert.True(Until(Idle, 10));                                     // "+10" then spin: ten spins, no more
         Click("MainGameDepositPlusBtn");
         Assert.Equal(10, M._Auto.AutoSpinTimes);
-        sent = Sent(1012);
         for (int n = 0; n < 10; n++)
         {
             Harness.Next(49, "lose");
             if (n == 0) Click("SPIN/Button");
-            Assert.True(Until(() => Sent(1012) == sent + n + 1, 30));
+            Assert.True(taken(5 + n));
         }
         Assert.True(Until(() => !M._Auto.isAutoAndPlay && Idle() && Shown("SPIN/Button"), 30));
-        Assert.Equal(sent + 10, Sent(1012));
+        Assert.Equal(sent + 14, Sent(1012));
     }
 
     // P16, P17: a wild on reel 3 bursts, turns the reel wild and plays the two re-spin layers with

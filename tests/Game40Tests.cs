@@ -185,16 +185,18 @@ public class Game40Tests
         Assert.False(SHServerModel.inst._Auto.isAuto);
         for (int i = 0; i < 7; i++) Click("MainGameDepositMinusBtn");
         Assert.Equal(10, SHServerModel.inst._Auto.AutoSpinTimes);
+        int spins = Harness.ServerCount("g40spin t1] <- 1012");
         Tell("lose");
         Click("MainGameSpinBtn");
         Assert.True(Harness.Until(() => SHServerModel.inst._Auto.AutoSpinTimes == 9));
+        Assert.True(System.Threading.SpinWait.SpinUntil(() => Harness.ServerCount("g40spin t1] <- 1012") > spins, 30000));   // taken before the next mode is told
         Tell("lose");
         Assert.True(Harness.Until(() => SHServerModel.inst._Auto.AutoSpinTimes == 8));
         Click("MainGameStopBtn");
         Assert.Equal(0, SHServerModel.inst._Auto.AutoSpinTimes);
         Assert.True(Harness.Until(() => State == "OnSlotStop" && !SHServerModel.inst._Auto.isAutoAndPlay));
 
-        int spins = Harness.ServerCount("g40spin t1] <- 1012");          // too few coins: the no-money box, no spin
+        spins = Harness.ServerCount("g40spin t1] <- 1012");              // too few coins: the no-money box, no spin
         Bonus.RealNowPoint = Bonus.TotalBet - 1;
         Click("MainGameSpinBtn");
         Assert.Equal(0, States.RunbarSendTime);
