@@ -10,7 +10,7 @@ public class ComponentTests
     /// <summary>The active object whose path ends in the given one (null: none).</summary>
     static Transform At(string path)
     {
-        var go = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + path));
+        var go = Harness.Find(path);
         return go == null ? null : go.transform;
     }
     static bool Filling(string path) { var t = At(path); return t != null && t.GetComponent<Image>().fillAmount > 0.2f && t.GetComponent<Image>().fillAmount < 0.8f; }

@@ -14,10 +14,7 @@ public class G49Tests
     static G49.SPServerModel M { get { return G49.SPServerModel.inst; } }
     static G49.MachineBonus Bonus { get { return M._machineBonus; } }
 
-    static GameObject Find(string path)
-    {
-        return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + path));
-    }
+    static GameObject Find(string path) { return Harness.Find(path); }
     static bool Shown(string path) { return Find(path) != null; }
     static string Txt(string path) { var g = Find(path); return g == null ? null : g.GetComponent<Text>().text; }
     static void Click(string path) { Assert.True(Harness.Screen.Click(path), path); }
@@ -196,7 +193,7 @@ public class G49Tests
 
         int sent = Sent(1012), got = Harness.ServerCount("g49spin t10] <- 1012");
         Func<int, bool> taken = k => Until(() => Sent(1012) == sent + k, 30)   // the server has spin k before the next mode is told
-            && System.Threading.SpinWait.SpinUntil(() => Harness.ServerCount("g49spin t10] <- 1012") >= got + k, 30000);
+            && Harness.ServerCounted("g49spin t10] <- 1012", got + k);
         Harness.Next(49, "lose");
         Input.Press(KeyCode.Space);
         Assert.True(taken(1) && Until(Idle));

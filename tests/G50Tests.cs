@@ -12,10 +12,7 @@ using G50;
 /// <summary>Game 50 (G50): each job played from the Login scene against the stand-in server, then its rules.</summary>
 public class G50Tests
 {
-    static GameObject Obj(string pathEnd)
-    {
-        return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + pathEnd));
-    }
+    static GameObject Obj(string pathEnd) { return Harness.Find(pathEnd); }
     static string Txt(string pathEnd) { var g = Obj(pathEnd); return g == null ? null : g.GetComponent<Text>().text; }
     static bool Shown(string pathEnd) { return Obj(pathEnd) != null; }
     static void Click(string name) { Assert.True(Harness.Screen.Click(name), name); }

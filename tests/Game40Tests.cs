@@ -189,7 +189,7 @@ public class Game40Tests
         Tell("lose");
         Click("MainGameSpinBtn");
         Assert.True(Harness.Until(() => SHServerModel.inst._Auto.AutoSpinTimes == 9));
-        Assert.True(System.Threading.SpinWait.SpinUntil(() => Harness.ServerCount("g40spin t1] <- 1012") > spins, 30000));   // taken before the next mode is told
+        Assert.True(Harness.ServerCounted("g40spin t1] <- 1012", spins + 1));   // taken before the next mode is told
         Tell("lose");
         Assert.True(Harness.Until(() => SHServerModel.inst._Auto.AutoSpinTimes == 8));
         Click("MainGameStopBtn");

@@ -69,10 +69,11 @@ public static class Harness
         string taken = "next spin of game " + game + ": " + mode;
         int before = ServerCount(taken);
         Tell("next " + game + " " + mode);
-        var until = DateTime.Now.AddSeconds(30);
-        while (ServerCount(taken) == before && DateTime.Now < until) Thread.Sleep(5);
-        Xunit.Assert.True(ServerCount(taken) > before, taken);
+        Xunit.Assert.True(ServerCounted(taken, before + 1), taken);
     }
+
+    /// <summary>Waits in real time, running no frames, until the server has logged that text count times.</summary>
+    public static bool ServerCounted(string text, int count) { return SpinWait.SpinUntil(() => ServerCount(text) >= count, 30000); }
 
     /// <summary>A fresh engine with the start's scenes registered and the Login scene loaded.</summary>
     public static void Start()
@@ -98,6 +99,12 @@ public static class Harness
     }
 
     public static void Run(float seconds) { Until(() => false, seconds); }
+
+    /// <summary>The active object whose path ends in the given one (null: none).</summary>
+    public static GameObject Find(string path)
+    {
+        return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + path));
+    }
 
     public static bool Logged(string text) { lock (Log) return Log.Any(l => l.Contains(text)); }
 

@@ -15,10 +15,7 @@ public class LobbyTests
     /// <summary>A new account for this run (its first login of the day: the sign-in view opens).</summary>
     static string NewAccount(string tag) { return "lob" + tag + (++serial); }
 
-    static GameObject Obj(string path)
-    {
-        return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + path));
-    }
+    static GameObject Obj(string path) { return Harness.Find(path); }
     static string Txt(string path) { GameObject g = Obj(path); return g == null ? null : g.GetComponent<Text>().text; }
     static void Click(string name)
     {
