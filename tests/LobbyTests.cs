@@ -503,6 +503,7 @@ public class LobbyTests
             B("click activity/Close", "click L/talk", "type Inputbox/InputField 哈囉", "click send_btn");
 
             Assert.True(Wait(() => Txt("missMsgCount") == "1", 300f), "the lobby line arrived");
+            BShows("talk/lobbyMsg", "你說:");                         // B's own line is back before B closes its chat
             B("click talk/Close");
             Click("L/talk");
             Is("[" + nickB + "]說:", "lobbyMsg/allMsg/ChatMsg(Clone)/name");
