@@ -29,19 +29,20 @@ public static class Harness
         get { return new Host.Settings { Ip = "127.0.0.1", Port = Base.ToString(), HttpPort = Base + 80, NoNetwork = NoNetwork }; }
     }
 
-    static string Root()
+    /// <summary>The built program of a project folder ("stubs/GameServer", "example/Host"), in this run's configuration.</summary>
+    public static string Dll(string project)
     {
         var d = new DirectoryInfo(AppContext.BaseDirectory);
         while (!File.Exists(Path.Combine(d.FullName, "Platform.slnx"))) d = d.Parent;
-        return d.FullName;
+        string config = AppContext.BaseDirectory.Contains("/Release/") ? "Release" : "Debug";
+        return Path.Combine(d.FullName, project, "bin", config, "net10.0", Path.GetFileName(project) + ".dll");
     }
 
     /// <summary>Starts the stand-in server once for the whole run.</summary>
     public static void Server()
     {
         if (server != null) return;
-        string config = AppContext.BaseDirectory.Contains("/Release/") ? "Release" : "Debug";
-        string dll = Path.Combine(Root(), "stubs", "GameServer", "bin", config, "net10.0", "GameServer.dll");
+        string dll = Dll("stubs/GameServer");
         var psi = new ProcessStartInfo("dotnet", "\"" + dll + "\" --platform " + Base + " --chat " + (Base + 1) + " --http " + (Base + 80)
             + " --g40 " + (Base + 40) + " --g47 " + (Base + 47) + " --g49 " + (Base + 49) + " --g50 " + (Base + 50))
         { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };

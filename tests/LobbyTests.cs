@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -454,18 +453,9 @@ public class LobbyTests
         Assert.Null(Obj("cash"));
     }
 
-    static string Root()
-    {
-        var d = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!File.Exists(Path.Combine(d.FullName, "Platform.slnx"))) d = d.Parent;
-        return d.FullName;
-    }
-
     static Process Run(string project, string args, List<string> output)
     {
-        string config = AppContext.BaseDirectory.Contains("/Release/") ? "Release" : "Debug";
-        string dll = Path.Combine(Root(), project, "bin", config, "net10.0", Path.GetFileName(project) + ".dll");
-        var p = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + args)
+        var p = Process.Start(new ProcessStartInfo("dotnet", "\"" + Harness.Dll(project) + "\" " + args)
         { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false });
         p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Add(e.Data); };
         p.BeginOutputReadLine();
