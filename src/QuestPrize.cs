@@ -5,8 +5,8 @@ using UnityEngine.UI;
 /// The heart beat of a reel cell that shows the question mark: the cell pulses while its reel
 /// turns (the reel writes the cell's symbol into OriSprite on every step). Once the reel has
 /// stopped, the question mark turns over for the length of Game_Item.Question's clip (the time
-/// Control waits before it shows the wins) and DestroyQuest gives the cell back its size and its
-/// symbol and removes the script.
+/// Control waits before it shows the wins), then gives the cell back its symbol. DestroyQuest gives
+/// the cell back its size and removes the script.
 /// </summary>
 public class QuestPrize : MonoBehaviour
 {
@@ -32,6 +32,7 @@ public class QuestPrize : MonoBehaviour
 		still += Time.deltaTime;
 		if (still >= Control.inst.GetQuestTIme())
 		{
+			GetComponent<Image>().sprite = OriSprite;
 			DestroyQuest();
 		}
 	}
@@ -39,7 +40,6 @@ public class QuestPrize : MonoBehaviour
 	public void DestroyQuest()
 	{
 		transform.localScale = oriScale;
-		GetComponent<Image>().sprite = OriSprite;
 		Destroy(this);
 	}
 }

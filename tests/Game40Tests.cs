@@ -55,6 +55,8 @@ public class Game40Tests
         return ticks;
     }
 
+    static readonly string[] Symbols = { "L0", "L1", "L2", "L3", "H4", "H5", "H6", "H7", "WILD", "JP", "BONUS" };
+
     static string Grid(params int[] cells) { return "grid:" + string.Join(",", cells); }
 
     // S1, S2, S3, S6, S21: the loading bar fills and goes (it waited the wrong way round on the
@@ -144,7 +146,8 @@ public class Game40Tests
     }
 
     // S7, S8, S9, S10, S18: the machine's number and bet show; the bets are the G40 bets up to the
-    // VIP level's limit, stepping round both ways; a spin costs the total bet; stop cuts every
+    // VIP level's limit, stepping round both ways; a spin costs the total bet and its reels stop on
+    // the server's grid (question marks turned over on the lower rows included); stop cuts every
     // reel to its last ticks; auto counts down by ten-spin steps and 100 is endless; without the
     // bet in hand the spin brings the no-money box (one centred button that closes it).
     [Fact]
@@ -166,9 +169,13 @@ public class Game40Tests
         Control.inst.S2C_LinkPlayerInfo_Inner(0, 0, info);
 
         long before = Bonus.RealNowPoint;
-        Spin("lose");
-        Assert.Equal(before - 250, Bonus.RealNowPoint);
-        Assert.Equal((before - 250).ToString("N0"), Shown("BottonBG/coinTxt"));
+        int[] grid = { 0, 4, 5, 3, 1, 0, 8, 0, 2, 6, 6, 2, 0, 1, 7 };     // question marks on the lower rows of reel 3
+        Spin(Grid(grid));
+        Assert.True(Harness.Until(() => Object.FindObjectsOfType<QuestPrize>().Length == 0));
+        string[] rows = { "Top", "Middle", "Bottom" };
+        Assert.Equal(grid.Select(c => Symbols[c]), grid.Select((c, i) => GameObject.Find("show/Reel" + i % 5 + "/" + rows[i / 5]).GetComponent<Image>().sprite.name));
+        Assert.Equal(before - 250 + Bonus.RealWinPoint, Bonus.RealNowPoint);
+        Assert.True(Harness.Until(() => Shown("BottonBG/coinTxt") == Bonus.RealNowPoint.ToString("N0")));
 
         Tell("lose");
         Click("MainGameSpinBtn");
