@@ -1,6 +1,7 @@
 /*
  * On the lobby's "ScrollRect": while a P_GameScrollBtn arrow is held, scrolls the game list in the
- * arrow's direction (type 1 forward, -1 back) at scrollSpeed (normalized position per second).
+ * arrow's direction (type 1 forward, -1 back) at scrollSpeed (normalized position per second), on
+ * past either end: InfiniteHorizontalScroll wraps the tiles round.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +22,7 @@ public class UIScrollCtrl : MonoBehaviour
         if (scrollType == 0) {
             return;
         }
-        scrollRect.horizontalNormalizedPosition = Mathf.Clamp01(scrollRect.horizontalNormalizedPosition + scrollType * scrollSpeed * Time.deltaTime);
+        scrollRect.horizontalNormalizedPosition += scrollType * scrollSpeed * Time.deltaTime;
     }
 
     public void OnPointerDown(int _type)

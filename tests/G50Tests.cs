@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -163,15 +162,13 @@ public class G50Tests
         Assert.Equal("100,000", Txt("totalbet/Txt"));
         Click("totalbet/up");
         Assert.Equal("200", Txt("totalbet/Txt"));
-        var plus = Obj("Buttons/MainGameBetsplusBtn").GetComponent<UIEventListener>();
-        plus.OnPointerEnter(new PointerEventData(null));
+        Assert.True(Harness.Screen.Hover("Buttons/MainGameBetsplusBtn"));   // the bet tooltip while the pointer rests
         Assert.Equal(Model.inst.BetStringA, Txt("Tooltip/Text"));
-        plus.OnPointerExit(new PointerEventData(null));
-        Assert.False(Shown("Tooltip"));
 
         long before = Bonus.NowPoint;
         long pool = Bonus.RealLinkBonus;
         Spin("cascade");                                                  // B11: 1012 [200] -> 1024
+        Assert.False(Shown("Tooltip"));                                   // the pointer left for the spin button
         Wait(() => Txt("BottonBG/coinTxt") == N(before - 200));   // B16: the bet off at once
         Wait(() => UI.LineContainer.transform.childCount > 0);   // B12: connectors
         var slots = UI.slotList.Select(s => ((RectTransform)s.transform).anchoredPosition).ToList();

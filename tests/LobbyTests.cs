@@ -82,13 +82,11 @@ public class LobbyTests
             Assert.True(Obj(no).GetComponent<Button>().interactable);
         }
 
-        ScrollRect list = Obj("ScrollRect").GetComponent<ScrollRect>();
-        Assert.Equal(3.0, Harness.Screen.Run("hold Lobby/Right 3"));
-        Assert.True(Wait(() => list.horizontalNormalizedPosition == 1f));
+        Transform grid = Obj("ScrollRect").GetComponent<ScrollRect>().content, first = Obj("Grid/40").transform;
+        Assert.True(Harness.Screen.Hold("Lobby/Right"));
+        Assert.True(Wait(() => first.localPosition.x > Obj("Grid/50").transform.localPosition.x
+            && first.localPosition.x + grid.localPosition.x < 640), "the first tile wraps round to the end and into the view");
         Harness.Screen.Release();
-        Harness.Screen.Show("Lobby/ScrollRect");
-        Assert.True(Harness.Logged("Lobby/ScrollRect [scroll] 1.00, 1.00"));
-        Assert.True(Obj("Grid/40").transform.localPosition.x > Obj("Grid/50").transform.localPosition.x, "the first tile wrapped to the end");
     }
 
     // L3 L4 L2 (partner): Facebook and Google sign in through their SDK stand-ins and the server's look-up
@@ -328,6 +326,9 @@ public class LobbyTests
         Is("300/600", "VIP_bg/VIPLevel/Exp");
         Assert.True(Wait(() => (Txt("VIP_bg/Log1") ?? "").Contains("VIP經驗+300")));
         Assert.True(Wait(() => Obj("gift1/get") != null && Obj("gift2/get") == null));
+        Transform gift1 = Obj("gift1").transform;
+        Harness.Screen.Drag("VIP_bg/ScrollRect", 0, 250);                  // the gifts scrolled off the top wrap round to the end
+        Assert.True(Wait(() => gift1.localPosition.y < Obj("gift10").transform.localPosition.y));
         Click("gift1/get");
         Assert.True(Wait(() => Txt("BottonBG/coinTxt") == "1002000"));
         Click("VIP_bg/Close");

@@ -40,11 +40,20 @@ namespace Host
                     double held;
                     if (p.Length < 2 || !Hold(p[1])) return 0;
                     return p.Length > 2 && double.TryParse(p[2], NumberStyles.Float, CultureInfo.InvariantCulture, out held) ? held : 1;
+                case "hover":
+                    if (p.Length > 1) Hover(p[1]);
+                    return 0;
+                case "drag":
+                    float dx = 0, dy = 0;
+                    string[] d = p.Length > 2 ? p[2].Split(' ') : new string[0];
+                    if (d.Length < 2 || !float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+                        || !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy)) { Print("usage: drag NAME DX DY"); return 0; }
+                    return Drag(p[1], dx, dy);
                 case "wait":
                     double s;
                     return p.Length > 1 && double.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out s) ? s : 1;
                 case "quit": return -1;
-                default: Print("commands: show [path] | click NAME | hold NAME SECONDS | type NAME TEXT | key KEY | wait SECONDS | quit"); return 0;
+                default: Print("commands: show [path] | click NAME | hold NAME SECONDS | hover NAME | drag NAME DX DY | type NAME TEXT | key KEY | wait SECONDS | quit"); return 0;
             }
         }
 
@@ -101,6 +110,7 @@ namespace Host
             if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash); else nth = 1;
             var go = Engine.Objects.Where(g => g.activeInHierarchy && EndsWith(g, name)
                 && g.GetComponents<IPointerClickHandler>().Length > 0).Skip(nth - 1).FirstOrDefault();
+            Leave();
             if (go == null && GUI.Press(name)) return true;                // a button drawn by OnGUI
             if (go == null) { Print("no active button or toggle named " + name); return false; }
             ExecuteEvents.Click(go);
@@ -127,6 +137,37 @@ namespace Host
             pressed = null;
         }
 
+        GameObject hovered;
+
+        /// <summary>Rests the pointer on the active control whose path ends in NAME; it leaves at the next hover or click.</summary>
+        public bool Hover(string name)
+        {
+            Leave();
+            hovered = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g, name) && g.GetComponents<IPointerEnterHandler>().Length > 0);
+            if (hovered == null) { Print("no active control to hover named " + name); return false; }
+            foreach (var h in hovered.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(new PointerEventData(null) { pointerEnter = hovered });
+            return true;
+        }
+
+        void Leave()
+        {
+            if (hovered == null) return;
+            foreach (var h in hovered.GetComponents<IPointerExitHandler>()) h.OnPointerExit(new PointerEventData(null) { pointerEnter = hovered });
+            hovered = null;
+        }
+
+        /// <summary>Drags the active scroll list whose path ends in NAME by (dx, dy) as a finger would, 20 points a frame; returns the drag's seconds.</summary>
+        public double Drag(string name, float dx, float dy)
+        {
+            var go = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g, name) && g.GetComponents<IDragHandler>().Length > 0);
+            if (go == null) { Print("no active scroll list named " + name); return 0; }
+            int steps = Mathf.Max(1, Mathf.CeilToInt(Mathf.Max(Mathf.Abs(dx), Mathf.Abs(dy)) / 20f));
+            var finger = go.AddComponent<Finger>();
+            finger.Step = new Vector2(dx / steps, dy / steps);
+            finger.Steps = steps;
+            return steps / 30.0;
+        }
+
         static InputField Field(string name)
         {
             return Engine.Objects.Where(g => g.activeInHierarchy && EndsWith(g, name))
@@ -139,6 +180,19 @@ namespace Host
             if (field == null) { Print("no active input field named " + name); return false; }
             field.Type(text);
             return true;
+        }
+    }
+
+    /// <summary>A finger on a scroll list: one drag step a frame, then it lifts.</summary>
+    public sealed class Finger : MonoBehaviour
+    {
+        public Vector2 Step;
+        public int Steps;
+
+        void Update()
+        {
+            foreach (var h in GetComponents<IDragHandler>()) h.OnDrag(new PointerEventData(null) { delta = Step });
+            if (--Steps <= 0) Destroy(this);
         }
     }
 }

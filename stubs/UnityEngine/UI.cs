@@ -327,7 +327,7 @@ namespace UnityEngine.UI
         public float size { get; set; } = 1f;
     }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : UIBehaviour, IDragHandler
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -341,14 +341,33 @@ namespace UnityEngine.UI
         public float scrollSensitivity { get; set; } = 1f;
         public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
-        float h;
-        /// <summary>As in Unity, moves the content: 0 shows its left end, 1 its right (the part wider than the view).</summary>
+        float h, v = 1f;
+        /// <summary>How far the content reaches past the view on each axis (0 where it fits).</summary>
+        Vector2 Room
+        {
+            get
+            {
+                Vector2 view = ((RectTransform)(viewport ?? transform)).sizeDelta;
+                return new Vector2(Mathf.Max(0, content.sizeDelta.x - view.x), Mathf.Max(0, content.sizeDelta.y - view.y));
+            }
+        }
+        /// <summary>As in Unity, where the content is: 0 shows its left end, 1 its right (the part wider than the view), and past them it goes on.</summary>
         public float horizontalNormalizedPosition
         {
-            get { return h; }
-            set { h = value; if (content != null) content.anchoredPosition = new Vector2(-value * Mathf.Max(0, content.sizeDelta.x - ((RectTransform)(viewport ?? transform)).sizeDelta.x), content.anchoredPosition.y); }
+            get { return content == null || Room.x == 0 ? h : 0 - content.anchoredPosition.x / Room.x; }
+            set { h = value; if (content != null) content.anchoredPosition = new Vector2(-value * Room.x, content.anchoredPosition.y); }
         }
-        public float verticalNormalizedPosition { get; set; } = 1f;
+        /// <summary>As in Unity, where the content is: 1 shows its top, 0 its bottom (the part taller than the view), and past them it goes on.</summary>
+        public float verticalNormalizedPosition
+        {
+            get { return content == null || Room.y == 0 ? v : 1 - content.anchoredPosition.y / Room.y; }
+            set { v = value; if (content != null) content.anchoredPosition = new Vector2(content.anchoredPosition.x, (1 - value) * Room.y); }
+        }
+        /// <summary>A finger's drag: the content follows the pointer on the axes that scroll.</summary>
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (content != null) content.anchoredPosition += new Vector2(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0);
+        }
         public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
         public void StopMovement() { velocity = Vector2.zero; }
     }

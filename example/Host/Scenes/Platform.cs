@@ -215,7 +215,9 @@ namespace Host
                 gift.transform.localPosition = new Vector3(0, -100 * (i - 1), 0);
                 Btn(gift.transform, "get");
             }
+            ((RectTransform)gifts.transform).sizeDelta = new Vector2(600, 1000);
             var list = gifts.transform.parent.gameObject;
+            ((RectTransform)list.transform).sizeDelta = new Vector2(600, 400);     // four gifts in view
             list.AddComponent<ScrollRect>().content = (RectTransform)gifts.transform;
             list.AddComponent<InfiniteVerticalScroll>();
 
