@@ -5,7 +5,7 @@
  * GenericConnector for m_gameType and connects. Received bytes are polled every 0.1 s and one
  * package is handled each Update, which also copies the link state into isConnect. A ping (id 2,
  * C2S_DEFPing) goes out every 30 s; every package received restarts the 45 s watchdog, and when
- * it runs out the link is closed and onGameNetDisconnet is raised. Close drops the link without
+ * it runs out, or a send fails, the link is closed and onGameNetDisconnet is raised. Close drops the link without
  * that notice (the platform does so on its way back to its lobby); a send without a link is
  * dropped. Lives on across scenes.
  */

@@ -114,19 +114,7 @@ internal class GenericConnector : IConnector
 			
 			if(!client.Connected)
 			{
-				if(this.gameType == 0)
-				{
-					Network.instance.Info_Disconnected();
-				}
-				else if(this.gameType == -1)
-				{
-                    ChatNetwork.instance.Info_Disconnected();
-                }
-				else
-				{
-					GameNet.instance.Info_Disconnected();
-				}
-				
+				Info_Disconnected();
 			}
 			if(encryptor == null)
             {
@@ -148,22 +136,29 @@ internal class GenericConnector : IConnector
         {
 			if(!client.Connected)
 			{
-				if(this.gameType == 0)
-				{
-					Network.instance.Info_Disconnected();
-				}
-                else if(this.gameType == -1)
-                {
-                    ChatNetwork.instance.Info_Disconnected();
-                }
-                else
-				{
-					GameNet.instance.Info_Disconnected();
-				}
-
+				Info_Disconnected();
 			}
 		}
 	}
+
+    /// <summary>
+    /// 依連線種類通知斷線 (0 平台, -1 聊天, 其他為遊戲)
+    /// </summary>
+    void Info_Disconnected()
+    {
+        if(this.gameType == 0)
+        {
+            Network.instance.Info_Disconnected();
+        }
+        else if(this.gameType == -1)
+        {
+            ChatNetwork.instance.Info_Disconnected();
+        }
+        else
+        {
+            GameNet.instance.Info_Disconnected();
+        }
+    }
     #endregion
 
 
@@ -209,8 +204,8 @@ internal class GenericConnector : IConnector
         if (conn.socket == null)
             return;
         try { conn.socket.Shutdown(SocketShutdown.Both); }
-        catch (SocketException) { }         // the link is down already (reset, or never made)
-        catch (ObjectDisposedException) { } // closed by an earlier Quit (the finalizer quits again)
+        catch (SocketException) { }         // 連線已中斷 (被重置或未曾連上)
+        catch (ObjectDisposedException) { } // 先前的 Quit 已關閉 (解構時會再呼叫一次)
         conn.socket.Close();
 	}
 
@@ -246,7 +241,17 @@ internal class GenericConnector : IConnector
 			}
 		}
 			
-		int bytesSent = conn.socket.Send(outputData,0,outputData.Length,SocketFlags.None);
+		try
+		{
+			int bytesSent = conn.socket.Send(outputData,0,outputData.Length,SocketFlags.None);
+		}
+		catch (SocketException)//發送失敗，同接收判定斷線
+		{
+			if(!conn.socket.Connected)
+			{
+				Info_Disconnected();
+			}
+		}
 	
     }
     public Dictionary<int, func> commandPop = new Dictionary<int, func>();

@@ -647,19 +647,6 @@ public class LobbyTests
         finally { if (!server.HasExited) server.Kill(); }
     }
 
-    // L26 (games): after the game server drops the link, a send on it throws nothing
-    [Fact]
-    public void ASendAfterTheGameLinkDroppedThrowsNothing()
-    {
-        Enter("drop47");
-        Assert.True(Harness.EnterGame(47));
-        Assert.True(Wait(() => Obj("LobbyAutopickBtn") != null));
-        Harness.Tell("drop 47");
-        Assert.True(Wait(() => Harness.Logged("斷線"), 120f));        // the 45 s watchdog
-        Click("LobbyAutopickBtn");                                   // 1010 on the closed link
-        Assert.False(Harness.Logged("NullReferenceException"));
-    }
-
     // ---- the rules the jobs rest on, on a lobby loaded without a server -------------------------
 
     /// <summary>The Login scene's tables read and the link up, not logged in: the server answers nothing.</summary>

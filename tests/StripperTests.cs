@@ -360,7 +360,8 @@ public class StripperTests
     }
 
     // T18 T19: the marquee shows the XML messages, an award (1001) comes in yellow, also when the
-    // queue is empty; the pool meters follow the pushes; a link the server drops shows the disconnect box.
+    // queue is empty; the pool meters follow the pushes; a spin on a link the server dropped brings the
+    // disconnect box.
     [Fact]
     public void MetersMarqueeAwardsAndDisconnect()
     {
@@ -380,7 +381,11 @@ public class StripperTests
             && Txt("PlayerUI/JP/JP1/Text") == pipe.GetStringFromNumber(MB.LinkBonusPool[0].Real), 5f));
 
         Harness.Tell("drop 47");
+        Assert.True(Harness.ServerCounted("g47msg t28] closed", 1));
+        Assert.True(Harness.Until(() => Go("SPIN/Button") != null));
+        Click("SPIN/Button");                                           // its 1012 and the next ping go on a closed link
         Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "你斷線了"));
+        Assert.False(Harness.Logged("SocketException"));                 // the failed send is the disconnect, not a throw
     }
 
     // T21: NoNetwork (inspector) mode: no loading bar, "]" opens the game, leaving skips the server;
