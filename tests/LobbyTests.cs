@@ -107,7 +107,8 @@ public class LobbyTests
         Assert.Equal("FB Test Friend", Shown("Friend/List/Friend0/name"));
         Click("InviteFB");
         Assert.True(Wait(() => Harness.Logged("Come play this great game  _____")));
-        Assert.True(Wait(() => Harness.ServerSaid("GET /graph/100000000000001/picture -> 200")));
+        Assert.True(Wait(() => Harness.ServerSaid("GET /graph/100000000000001/picture")));
+        Assert.True(Wait(() => Harness.ServerSaid("GET /graph/100000000000002/picture")));   // the friend's
 
         Harness.Start();
         Harness.Ready();

@@ -237,7 +237,7 @@ sealed class PlatformConn : Conn
                 if (idx >= 1 && idx <= 10 && idx <= Acc.Vip && Acc.VipGiftsTaken.Add(idx))
                 {
                     Acc.Gold += 1000L * idx;
-                    Acc.VipLog.Add(DateTime.Now.ToString("yyyy/MM/dd") + " VIP禮物" + idx + ",1000");
+                    Acc.VipLog.Add(DateTime.Now.ToString("yyyy/MM/dd") + " VIP禮物" + idx + "," + 1000 * idx);
                     SendInfo();
                 }
                 Send(new Msg(1063).I(200004).I(3000 + comm).I(1));

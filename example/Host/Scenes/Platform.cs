@@ -84,6 +84,7 @@ namespace Host
             model.GoldenURL = http;
             model.marqueeURL = http + "/game_client/in_game_marquee.xml";
             model.graphURL = http + "/graph";
+            Facebook.Unity.FB.GraphURL = model.graphURL;
             model.cashType = "cash";                       // the in-app store list (P_IAP), not the web page
 
             var ctrl = root.AddComponent<P_GameCtrl>();

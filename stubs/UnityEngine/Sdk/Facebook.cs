@@ -46,6 +46,8 @@ namespace Facebook.Unity
     public static class FB
     {
         const string UserId = "100000000000001", UserName = "FB Test User", FriendId = "100000000000002";
+        /// <summary>Where the Graph API's pictures are served ("GraphURL/ID/picture"); the start points it at the HTTP stand-in.</summary>
+        public static string GraphURL = "http://graph.facebook.com";
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
@@ -71,7 +73,7 @@ namespace Facebook.Unity
             string path = query.Split('?')[0].Trim('/');
             if (path == "me/friends")
                 Answer(callback, "{\"data\":[{\"installed\":true,\"name\":\"FB Test Friend\",\"id\":\"" + FriendId +
-                    "\",\"picture\":{\"data\":{\"is_silhouette\":true,\"url\":\"fb_friend.png\"}}}],\"summary\":{\"total_count\":1}}");
+                    "\",\"picture\":{\"data\":{\"is_silhouette\":true,\"url\":\"" + GraphURL + "/" + FriendId + "/picture\"}}}],\"summary\":{\"total_count\":1}}");
             else if (path == "me")
                 Answer(callback, "{\"id\":\"" + UserId + "\",\"name\":\"" + UserName + "\"}");
             else
