@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The scene components the start's scenes place run in the player loop (C1, C2).</summary>
+/// <summary>The scene components the start's scenes place run in the player loop.</summary>
 public class ComponentTests
 {
     /// <summary>The active object whose path ends in the given one (null: none).</summary>
@@ -27,7 +27,7 @@ public class ComponentTests
         Assert.True(Harness.EnterGame(game));
     }
 
-    // C1, each game entered as a player does: the loading rings fill, the rays and the rainbow turn,
+    // Each game entered as a player does: the loading rings fill, the rays and the rainbow turn,
     // the question mark and the description buttons pulse, the alert layers sort above the game, the
     // test strips are held at y 0 and G49's reel pointer shakes as the symbols pass it.
     [Fact]
@@ -35,18 +35,16 @@ public class ComponentTests
     {
         Enter("c1g40", 40);
         Until(() => Filling("Platform/LoadingBar/Circle") && OnTop("Alert"));
-        Until(() => At("LobbyAutopickBtn") != null && SHNetWork.inst.loadingYet);
-        Harness.Run(0.5f);
+        Until(() => SHNetWork.inst.loadingYet && At("LobbyMachine25/NO")?.GetComponent<Text>().text == "26");
         Assert.True(Harness.Screen.Click("LobbyMachine25"));          // a table no game-40 test sits at
         Until(() => Turned("MainGame/Effs/Rays") && Pulsed("MainGame/Question") && Held("MainGame/TestStrip"));
 
         Enter("c1g49", 49);
         Until(() => Filling("Login/Circle") && OnTop("Alert"));
-        Until(() => G49.SPFakeSceneMgr.instance.sceneName == "Lobby");
-        Harness.Run(0.5f);
+        Until(() => G49.SPFakeSceneMgr.instance.sceneName == "Lobby" && At("LobbyAutopickBtn")?.GetComponent<UIEventListener>() != null);
         Assert.True(Harness.Screen.Click("LobbyAutopickBtn"));
-        Until(() => Turned("Slot/rainbowParticle") && Pulsed("G49MainGame(Clone)/MainGameDescriptionBtn") && Held("G49MainGame(Clone)/TestStrip"));
-        Harness.Run(0.5f);
+        Until(() => Turned("Slot/rainbowParticle") && Pulsed("G49MainGame(Clone)/MainGameDescriptionBtn") && Held("G49MainGame(Clone)/TestStrip")
+            && At("SPIN/Button") != null);
         Assert.True(Harness.Screen.Click("SPIN/Button"));
         Until(() => Turned("Reels/Pointer"), 10f);
 
@@ -61,7 +59,7 @@ public class ComponentTests
         Until(() => Turned("MainGame/Effs/Rays") && Pulsed("MainGame/MainGameDescriptionBtn") && Held("MainGame/TestStrip"));
     }
 
-    // C2, in the lobby after logging in: Tab / Z switch tile 40's highlight, tile 47 starts to flash,
+    // In the lobby after logging in: Tab / Z switch tile 40's highlight, tile 47 starts to flash,
     // tile 49's colour runs through the hues, the left arrow is an occluder, the cloud drifts and its
     // OnGUI button makes it one, the coin turns and the welcome sign goes.
     [Fact]

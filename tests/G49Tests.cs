@@ -53,7 +53,7 @@ public class G49Tests
         Assert.True(Until(() => Sent(1012) > sent && Bonus.LastTotalBet > 0, 5));
     }
 
-    // P1-P4, P6, P9-P12, P30 and the lobby keys: loading, token, pages, refused tables, the password,
+    // The game's lobby and its keys: loading, token, pages, refused tables, the password,
     // then the main game's texts, bets, web pages, help pages (no spin while open) and mute.
     [Fact]
     public void LobbyTablesPasswordAndMainGameControls()
@@ -124,7 +124,7 @@ public class G49Tests
         Assert.True(Until(() => AudioListener.volume > 0.9f && !AudioListener.pause && G49.Model.inst.isSound, 5));
     }
 
-    // P5, P7, P8, P27, P28: auto-pick, leave keeping the table, the return prompt, leave without
+    // Auto-pick, leave keeping the table, the return prompt, leave without
     // keeping, the exit dialog and the platform home button.
     [Fact]
     public void AutoPickKeepTheTableComeBackAndLeave()
@@ -170,7 +170,7 @@ public class G49Tests
         Assert.True(Until(() => Application.loadedLevelName == "Lobby"));
     }
 
-    // P13-P15 and the space key: a spin swaps spin for stop and books the bet; the stop button ends the
+    // Spin, stop and the space key: a spin swaps spin for stop and books the bet; the stop button ends the
     // reels at once unless a scatter pair makes reel 5 listen; space spins again and again; auto spins on
     // by itself until stopped.
     [Fact]
@@ -224,7 +224,7 @@ public class G49Tests
         Assert.Equal(sent + 14, Sent(1012));
     }
 
-    // P16, P17: a wild on reel 3 bursts, turns the reel wild and plays the two re-spin layers with
+    // A wild on reel 3 bursts, turns the reel wild and plays the two re-spin layers with
     // reels 4 and then 2 added; the lines won are shown and their money reaches the win text.
     [Fact]
     public void WildRespinsPlayTheLaterLayersAndCountTheirLines()
@@ -246,7 +246,7 @@ public class G49Tests
         Assert.True(Bonus.WinPoint > 0);
     }
 
-    // P19 jackpot and P25: three jackpot scatters take the pool (1021 with the player's id), the
+    // The jackpot and its ticker: three jackpot scatters take the pool (1021 with the player's id), the
     // jackpot board counts it and hands it to the win text; the ticker shows the pool the server
     // pushes after taking it.
     [Fact]
@@ -266,7 +266,7 @@ public class G49Tests
         Assert.True(Until(() => Bonus.RealLinkBonus == pool && pipe.GetStringFromNumber(pool) == Txt("PlayerUI/JP/JP0/Text")));
     }
 
-    // P18, P20, P21, P24 (+ the HUD spin refused in a feature, the music level after its big win):
+    // The features (with the HUD spin refused in a feature, the music level after its big win):
     // feature scatters get listen overlays, the box pick shows the server's type under the box
     // clicked, the instant prize counts 8 x the total bet, and the bonus ends with the big-win board.
     [Fact]
@@ -293,7 +293,7 @@ public class G49Tests
         Assert.Equal(0.65f, G49.Audio.inst.BGM.BGMax);
     }
 
-    // P22: the box pick opens by itself after 15 s; five free spins are sliced from 1026, the counter
+    // The box pick opens by itself after 15 s; five free spins are sliced from 1026, the counter
     // runs down, and the result panel counts the server's free-spin total.
     [Fact]
     public void FreeSpinsPlayFiveSlicesAndShowTheTotal()
@@ -308,7 +308,7 @@ public class G49Tests
         Assert.True(Until(() => !G.instance.isFretureGame, 30));
     }
 
-    // P23 and the card rule (1 +2, 2 +3, 3 +5, 4 +10 to the number; 5/6/7 +1/+2/+3 to the
+    // The card game and its rule (1 +2, 2 +3, 3 +5, 4 +10 to the number; 5/6/7 +1/+2/+3 to the
     // multiplier; 0 ends): each card opened shows the server's next card, the sums follow the rule.
     [Fact]
     public void CardPickFollowsTheCardRule()
@@ -336,7 +336,7 @@ public class G49Tests
         Assert.True(Until(() => !G.instance.isFretureGame, 40));
     }
 
-    // P26, P32: the marquee runs the XML messages, a system message (1001) comes next, and the
+    // The marquee runs the XML messages, a system message (1001) comes next, and the
     // Delete key's debug hook queues its test lines.
     [Fact]
     public void MarqueeSystemMessageAndDebugHook()
@@ -351,7 +351,7 @@ public class G49Tests
         Assert.True(Until(() => Txt("MarqueeBackground/LedMessageText") == "跑馬燈測試一", 60));
     }
 
-    // P29, P31: player info and items from 1012/1005; too small a balance brings the no-money box
+    // Player info and items from 1012/1005; too small a balance brings the no-money box
     // and no spin; a dropped link brings the disconnect box, whose buttons all quit.
     [Fact]
     public void PlayerInfoItemsNoMoneyAndDisconnect()

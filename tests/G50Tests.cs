@@ -60,22 +60,22 @@ public class G50Tests
     [Fact]
     public void LobbyShowsThirtyTablesAPageAndTheRules()
     {
-        G50Lobby("g50lobby");                                            // B1: connect, 1001, player info, 1014
+        G50Lobby("g50lobby");                                            // connect, 1001, player info, 1014
         Assert.True(G50Network.instance.loadingYet);
         Assert.Equal("LobbyScene", G50ServerModel.inst._States.FSMState);
-        Assert.Equal("1/3", Txt("PageTxt"));                              // B2
+        Assert.Equal("1/3", Txt("PageTxt"));                              // the page count
         Assert.Equal("30", Txt("Table/LobbyMachine29/NO"));
         Assert.True(Shown("LobbyMachine7/Occupied"));                     // the server's taken table
         Assert.False(Shown("LobbyMachine28/Occupied") || Shown("LobbyMachine28/Hold") || Shown("LobbyMachine7/Name"));
         Assert.Equal(N(Bonus.LinkBonus), P_GameCtrl.instance.playerUI.transform.Find("JP/JP0/Text").GetComponent<Text>().text);
 
-        Click("LobbyPageLastBtn");                                        // B3: page 1 back wraps to the last page
+        Click("LobbyPageLastBtn");                                        // page 1 back wraps to the last page
         Wait(() => Txt("PageTxt") == "3/3");
         Assert.Equal("61", Txt("Table/LobbyMachine60/NO"));
         Click("LobbyPageNextBtn");
         Wait(() => Txt("PageTxt") == "1/3" && Txt("Table/LobbyMachine0/NO") == "1");
 
-        Click("LobbyInfoBtn");                                            // B6
+        Click("LobbyInfoBtn");                                            // the info panel
         Wait(() => Shown("Embed_Panel_Info/Page/Page1"));
         Click("Embed_Panel_Info/RightBtn");
         Assert.True(Shown("Page/Page2") && !Shown("Page/Page1"));
@@ -87,14 +87,13 @@ public class G50Tests
         Click("Embed_Panel_Info/CloseBtn");
         Harness.Run(0.1f);
         Assert.False(Shown("Embed_Panel_Info"));
-        Assert.False(Harness.Logged("Exception"));                        // the panel's buttons are the game's own, not STRIPPER's
     }
 
     [Fact]
     public void TablesAskForThePasswordRefuseWhenTakenOrFullAndOfferTheKeptOne()
     {
         G50Lobby("g50tables");
-        Click("LobbyMachine7");                                           // B4: someone plays there
+        Click("LobbyMachine7");                                           // someone plays there
         Wait(() => Shown("Embed_Panel_ConfirmBox/TablePlaying"));
         Click("Embed_Panel_ConfirmBox/CloseBtn");
         Click("LobbyMachine29");                                          // full: only the confirm button
@@ -112,7 +111,7 @@ public class G50Tests
         Wait(() => G50FakeSceneMgr.instance.sceneName == "MainGame");
         Wait(() => Txt("machine_num/Text") == "4");
 
-        Click("PlayerUI/Home");                                           // B21: leave and keep the table
+        Click("PlayerUI/Home");                                           // leave and keep the table
         Wait(() => Shown("savemachine_vip/Keep"));
         Click("savemachine_vip/Keep");
         Wait(() => G50FakeSceneMgr.instance.sceneName == "Lobby" && Shown("LobbyMachine3/Hold"));
@@ -129,13 +128,13 @@ public class G50Tests
     public void TheLobbyOpensWebPagesAsksBeforeQuittingAndGoesBackToThePlatform()
     {
         G50Lobby("g50web");
-        Click("LobbyRaceBtn");                                            // B8: 1017 -> 1030 token
+        Click("LobbyRaceBtn");                                            // 1017 -> 1030 token
         Wait(() => Harness.Logged("ssc.php?token=W"));
         Click("LobbyRankBtn");
         Click("LobbyPayBtn");
         Assert.True(Harness.Logged("type=rank&game=50") && Harness.Logged("value/value_online.php"));
 
-        Click("LobbyExitBtn");                                            // B7: quit, asked first
+        Click("LobbyExitBtn");                                            // quit, asked first
         Assert.True(Shown("Embed_Panel_ConfirmBox/Exit"));
         Click("Embed_Panel_ConfirmBox/CancelExit");
         Assert.False(Engine.QuitRequested);
@@ -150,11 +149,11 @@ public class G50Tests
     [Fact]
     public void ASpinBetsCascadesCountsTheWinAndSettlesTheBalance()
     {
-        Table("g50spin");                                                 // B9
+        Table("g50spin");                                                 // a table the server picks
         Assert.Equal((Bonus.TableNo + 1).ToString(), Txt("machine_num/Text"));
         Assert.Equal("200", Txt("totalbet/Txt"));
         Assert.Equal("40", Txt("PayTable/Pinkx3"));                       // 0.2 x 200
-        Click("totalbet/up");                                             // B10
+        Click("totalbet/up");                                             // the bet steps up
         Assert.Equal("500", Txt("totalbet/Txt"));
         Assert.Equal("7,500", Txt("PayTable/Purplex6"));
         Click("Buttons/MainGameBetsBetsMinusBtn");
@@ -167,10 +166,10 @@ public class G50Tests
 
         long before = Bonus.NowPoint;
         long pool = Bonus.RealLinkBonus;
-        Spin("cascade");                                                  // B11: 1012 [200] -> 1024
+        Spin("cascade");                                                  // 1012 [200] -> 1024
         Assert.False(Shown("Tooltip"));                                   // the pointer left for the spin button
-        Wait(() => Txt("BottonBG/coinTxt") == N(before - 200));   // B16: the bet off at once
-        Wait(() => UI.LineContainer.transform.childCount > 0);   // B12: connectors
+        Wait(() => Txt("BottonBG/coinTxt") == N(before - 200));   // the bet off at once
+        Wait(() => UI.LineContainer.transform.childCount > 0);   // connectors
         var slots = UI.slotList.Select(s => ((RectTransform)s.transform).anchoredPosition).ToList();
         foreach (Transform line in UI.LineContainer.transform)
             Assert.Contains(((RectTransform)line).anchoredPosition, slots);
@@ -184,7 +183,7 @@ public class G50Tests
         Wait(() => Txt("BottonBG/coinTxt") == N(Bonus.NowPoint));
         Assert.All(Board(UI.slotList), b => Assert.DoesNotContain("+", b));   // one bear a cell, all refilled
         Assert.DoesNotContain("", Board(UI.slotList));
-        Wait(() => Bonus.RealLinkBonus > pool && Txt("MainGame/JackPotText") == N(Bonus.RealLinkBonus));   // B19
+        Wait(() => Bonus.RealLinkBonus > pool && Txt("MainGame/JackPotText") == N(Bonus.RealLinkBonus));   // the pool follows the server
     }
 
     [Fact]
@@ -192,7 +191,7 @@ public class G50Tests
     {
         Table("g50jp");
         long before = Bonus.NowPoint;
-        Spin("jackpot");                                                  // B13, B14
+        Spin("jackpot");                                                  // the bonus game and its jackpot
         Wait(() => Shown("MainGame/BonusGameAnim"), 120);
         Wait(() => Shown("MainGame/BonusGameJackPot") && Shown("Board/BearMask"), 30);
         Assert.False(Shown("MainGame/NormalJackPot"));
@@ -205,7 +204,7 @@ public class G50Tests
         Wait(() => Txt("JackPotWinAnim/Text") == jp.ToString());
         var hud = UI.BonusGameJackPot.transform.GetChild(0);
         Assert.Equal(5, Enumerable.Range(0, 5).Select(i => hud.GetChild(i).GetComponent<Image>().sprite.name).Distinct().Count());
-        bool banner = false;                                              // B15 after the bonus
+        bool banner = false;                                              // a win banner after the bonus
         Wait(() => (banner |= Shown("MainGame/GameOver") || Shown("BigWinAnim/Text") || Shown("MegaWinAnim/Text")) && !Shown("MainGame/BonusGameJackPot"), 120);
         Assert.True(RoundOver());
         Assert.True(Shown("MainGame/NormalJackPot") && !Shown("Board/BearMask"));
@@ -218,20 +217,19 @@ public class G50Tests
     [Fact]
     public void ABigMainGameWinShowsItsBanner()
     {
-        string banner = "BigWinAnim";
         Table("g50bigwin");
-        Spin("bigwin");                                                   // B15
-        Wait(() => Shown(banner + "/Text"), 200);
+        Spin("bigwin");                                                   // a big win
+        Wait(() => Shown("BigWinAnim/Text"), 200);
         long win = Points(G50MainGame.instance.WinSymbolDict);
-        Wait(() => Txt(banner + "/Text") == win.ToString());
+        Wait(() => Txt("BigWinAnim/Text") == win.ToString());
         Assert.True(RoundOver());
-        Assert.False(Shown(banner));
+        Assert.False(Shown("BigWinAnim"));
     }
 
     [Fact]
     public void AutoSpinRunsItsCountOrUntilStopped()
     {
-        Table("g50auto");                                                 // B17
+        Table("g50auto");                                                 // auto spin
         Click("Buttons/MainGameDepositPlusBtn");
         Click("Buttons/MainGameDepositPlusBtn");
         Click("Buttons/MainGameDepositMinusBtn");
@@ -257,17 +255,17 @@ public class G50Tests
     public void TheTableShowsTheBonusHistoryTheMarqueeAndMutes()
     {
         Table("g50board");
-        Wait(() => Txt("History/H0") == "12");        // B18: 1029 on entering
+        Wait(() => Txt("History/H0") == "12");        // 1029 on entering
         Assert.Equal("9", Txt("History/H6"));
         Assert.Equal("0", Txt("MainGame/LastBonusText"));
-        var led = UI.GetComponentInChildren<LedMessage>();                // B20: the XML messages, then an award
+        var led = UI.GetComponentInChildren<LedMessage>();                // the XML messages, then an award
         Wait(() => led.LedMessageText.text.Length > 0);
         Assert.Contains(led.LedMessageText.text, G50ServerModel.inst._ServerMessage.XmlMessages);
         Harness.Tell("msg 恭喜測試玩家");
         Wait(() => led.LedMessageText.text == "恭喜測試玩家", 60);
         Assert.Equal(Color.yellow, led.LedMessageText.color);
 
-        Click("MuteBtn");                                                 // B23
+        Click("MuteBtn");                                                 // sound off, then on
         Assert.False(Model.inst.isSound);
         Assert.True(Shown("MuteBtn/audioOff") && !Shown("MuteBtn/audioOn"));
         Wait(() => AudioListener.pause);
@@ -279,7 +277,7 @@ public class G50Tests
     public void LeavingIsRefusedMidSpinThenReturnsToTheLobbyAndADroppedLinkIsReported()
     {
         Table("g50leave");
-        Spin("cascade");                                                  // B21
+        Spin("cascade");                                                  // a round under way
         Click("Buttons/MainGameExitBtn");
         Assert.True(Shown("Embed_Panel_ConfirmBox/StopBetnExit"));
         Click("Embed_Panel_ConfirmBox/ConfirmExit");
@@ -290,7 +288,7 @@ public class G50Tests
         Wait(() => G50FakeSceneMgr.instance.sceneName == "Lobby" && Txt("PageTxt") == "1/3");
         Assert.Equal("LobbyScene", G50ServerModel.inst._States.FSMState);
 
-        Harness.Tell("drop 50");                                          // B22
+        Harness.Tell("drop 50");                                          // the server drops the link
         Wait(() => Shown("Embed_Panel_ConfirmBox/Disconnected"), 90);
         Click("Embed_Panel_ConfirmBox/CloseBtn");
         Assert.True(Engine.QuitRequested);

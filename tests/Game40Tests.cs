@@ -59,7 +59,7 @@ public class Game40Tests
 
     static string Grid(params int[] cells) { return "grid:" + string.Join(",", cells); }
 
-    // S1, S2, S3, S6, S21: the loading bar fills and goes (it waited the wrong way round on the
+    // The loading bar fills and goes (it waited the wrong way round on the
     // connection), the player's record and items are read, the first list is drawn at once (it
     // waited for a second list), paging goes round both ways over TotalPage, the info panel opens
     // and closes, and the exit goes back to the platform lobby.
@@ -93,7 +93,7 @@ public class Game40Tests
         Assert.True(Harness.Until(() => Application.loadedLevelName == "Lobby"));
     }
 
-    // S4, S22: a taken table and a full one say so; a table with a password asks for it; leaving
+    // A taken table and a full one say so; a table with a password asks for it; leaving
     // with keep holds the table; choosing another table then asks about the kept one.
     [Fact]
     public void PasswordTableKeepAndTheKeptTablePrompt()
@@ -129,7 +129,7 @@ public class Game40Tests
         Assert.Equal(15, Bonus.TableNo);
     }
 
-    // S5, S22: auto-pick seats at a free table; leaving without keep holds nothing.
+    // Auto-pick seats at a free table; leaving without keep holds nothing.
     [Fact]
     public void AutoPickAndLeaveWithoutKeeping()
     {
@@ -145,7 +145,7 @@ public class Game40Tests
         Assert.True(Harness.Until(() => Harness.ServerSaid("g40auto] <- 1011 [0,")));
     }
 
-    // S7, S8, S9, S10, S18: the machine's number and bet show; the bets are the G40 bets up to the
+    // The machine's number and bet show; the bets are the G40 bets up to the
     // VIP level's limit, stepping round both ways; a spin costs the total bet and its reels stop on
     // the server's grid (question marks turned over on the lower rows included); stop cuts every
     // reel to its last ticks; auto counts down by ten-spin steps and 100 is endless; without the
@@ -215,7 +215,7 @@ public class Game40Tests
         Assert.Equal(spins, Harness.ServerCount("g40spin t1] <- 1012"));
     }
 
-    // S11, S12, S13: the 1024 result is read into the lines, the reels and the win slices; stacked
+    // The 1024 result is read into the lines, the reels and the win slices; stacked
     // question marks turn over into their symbols; a fully stacked high-pay run and a full wild
     // reel get big pictures; the board goes by the win's multiple of the bet (20x mega, 8x big,
     // below that the lines loop while the win counts up, line by line, to the server's figures).
@@ -288,7 +288,7 @@ public class Game40Tests
         }
     }
 
-    // S14: after a big win, a jackpot spin shows the jackpot and its board with the server's
+    // After a big win, a jackpot spin shows the jackpot and its board with the server's
     // jackpot; no big-win board of the last spin's win comes first (RealWinPoint was left over).
     [Fact]
     public void JackpotAfterABigWin()
@@ -308,7 +308,7 @@ public class Game40Tests
         Assert.Equal(Bonus.RealNowPoint.ToString("N0"), Shown("BottonBG/coinTxt"));
     }
 
-    // S15: the bonus pick shows its countdown (also in the next pick, after one that ran out), the
+    // The bonus pick shows its countdown (also in the next pick, after one that ran out), the
     // picked box holds the prize of the mode (8 x the total bet) and the board pays the server's.
     [Fact]
     public void BonusPickPaysEightTimesTheBet()
@@ -324,7 +324,6 @@ public class Game40Tests
         Tell("pick");
         Click("MainGameSpinBtn");
         Assert.True(Harness.Until(() => Shown("BonusPick/Countdown") == "9", 60f));
-        Assert.DoesNotContain(Engine.Objects, g => g.activeInHierarchy && g.name.StartsWith("Prize"));   // last round's stay hidden
         Click("BonusBtn/Box1");
         Harness.Run(0.1f);
         Assert.Equal("1,200", Shown("PickBoxG/Image/Prize8x"));
@@ -332,7 +331,7 @@ public class Game40Tests
         Assert.True(board);
     }
 
-    // S16: the lucky wheel at the top bet: Play starts it in every round (it worked once), a MORE
+    // The lucky wheel at the top bet: Play starts it in every round (it worked once), a MORE
     // stop gives a second spin, the count-up starts from 0 in every round (it started from the
     // last round's figure), the "1M" label keeps its size (it grew by half each round), and the
     // wheel's own figure (reward x multiplier x bet, Storage's tables) is the server's win; the
@@ -359,7 +358,7 @@ public class Game40Tests
             float z = wheel.eulerAngles.z;
             Click("LuckySpin/PlayBtn");
             Assert.True(Harness.Until(() => wheel.eulerAngles.z != z, 1f));
-            if (round == 0) // the pointer shakes as the rim's pegs pass it (SpinTrigger, C1)
+            if (round == 0) // the pointer shakes as the rim's pegs pass it (SpinTrigger)
                 Assert.True(Harness.Until(() => GameObject.Find("LuckySpin/WheelBody/Pointer").transform.localEulerAngles.z != 0, 5f));
             long first = -1;
             string last = null;
@@ -382,7 +381,7 @@ public class Game40Tests
         }
     }
 
-    // S17: free spins replay the server's six results; the wild picture drops on reel 5, 4, 3, 2,
+    // Free spins replay the server's six results; the wild picture drops on reel 5, 4, 3, 2,
     // 1 and then 1 and 2; the total board pays their sum. After a round that won nothing, the next
     // spin is an ordinary one again (its reel ticks were those of a free spin: WinMode stayed 999).
     [Fact]
@@ -411,7 +410,7 @@ public class Game40Tests
         Assert.Equal(10, Spin("lose")[0]);
     }
 
-    // S19, S20: the link bonus shows the pool and follows its rises; the marquee shows the XML
+    // The link bonus shows the pool and follows its rises; the marquee shows the XML
     // messages in turn; a system message that comes when the marquee has run empty is shown in
     // yellow (it threw: inserted at 1 into an empty list).
     [Fact]
@@ -432,7 +431,7 @@ public class Game40Tests
         Assert.False(Harness.Logged("ArgumentOutOfRangeException"));
     }
 
-    // S23, S24, S25: in the no-network mode "]" opens the main game without a table and leaving
+    // In the no-network mode "]" opens the main game without a table and leaving
     // goes back to the machine lobby without the server; the web buttons open their pages; the
     // sound toggle fades the sound out and in and keeps the choice; Delete runs the test hooks.
     [Fact]

@@ -128,8 +128,9 @@ public static class Harness
     /// <summary>Clicks a game's tile in the lobby and waits until its scene is loaded.</summary>
     public static bool EnterGame(int gameNo, float seconds = 60f)
     {
-        Until(() => GameObject.Find(gameNo.ToString())?.GetComponent<UnityEngine.UI.Button>().interactable == true);
-        Run(0.1f);                                                      // the tile binds its click in Start
+        Until(() => GameObject.Find(gameNo.ToString())?.GetComponent<UnityEngine.UI.Button>().interactable == true
+            && GameObject.Find(gameNo + "/LOCK") == null                // hidden once Start has bound the tile's click
+            && GameObject.Find("Lobby/PlayerUI/TopBG") != null);       // and the HUD is on the lobby
         Screen.Click(gameNo.ToString());
         string scene = PlatformData.instance.gamescene.Scene[PlatformData.instance.gamescene.GameNo.IndexOf(gameNo)];
         return Until(() => Application.loadedLevelName == scene, seconds);

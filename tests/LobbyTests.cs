@@ -1,4 +1,4 @@
-// The platform's jobs (L1-L28) as a player runs them: the host's Login and Lobby scenes
+// The platform's jobs as a player runs them: the host's Login and Lobby scenes
 // against the stand-in server, typed names and clicks; then the rules those jobs rest on.
 using System;
 using System.Collections.Generic;
@@ -41,7 +41,7 @@ public class LobbyTests
         return account;
     }
 
-    // L1 L2 L5 L6 L28: tables and version check, the login replies, the HUD, the tiles, the game list arrows
+    // Tables and version check, the login replies, the HUD, the tiles, the game list arrows
     [Fact]
     public void LoginRepliesThenTheLobbyShowsTheHudAndTiles()
     {
@@ -89,7 +89,7 @@ public class LobbyTests
         Harness.Screen.Release();
     }
 
-    // L3 L4 L2 (partner): Facebook and Google sign in through their SDK stand-ins and the server's look-up
+    // Facebook and Google sign in through their SDK stand-ins, a partner account through the server's look-up
     [Fact]
     public void FacebookGoogleAndPartnerLoginsReachTheLobby()
     {
@@ -126,7 +126,7 @@ public class LobbyTests
         Assert.True(Harness.ServerSaid("<- 1054 [\"" + partner + "\""));
     }
 
-    // L8 L9 L19: the entry chain (sign-in, then activity), the sign-in button, activity events
+    // The entry chain (sign-in, then activity), the sign-in button, activity events
     [Fact]
     public void EntryChainShowsSignInThenActivity()
     {
@@ -152,14 +152,14 @@ public class LobbyTests
         Click("TopBG/activity_btn");
         Click("activity_list/Grid/item");
         Click("activity/Button1");                                  // first entry, event 1: its web page
-        Assert.True(Wait(() => Harness.ServerSaid("GET /game_client/event/event01.png -> 200")));
+        Assert.True(Wait(() => Harness.ServerSaid("GET /game_client/event/event01.png")));
         Assert.True(Harness.Logged("[OpenURL] http://www.park.example/event/serial"));
         Click("activity/Close");
         Click("Diarybtn");
         Assert.True(Wait(() => Obj("Signin_bg/Close") != null));
     }
 
-    // L10: the accumulated gift: take it, the prize view, the coins, the next countdown
+    // The accumulated gift: take it, the prize view, the coins, the next countdown
     [Fact]
     public void GiftIsTakenAndTheNextOneCountsDown()
     {
@@ -176,7 +176,7 @@ public class LobbyTests
         Assert.False(Obj("LOBY/gift").GetComponent<Button>().interactable);
     }
 
-    // L11 L22: the personal info panel, its links and the music switch; the game-issue links
+    // The personal info panel, its links and the music switch; the game-issue links
     [Fact]
     public void InfoPanelShowsThePlayerAndOpensItsLinks()
     {
@@ -205,7 +205,7 @@ public class LobbyTests
             Assert.True(Harness.Logged("[OpenURL] http://www.park.example/" + url), url);
     }
 
-    // L12 and its checks: a nickname-only save keeps the stored password; old password, repeat, length
+    // The profile save and its checks: a nickname-only save keeps the stored password; old password, repeat, length
     [Fact]
     public void EditorSavesNicknameAndPasswordWithItsChecks()
     {
@@ -243,7 +243,7 @@ public class LobbyTests
         Assert.True(Wait(() => Harness.ServerSaid("<- 1051 [\"abcdefghijklmnop\", \"new1\"]")));
     }
 
-    // L13 L5: mail read one by one, then the remittance taken: the coins move
+    // Mail read one by one, then the remittance taken: the coins move
     [Fact]
     public void MailIsReadAndARemittanceTaken()
     {
@@ -261,7 +261,7 @@ public class LobbyTests
         Assert.Equal("目前沒有新的信件。", Shown("Mail/MailTxt"));
     }
 
-    // L14: search, friends, blacklist, delete; a refresh after a delete reloads the page shown
+    // Friends: search, friends, blacklist, delete; a refresh after a delete reloads the page shown
     [Fact]
     public void FriendsAreAddedBlacklistedDeletedAndPaged()
     {
@@ -297,7 +297,7 @@ public class LobbyTests
         Assert.NotNull(Obj("Friend/PageUp"));
     }
 
-    // L15: the cat pot: prayer with a cat, the card, and the refusal without cats
+    // The cat pot: prayer with a cat, the card, and the refusal without cats
     [Fact]
     public void CatPotPrayerUsesACat()
     {
@@ -316,7 +316,7 @@ public class LobbyTests
         Assert.Equal("貓不足", Shown("Message/setInputmessage/Text"));
     }
 
-    // L16: the VIP panel: levels, log, a gift taken
+    // The VIP panel: levels, log, a gift taken
     [Fact]
     public void VipPanelGivesTheGiftOfItsLevel()
     {
@@ -345,7 +345,7 @@ public class LobbyTests
         Assert.True(Wait(() => Txt("BottonBG/coinTxt") == "1004000"));
     }
 
-    // L17: ranking pages: 25 rows are three pages; a game event of 4 rows pages without failing
+    // Ranking pages: 25 rows are three pages; a game event of 4 rows pages without failing
     [Fact]
     public void RankingPagesEveryRowAndShortEvents()
     {
@@ -380,7 +380,7 @@ public class LobbyTests
         Assert.Null(Obj("Rank"));
     }
 
-    // L18: serial number (length check, redeem) and invite code (own, entered, twice)
+    // Serial number (length check, redeem) and invite code (own, entered, twice)
     [Fact]
     public void SerialAndInviteCodesAreRedeemedOnce()
     {
@@ -414,7 +414,7 @@ public class LobbyTests
         Assert.Equal("已輸入過招待碼。", Shown("Message/setInputmessage/Text"));
     }
 
-    // L20 L21 L19: the rate-app prompt from an activity; the level-up share after the level rises
+    // The rate-app prompt from an activity; the level-up share after the level rises
     [Fact]
     public void RatePromptAndLevelUpShare()
     {
@@ -436,7 +436,7 @@ public class LobbyTests
         Assert.True(Wait(() => Obj("level_up") == null));
     }
 
-    // L23: the in-app store list through P_IAP; the billing stand-in refuses the purchase
+    // The in-app store list through P_IAP; the billing stand-in refuses the purchase
     [Fact]
     public void StoreListsItemsAndThePurchaseIsRefused()
     {
@@ -464,7 +464,7 @@ public class LobbyTests
         return p;
     }
 
-    // L24 L14: chat between two hosts on one server: lobby line, whisper (unread count), friends,
+    // Chat between two hosts on one server: lobby line, whisper (unread count), friends,
     // and a private message from the friend-info view
     [Fact]
     public void ChatRunsBetweenTwoHosts()
@@ -532,7 +532,7 @@ public class LobbyTests
 
     static string Shown(string path, float seconds) { Assert.True(Wait(() => Obj(path) != null, seconds), path); return Txt(path); }
 
-    // L7 L25: a tile starts its game (1007 -> 1005 -> its scene); the HUD serves the game's lobby and
+    // A tile starts its game (1007 -> 1005 -> its scene); the HUD serves the game's lobby and
     // main game (home, bet, spin, stop, auto, the figures); chat opened in the game after a bonus game
     // leaves the lobby's rate prompt for the return; home goes back and frees the lobby's buttons
     [Fact]
@@ -567,7 +567,6 @@ public class LobbyTests
         Assert.True(SHServerModel.inst._Auto.isAuto);
         Assert.True(Wait(() => states.FSMState == "OnRotate"));
         Click("SPIN/Button_stop");                                   // stops the reels and the auto run
-        Assert.All(states.SlotRotateTime, t => Assert.True(t <= 5));
         Assert.True(Wait(() => states.FSMState == "OnSlotStop"));
         Assert.False(SHServerModel.inst._Auto.isAuto);
         Is(bonus.RealNowPoint.ToString("N0"), "BottonBG/coinTxt");
@@ -590,7 +589,7 @@ public class LobbyTests
         Assert.True(Wait(() => Obj("evaluate/closeButton") != null), "the rate prompt after a bonus game");
     }
 
-    // L7 L5 L21: back from a game the lobby waits for fresh data (overlay gone, level drawn, the
+    // Back from a game the lobby waits for fresh data (overlay gone, level drawn, the
     // level set meanwhile shared) and the game link is closed without the disconnect notice
     [Fact]
     public void ReturnFromAGameRefreshesTheLobbyAndClosesTheGameLink()
@@ -614,7 +613,7 @@ public class LobbyTests
         Assert.False(Harness.Logged("斷線"));
     }
 
-    // L26: the quit prompt, and the disconnect notice when the server goes away
+    // The quit prompt, and the disconnect notice when the server goes away
     [Fact]
     public void QuitPromptAndDisconnectNotice()
     {

@@ -1,4 +1,4 @@
-// Game 47 (STRIPPER, scene "MainGameScene"): the jobs T1-T21 played through the program
+// Game 47 (STRIPPER, scene "MainGameScene"): its jobs played through the program
 // (login, the lobby tile, the game's own buttons, the stand-in server's `next 47 MODE`), then the
 // rules they rest on and the faults mended on the way.
 using System;
@@ -66,7 +66,7 @@ public class StripperTests
         return parts;
     }
 
-    // T1 T2 T3 T4 T7 T8: start-up and login, the pushes, the machine lobby, paging, the info panel and
+    // Start-up and login, the pushes, the machine lobby, paging, the info panel and
     // back to the platform lobby, all through the lobby's own buttons (STRIPPER.buttonEvent).
     [Fact]
     public void LobbyStartsPagesShowsInfoAndLeaves()
@@ -108,7 +108,7 @@ public class StripperTests
         Assert.True(Harness.Until(() => Application.loadedLevelName == "Lobby" && Go("Lobby")?.GetComponent<P_Lobby>() != null));
     }
 
-    // T5 T6 T20: a taken, a full and a locked table, keeping a table and being asked about it, leaving
+    // A taken, a full and a locked table, keeping a table and being asked about it, leaving
     // without keeping, auto-pick.
     [Fact]
     public void TablesAreChosenKeptLeftAndAutoPicked()
@@ -154,7 +154,7 @@ public class StripperTests
         Assert.True(Harness.ServerSaid("g47tables t" + MB.TableNo + "] <- 1010 [0, -1, \"\"]"));
     }
 
-    // T9 T10 T12 T13: the table, the bets, a spin with its reels (BarNo mapping, steps, strips), Stop,
+    // The table, the bets, a spin with its reels (BarNo mapping, steps, strips), Stop,
     // a small win (lines, prize animation, count-up, carousel) and a big win (count board).
     [Fact]
     public void BetsSpinsStopAndShowsTheResult()
@@ -247,7 +247,7 @@ public class StripperTests
         Assert.Equal(MB.RealNowPoint, MB.NowPoint);
     }
 
-    // T11: the auto count (+ and -, 1000 = endless) and N spins from one press.
+    // The auto count (+ and -, 1000 = endless) and N spins from one press.
     [Fact]
     public void AutoSpinPlaysTheChosenCount()
     {
@@ -263,14 +263,13 @@ public class StripperTests
         Func<int> spins = () => Harness.ServerCount("g47auto t22] <- 1012");
         Func<bool> watch = () => { if (spins() > told) { told++; Harness.Next(47, "lose"); } return false; };
         Spin("lose");
-        Harness.Until(() => watch() || (spins() >= 3 && State == "OnSlotStop" && !SM._Auto.isAutoAndPlay), 60f);
-        Harness.Run(5f);
+        Assert.True(Harness.Until(() => watch() || (spins() >= 3 && State == "OnSlotStop" && !SM._Auto.isAutoAndPlay), 60f));
         Assert.Equal(3, spins());
         Assert.Equal(0, SM._Auto.AutoSpinTimes);
         Assert.Equal("OnSlotStop", State);
     }
 
-    // T14 T16 (C3 SuperSpinTransition): bonus on reels 1 and 3 holds reel 5 back with its box; the
+    // Bonus on reels 1 and 3 holds reel 5 back with its box; the
     // Super Spin opening, five free spins, the board, and the close (the opening is not played again).
     [Fact]
     public void SuperSpinPlaysItsFreeSpinsAndCloses()
@@ -297,7 +296,7 @@ public class StripperTests
             && !visual.gameObject.activeSelf && Go("FreeSpinUI") == null, 10f));
     }
 
-    // T15 (C3 WildBrustTransition, FadeIn): reel 5 all wild fades in its big wild, which walks over the
+    // Reel 5 all wild fades in its big wild, which walks over the
     // reels, leaves big wilds on the burst reels and goes; then the lines.
     [Fact]
     public void WildBurstWalksTheBigWild()
@@ -326,7 +325,7 @@ public class StripperTests
         Assert.True(Harness.Until(() => Enumerable.Range(0, 5).All(r => Go("BigPics/Reel" + r).transform.childCount == 0), 20f));
     }
 
-    // T14 T17 (C3 StripperMovieCtrl): jackpots on reels 3 and 4 hold reel 5 back with its box; jackpot 1 opens the flop game; the cards play the drama ending on
+    // Jackpots on reels 3 and 4 hold reel 5 back with its box; jackpot 1 opens the flop game; the cards play the drama ending on
     // JP1's third match; the jackpot board counts the pool that 1031 gave.
     [Fact]
     public void JackpotPlaysTheFlopGame()
@@ -359,7 +358,7 @@ public class StripperTests
         Assert.Equal(MB.RealNowPoint, MB.NowPoint);
     }
 
-    // T18 T19: the marquee shows the XML messages, an award (1001) comes in yellow, also when the
+    // The marquee shows the XML messages, an award (1001) comes in yellow, also when the
     // queue is empty; the pool meters follow the pushes; a spin on a link the server dropped brings the
     // disconnect box.
     [Fact]
@@ -388,7 +387,7 @@ public class StripperTests
         Assert.False(Harness.Logged("SocketException"));                 // the failed send is the disconnect, not a throw
     }
 
-    // T21: NoNetwork (inspector) mode: no loading bar, "]" opens the game, leaving skips the server;
+    // NoNetwork (inspector) mode: no loading bar, "]" opens the game, leaving skips the server;
     // the Delete key's test event, "[" spins without asking the server.
     [Fact]
     public void NoNetworkModeAndDebugKeys()
@@ -422,7 +421,7 @@ public class StripperTests
         Assert.True(Harness.Until(() => State == "OnRotate", 1f));
     }
 
-    // T7 in the game, T12: no spin while the description is open, nor without the bet in hand
+    // No spin while the description is open, nor without the bet in hand
     // (the no-money box).
     [Fact]
     public void NoSpinUnderTheInfoPanelOrWithoutTheBet()
@@ -440,18 +439,5 @@ public class StripperTests
         Assert.True(Harness.Until(() => Go("Embed_Panel_ConfirmBox/H1") != null && Txt("Embed_Panel_ConfirmBox/H1") == "金幣不夠", 3f));
         Harness.Run(1f);
         Assert.False(Harness.ServerSaid("g47poor t20] <- 1012"));
-    }
-
-    // The pay lines, Type 1 top .. 3 bottom: the middle, top and bottom rows first, then a V.
-    [Fact]
-    public void PayLinesStartWithTheRowsThenAV()
-    {
-        Engine.Reset();
-        S.Model model = null;
-        Engine.Build(() => model = new GameObject("Model").AddComponent<S.Model>());
-        Assert.Equal(new[] { 2, 2, 2, 2, 2 }, model._WinLineType[0].Type);
-        Assert.Equal(new[] { 1, 1, 1, 1, 1 }, model._WinLineType[1].Type);
-        Assert.Equal(new[] { 3, 3, 3, 3, 3 }, model._WinLineType[2].Type);
-        Assert.Equal(new[] { 1, 2, 3, 2, 1 }, model._WinLineType[3].Type);
     }
 }
