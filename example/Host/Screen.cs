@@ -117,13 +117,19 @@ namespace Host
             return true;
         }
 
+        /// <summary>The first active object whose path ends in NAME and that takes the events of T (null: none).</summary>
+        static GameObject Handling<T>(string name)
+        {
+            return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g, name) && g.GetComponents<T>().Length > 0);
+        }
+
         GameObject pressed;
 
         /// <summary>Puts the pointer down on the active control whose path ends in NAME (a scroll arrow); Release lifts it.</summary>
         public bool Hold(string name)
         {
             Release();
-            pressed = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g, name) && g.GetComponents<IPointerDownHandler>().Length > 0);
+            pressed = Handling<IPointerDownHandler>(name);
             if (pressed == null) { Print("no active control to hold named " + name); return false; }
             foreach (var h in pressed.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData(null) { pointerPress = pressed });
             return true;
@@ -143,7 +149,7 @@ namespace Host
         public bool Hover(string name)
         {
             Leave();
-            hovered = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g, name) && g.GetComponents<IPointerEnterHandler>().Length > 0);
+            hovered = Handling<IPointerEnterHandler>(name);
             if (hovered == null) { Print("no active control to hover named " + name); return false; }
             foreach (var h in hovered.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(new PointerEventData(null) { pointerEnter = hovered });
             return true;
@@ -159,7 +165,7 @@ namespace Host
         /// <summary>Drags the active scroll list whose path ends in NAME by (dx, dy) as a finger would, 20 points a frame; returns the drag's seconds.</summary>
         public double Drag(string name, float dx, float dy)
         {
-            var go = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g, name) && g.GetComponents<IDragHandler>().Length > 0);
+            var go = Handling<IDragHandler>(name);
             if (go == null) { Print("no active scroll list named " + name); return 0; }
             int steps = Mathf.Max(1, Mathf.CeilToInt(Mathf.Max(Mathf.Abs(dx), Mathf.Abs(dy)) / 20f));
             var finger = go.AddComponent<Finger>();
