@@ -120,8 +120,11 @@ public class BounsPick : MonoBehaviour
     public void showBounsItem(int OpenNum)
     { 
 
-        Audio.inst.BonusChooseBTN();
-        Audio.inst.BonusGame();
+        if (OpenNum < 3 || OpenNum > 5)
+        {
+            Audio.inst.BonusChooseBTN();
+            Audio.inst.BonusGame();
+        }
 
         switch (OpenNum)
         {
