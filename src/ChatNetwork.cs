@@ -138,8 +138,8 @@ public class ChatNetwork :MonoBehaviour
     public void C2S_ModifyFriend(int add, int good, string NickName)
     {   //構成一個傳送的資料封包
         ArrayList package = new ArrayList();
-        package.Add((char)1);
-        package.Add((char)1);
+        package.Add((char)add);
+        package.Add((char)good);
         package.Add(NickName);
         conn.C2S_Command((int)ChatConnectorEnums.eC2S.C2S_ModifyFriend, package);
     }
@@ -202,6 +202,7 @@ public class ChatNetwork :MonoBehaviour
 	public void LoginChatServer(string Address, int Port, string Token){
 		// A new connector for each login, set up with the same encryptor, pop setting and reply
 		// table.
+		conn.Quit ();
 		conn = new GenericConnector(Address, Port, 10, -1);
 		conn.setEncryptor (encryptor);
 		conn.setCommandPop (-1);
@@ -241,6 +242,7 @@ public class ChatNetwork :MonoBehaviour
 	private void StartRecieve ()
 	{
 		CancelInvoke ("RecievingPackage");//避免重複執行
+		CancelInvoke ("SingleSend");
 		InvokeRepeating ("RecievingPackage", 0.5f, 0.1f);//100ms執行一次
 		// First ping 0.5 s after connecting, then one every 30 s through SingleSend.
 		InvokeRepeating ("SingleSend", 0.5f, 30f);
