@@ -107,8 +107,22 @@ public class FB_Manager : MonoBehaviour {
         string url = ServerModel.inst.thirdLoginURL + "thirdType=FBE" + "&userId=" + uid + "&token=" + token;
         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
         request.Method = "GET";
-        WebResponse myWebResponse = request.GetResponse();
-        string responseString = new StreamReader(myWebResponse.GetResponseStream()).ReadToEnd();
+        string responseString;
+        try
+        {
+            using (WebResponse myWebResponse = request.GetResponse())
+            using (StreamReader reader = new StreamReader(myWebResponse.GetResponseStream()))
+            {
+                responseString = reader.ReadToEnd();
+            }
+        }
+        catch (Exception e)
+        {
+            Debug.Log("FB user data request failed: " + e.Message);
+            fb_data.result = -1;
+            pgLogin.FB_CallBack(fb_data);
+            return;
+        }
         string[] responseArray = responseString.Split(',');
         if (responseArray[0] != "1")
         {
