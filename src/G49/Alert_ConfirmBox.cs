@@ -38,7 +38,8 @@ namespace G49{
 					go.SetActive (false);
 					// Turned back on after each hide, so the chosen image ends up active wherever
 					// it sits in the list.
-					MsgList[(int)msgIdx].SetActive (true);
+					if (MsgList[(int)msgIdx] != null)
+						MsgList[(int)msgIdx].SetActive (true);
 				} else {//go為null時
 					Debug.LogWarning("沒有這個訊息圖片 MsgIdx : "+ (int)msgIdx);
 					continue;
