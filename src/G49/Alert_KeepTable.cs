@@ -328,6 +328,10 @@ namespace G49
                             {
                                 SPServerModel.inst._TableList.TotalHold = Model.inst.SuperVIP_FreeKeepTime;
                             }
+                            else
+                            {
+                                SPServerModel.inst._TableList.TotalHold = Model.inst.FreeKeepTime;
+                            }
                         }
                         break;
                     }
