@@ -946,6 +946,7 @@ namespace G49
 
       for (int i = 0; i < Items.Length; i++)
       {
+        if (Items[i].IndexOf('#') < 0) continue;
         int count = pipe.StringToInt(String_InitPlayerItemPipe(Items[i], 1));
         if (String_InitPlayerItemPipe(Items[i], 0).Contains("3124"))
           SPServerModel.inst._playerItem.KeepCount = count;
