@@ -148,7 +148,7 @@ namespace G49
                     }
                     else
                     {
-                        idx = symbolResult[0][Random.Range(0, symbolResult.Count)];
+                        idx = symbolResult[0][Random.Range(0, symbolResult[0].Count)];
                     }
 
                     break;
@@ -159,7 +159,7 @@ namespace G49
                     }
                     else
                     {
-                        idx = symbolResult[0][Random.Range(0, symbolResult.Count)];
+                        idx = symbolResult[0][Random.Range(0, symbolResult[0].Count)];
                     }
 
                     if (idx == 8)
@@ -199,7 +199,7 @@ namespace G49
                     }
                     else
                     {
-                        idx = symbolResult[0][Random.Range(0, symbolResult.Count)];
+                        idx = symbolResult[0][Random.Range(0, symbolResult[0].Count)];
                     }
                     break;
                 default:
