@@ -13,9 +13,11 @@ namespace G49
 
 		private void Update()
 		{
+#if UNITY_EDITOR
 			if (Input.GetKeyDown (KeyCode.A)) {
 				startAnim (555);
 			}
+#endif
 		}
 
 		/// <summary>
