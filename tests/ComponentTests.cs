@@ -16,7 +16,6 @@ public class ComponentTests
     static bool Filling(string path) { var t = At(path); return t != null && t.GetComponent<Image>().fillAmount > 0.2f && t.GetComponent<Image>().fillAmount < 0.8f; }
     static bool Turned(string path) { var t = At(path); return t != null && t.localEulerAngles.z != 0; }
     static bool Pulsed(string path) { var t = At(path); return t != null && t.localScale.x > 1.05f; }
-    static bool Held(string path) { var t = At(path); return t != null && ((RectTransform)t).anchoredPosition.y == 0; }
     static bool OnTop(string path) { var t = At(path); return t != null && t.GetComponents<Canvas>().Any(c => c.overrideSorting && c.sortingOrder == 20); }
     static void Until(Func<bool> fact, float seconds = 30f) { Assert.True(Harness.Until(fact, seconds)); }
 
@@ -29,7 +28,7 @@ public class ComponentTests
 
     // Each game entered as a player does: the loading rings fill, the rays and the rainbow turn,
     // the question mark and the description buttons pulse, the alert layers sort above the game, the
-    // test strips are held at y 0 and G49's reel pointer shakes as the symbols pass it.
+    // test strips scroll down one item, wrap and count it, and G49's reel pointer shakes as the symbols pass it.
     [Fact]
     public void DecorativeLoopsRunInTheGamesScenes()
     {
@@ -37,13 +36,13 @@ public class ComponentTests
         Until(() => Filling("Platform/LoadingBar/Circle") && OnTop("Alert"));
         Until(() => SHNetWork.inst.loadingYet && At("LobbyMachine25/NO")?.GetComponent<Text>().text == "26");
         Assert.True(Harness.Screen.Click("LobbyMachine25"));          // a table no game-40 test sits at
-        Until(() => Turned("MainGame/Effs/Rays") && Pulsed("MainGame/Question") && Held("MainGame/TestStrip"));
+        Until(() => Turned("MainGame/Effs/Rays") && Pulsed("MainGame/Question") && At("MainGame/TestStrip")?.GetComponent<testMove>().testData[0] == 10);
 
         Enter("c1g49", 49);
         Until(() => Filling("Login/Circle") && OnTop("Alert"));
         Until(() => G49.SPFakeSceneMgr.instance.sceneName == "Lobby" && At("LobbyAutopickBtn")?.GetComponent<UIEventListener>() != null);
         Assert.True(Harness.Screen.Click("LobbyAutopickBtn"));
-        Until(() => Turned("Slot/rainbowParticle") && Pulsed("G49MainGame(Clone)/MainGameDescriptionBtn") && Held("G49MainGame(Clone)/TestStrip")
+        Until(() => Turned("Slot/rainbowParticle") && Pulsed("G49MainGame(Clone)/MainGameDescriptionBtn") && At("G49MainGame(Clone)/TestStrip")?.GetComponent<G49.testMove>().testData[0] == 10
             && At("SPIN/Button") != null);
         Assert.True(Harness.Screen.Click("SPIN/Button"));
         Until(() => Turned("Reels/Pointer"), 10f);
@@ -56,7 +55,7 @@ public class ComponentTests
         finally { Harness.NoNetwork = ""; }
         Until(() => Filling("Loading/Wrap/Circle"));
         Input.Press(KeyCode.RightBracket);
-        Until(() => Turned("MainGame/Effs/Rays") && Pulsed("MainGame/MainGameDescriptionBtn") && Held("MainGame/TestStrip"));
+        Until(() => Turned("MainGame/Effs/Rays") && Pulsed("MainGame/MainGameDescriptionBtn") && At("MainGame/TestStrip")?.GetComponent<STRIPPER.testMove>().testData[0] == 10);
     }
 
     // In the lobby after logging in: Tab / Z switch tile 40's highlight, tile 47 starts to flash,

@@ -28,16 +28,15 @@ namespace G49{
 
         public float moveY(float posY, float itemHeight, int DataLength = 20, float Acceleration = 0, float Elasticity = 5) {
 
-            // The result starts from Acceleration, not from the incoming y, so with the default
-            // arguments it is 0 and Update sets the y to 0.
-            posY = Acceleration;
-
             if (DataLength > 10) {
                 Acceleration -= Time.deltaTime * addSpeed;
             }
             else if (DataLength <= 10 || DataLength > 4) {
                 Acceleration += Time.deltaTime * addSpeed;
             }
+
+            // The result starts from the incoming y and adds this frame's acceleration.
+            posY += Acceleration;
 
             // Below -128 the value moves up by one item height, e.g. -130 + 140 = 10.
             if (posY < (-128f))

@@ -265,7 +265,7 @@ namespace Host
 
         /// <summary>
         /// The main game's decorative loops: the rainbow turns, the description button pulses, a test
-        /// strip (symbol height 140) is held at y 0, and a pointer at reel 3's second row shakes as the
+        /// strip (symbol height 140) with 11 items scrolls down, wraps once and turns back up, and a pointer at reel 3's second row shakes as the
         /// reel's symbols pass it (SpinTrigger).
         /// </summary>
         static void Loops(Transform root, G49.SPMainGameUI ui, G49.SPMainGame game)
@@ -276,6 +276,7 @@ namespace Host
             strip.ObjectPosY = (RectTransform)strip.transform;
             strip.ObjectPosY.anchoredPosition = new Vector2(0, 140);
             strip.addSpeed = 100;
+            strip.testData[0] = 11;
             G49.SPColumn reel = game.m_ColumnAnim[2];
             foreach (var slot in reel.slotComps) slot.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
             var pointer = Make("Pointer", reel.transform.parent, typeof(Rigidbody2D), typeof(G49.SpinTrigger));

@@ -323,7 +323,7 @@ namespace Host
 
         /// <summary>
         /// The game's decorative loops: the question mark pulses, light rays behind the effects turn,
-        /// the alert layer is drawn above the game, and a test strip (symbol height 140) is held at y 0.
+        /// the alert layer is drawn above the game, and a test strip (symbol height 140) with 11 items scrolls down, wraps once and turns back up.
         /// </summary>
         static void Game40Loops(Transform main, Game_Item item, GameObject alert)
         {
@@ -334,6 +334,7 @@ namespace Host
             strip.ObjectPosY = (RectTransform)strip.transform;
             strip.ObjectPosY.anchoredPosition = new Vector2(0, 140);
             strip.addSpeed = 100;
+            strip.testData[0] = 11;
         }
     }
 }

@@ -212,7 +212,7 @@ namespace Host
 
         /// <summary>
         /// The game's decorative loops: light rays behind the effects turn, the description button
-        /// pulses, a test strip (symbol height 140) is held at y 0, and the NoNetwork loading screen's
+        /// pulses, a test strip (symbol height 140) with 11 items scrolls down, wraps once and turns back up, and the NoNetwork loading screen's
         /// ring fills.
         /// </summary>
         static void StripperLoops(Transform main)
@@ -222,7 +222,8 @@ namespace Host
             var strip = Add<S.testMove>("TestStrip", main);
             strip.ObjectPosY = (RectTransform)strip.transform;
             strip.ObjectPosY.anchoredPosition = new Vector2(0, 140);
-            strip.addSpeed = 100;
+            strip.addSpeed = 300;                                      // wraps while the main game is up
+            strip.testData[0] = 11;
             var wrap = GameObject.Find("Loading/Wrap");
             if (wrap == null) return;
             var ring = Make("Circle", wrap.transform, typeof(Image), typeof(S.CircularBar));
