@@ -581,12 +581,23 @@ namespace G50{
 			StopCoroutine("DoSysMessage");
 			StopCoroutine("ReadMarqueeXml");
 			StopCoroutine("DoReadMarqueeXml");
+			StopCoroutine("LoadMarqueeXml");
+			StartCoroutine("LoadMarqueeXml");
+		}
+		private IEnumerator LoadMarqueeXml(){
 			//定義Xml位址
 			string sUrl = global::ServerModel.inst.marqueeURL;    
 		    //開啟讀取
 			XmlDocument Xmldoc = new XmlDocument(); 
 			Xmldoc.XmlResolver = null;
-		    Xmldoc.Load(sUrl); 
+			WWW www = new WWW(sUrl);
+			yield return www;
+			if(!string.IsNullOrEmpty(www.error)){
+				if(G50ServerModel.inst._ServerMessage.XmlMessages != null)
+					StartCoroutine("DoReadMarqueeXml");
+				yield break;
+			}
+		    Xmldoc.LoadXml(www.text); 
 			XmlNodeList strText = Xmldoc.SelectSingleNode("ROOT").ChildNodes;
 			Debuger.Log (strText);
 			//建立size一致的arrary
@@ -616,6 +627,7 @@ namespace G50{
 		}
 		private IEnumerator DoSysMessage(){//clean Coroutine
 			StopCoroutine("ReadMarqueeXml");
+			StopCoroutine("LoadMarqueeXml");
 			StopCoroutine("DoReadMarqueeXml");
 			while(G50FakeSceneMgr.instance.sceneName != "MainGame"){
 					yield return null;
