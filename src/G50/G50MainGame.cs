@@ -113,7 +113,7 @@ namespace G50
 			System.Random rand = new System.Random();
 
 			for (int i = pack.Count - 1; i >= 0; i--){
-				int rn = rand.Next(0,i);
+				int rn = rand.Next(0,i + 1);
 				int save = pack[rn];
 				pack[rn] = pack[i];
 				pack[i] = save;
