@@ -220,9 +220,8 @@ namespace G50 {
         {
             GameObject coinTxt = P_GameCtrl.instance.playerUI.getCoinTxt();
             long old = G50ServerModel.inst._machineBonus.BetResultTotalPoint;
-            // Applies the same formula as setBetNowMoney but stores the result in LastPoint.
-            // LastFPoint now holds whatever setBetNowMoney last copied from FPoint.
-            G50ServerModel.inst._machineBonus.LastPoint = G50ServerModel.inst._machineBonus.LastPoint + G50ServerModel.inst._machineBonus.LastFPoint - G50ServerModel.inst._machineBonus.TotalBet;
+            // Takes the post-bet total that setBetNowMoney stored and keeps it in LastPoint.
+            G50ServerModel.inst._machineBonus.LastPoint = old;
             // Counts from the updated LastPoint to the server's NowPoint. For example, 950 to 1100
             // shows the round's gain.
             G50TweenTxt.valueTo(coinTxt, G50ServerModel.inst._machineBonus.LastPoint, G50ServerModel.inst._machineBonus.NowPoint, 0.5f, true);
