@@ -174,16 +174,20 @@ public class GenericDataParser : IServerDataParser
         {
             start_index = GF_startIndex[0];
         }
+        if (bytesRead.Length < start_index + 19)
+        {
+            return null;
+        }
         Set_Header( bytesRead, start_index );
 
-		if( (int)headerHexStr[ConnectorEnums.eHeaher.size_DATA] > Package.Count ){
+		if( start_index + (int)headerHexStr[ConnectorEnums.eHeaher.size_DATA] > Package.Count ){
 			return null;
 		}
 		
 		byte[] byteArray = new byte[ (int)headerHexStr[ConnectorEnums.eHeaher.size_DATA] ];
-		Package.CopyTo(0, byteArray, 0, (int)headerHexStr[ConnectorEnums.eHeaher.size_DATA] );
+		Package.CopyTo(start_index, byteArray, 0, (int)headerHexStr[ConnectorEnums.eHeaher.size_DATA] );
 
-        Package.RemoveRange(0, (int)headerHexStr[ConnectorEnums.eHeaher.size_DATA]);
+        Package.RemoveRange(0, start_index + (int)headerHexStr[ConnectorEnums.eHeaher.size_DATA]);
 
         int cmmd_num = (int)headerHexStr[ConnectorEnums.eHeaher.CMD_num];
         Debuger.Log(" 收到的  cmmd_num  :" + cmmd_num );
