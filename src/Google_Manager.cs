@@ -45,8 +45,12 @@ public class Google_Manager : MonoBehaviour {
                  string url = ServerModel.inst.thirdLoginURL + "thirdType=GOOGLEE" + "&userId=" + ((PlayGamesLocalUser)Social.localUser).id;
                  HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                  request.Method = "GET";
-                 WebResponse myWebResponse = request.GetResponse();
-                 string responseString = new StreamReader(myWebResponse.GetResponseStream()).ReadToEnd();
+                 string responseString;
+                 using (WebResponse myWebResponse = request.GetResponse())
+                 using (StreamReader reader = new StreamReader(myWebResponse.GetResponseStream()))
+                 {
+                     responseString = reader.ReadToEnd();
+                 }
                  string[] responseArray = responseString.Split(',');
                  if (responseArray[0] != "1")
                  {
