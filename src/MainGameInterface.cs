@@ -256,7 +256,6 @@ public class MainGameInterface : MonoBehaviour
     {
         BonusWin_Count.transform.FindChild("Text").GetComponent<Text>().text = comeUP.ToString("N0");
 
-        saveBonusWinNum = (long)comeUP;
         if (backBonusWinMUSTime >= ComeUpTime_BonusWin)
         {
             if (comeUP < saveBonusWinNum) BonusWin_Count.transform.FindChild("Text").GetComponent<Text>().text = saveBonusWinNum.ToString("N0");
@@ -287,7 +286,6 @@ public class MainGameInterface : MonoBehaviour
     {
         BigWin_Count.transform.FindChild("Text").GetComponent<Text>().text = comeUP.ToString("N0");
   
-        saveBigWinNum = (long)comeUP;
         if (backBigWinMUSTime >= ComeUpTime_BigWin)
         {
             if (comeUP < saveBigWinNum) BigWin_Count.transform.FindChild("Text").GetComponent<Text>().text = saveBigWinNum.ToString("N0");
