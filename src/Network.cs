@@ -179,6 +179,7 @@ public class Network : MonoBehaviour
     {
         // Cancelling first keeps a second connect from running two receive loops at once.
         CancelInvoke("RecievingPackage");
+        CancelInvoke("SingleSend");
         InvokeRepeating("RecievingPackage", 0.5f, 0.1f);//每0.1秒接收封包
         InvokeRepeating("SingleSend", 0.5f, 30);
     }

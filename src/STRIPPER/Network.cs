@@ -102,9 +102,6 @@ public class Network : MonoBehaviour {
 		if(StandaloneParam.Length <= 3) {
 			Debug.Log("Environment Failed");
 		}
-		while(StandaloneParam.Length <= 3) {
-			yield return null;
-		}
 		Debug.Log("Environment Succeed");
 		ServerModel.inst.ip 	= StandaloneParam[1];
 		ServerModel.inst.port  	= StandaloneParam[2];
@@ -335,6 +332,7 @@ public class Network : MonoBehaviour {
 
 	private void StartRecieve() {
 		CancelInvoke("RecievingPackage");
+		CancelInvoke("SingleSend");
 		InvokeRepeating("RecievingPackage", 0.5f, 0.1f);
 		InvokeRepeating("SingleSend", 0.5f, 5f);
 	}
