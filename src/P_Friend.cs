@@ -46,9 +46,14 @@ public class P_Friend : MonoBehaviour {
     }
     public IEnumerator setPhotoImg(string _url)
     {
-        WWW www = new WWW(_url);
-        yield return www;
-        isOnline.sprite = Sprite.Create(www.texture, new Rect(0, 0, 50f, 50f), Vector2.zero);
+        using (WWW www = new WWW(_url))
+        {
+            yield return www;
+            if (string.IsNullOrEmpty(www.error))
+            {
+                isOnline.sprite = Sprite.Create(www.texture, new Rect(0, 0, 50f, 50f), Vector2.zero);
+            }
+        }
         
     }
 	
