@@ -631,12 +631,12 @@ public class P_PlayerUI : MonoBehaviour {
 		int _height = 0;
 		if (msgQueue.Count > 7) {
 			_height = msgHeight * (msgQueue.Count - 7);
-			lobbyScrollGrid.anchoredPosition = new Vector3 (lobbyScrollGrid.transform.position.x, _height, lobbyScrollGrid.transform.position.z);
+			lobbyScrollGrid.anchoredPosition = new Vector2 (lobbyScrollGrid.anchoredPosition.x, _height);
 			
 		}
 		if (privateMsgQueue.Count > 7) {
 			_height = msgHeight * (privateMsgQueue.Count - 7);
-			privateScrollGrid.anchoredPosition = new Vector3 (privateScrollGrid.transform.position.x, _height, privateScrollGrid.transform.position.z);
+			privateScrollGrid.anchoredPosition = new Vector2 (privateScrollGrid.anchoredPosition.x, _height);
 		}
 	}
 	//密傳對象離線
