@@ -304,7 +304,7 @@ public class PlatformData : MonoBehaviour {
     }
     public string AddComma(string _data)
     {
-       return long.Parse(_data).ToString("###,##");
+       return long.Parse(_data).ToString("###,#0");
     }
 
     /// <summary>
