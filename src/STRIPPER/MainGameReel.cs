@@ -106,7 +106,7 @@ namespace STRIPPER
 		}
 		public void DestoryCoveredWildBigPicture(int ReelPos)
 		{
-			for (int i = 0; i < WildBigPicGameObjects.Count; ++i)
+			for (int i = WildBigPicGameObjects.Count - 1; i >= 0; --i)
 			{
 				if ( ((WildPicObject)WildBigPicGameObjects[i]).Idx == ReelPos)
 				{
