@@ -62,7 +62,7 @@ namespace STRIPPER
 				iTween.ValueTo (gameObject, iTween.Hash ("from", 0, "to", (double)CountNumber,
 					"loopType", "none", "easeType", "easeInCirc",
 					"onupdate", "CommCountUpate",
-					"deltaTime", CountupStartTime,
+					"delay", CountupStartTime,
 					"time", CountTime,
 					"onstart", "CountUpStart",
 					"oncomplete", "CountUpEnd", "onCompleteTarget", gameObject));
