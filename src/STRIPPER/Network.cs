@@ -101,6 +101,7 @@ public class Network : MonoBehaviour {
 		string[] StandaloneParam = Environment.GetCommandLineArgs();
 		if(StandaloneParam.Length <= 3) {
 			Debug.Log("Environment Failed");
+			yield break;
 		}
 		Debug.Log("Environment Succeed");
 		ServerModel.inst.ip 	= StandaloneParam[1];
@@ -557,7 +558,7 @@ public class Network : MonoBehaviour {
 		while(ServerModel.inst._States.SetTokenTime < 3) {
 			yield return null;
 		}
-		for(int i = _LoadingPa; i <= 100; i ++) {
+		for(int i = _LoadingPa; i < 100; i ++) {
 			_LoadingPa++;
 			P_GameCtrl.instance.UpdateLoadingBar(_LoadingPa * 0.01f);
 			yield return new WaitForSeconds(0.01f);
