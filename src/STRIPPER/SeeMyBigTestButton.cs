@@ -55,7 +55,7 @@ namespace STRIPPER
 
         public void testAlertInfo(string testAlertName)
         {
-            Alert.inst.AlertEmbed("Panel_Info", true);
+            Alert.inst.AlertEmbed(testAlertName, true);
         }
 
         public void testAddBigPic(int pos)
