@@ -358,7 +358,7 @@ namespace STRIPPER
 		// line effect.
 		public void WinLine(int LineNo, bool LineOn)
 		{
-			if (null != GameObject.FindWithTag("Lines").transform.GetChild(LineNo) && null != GameObject.Find("MainGame")) 
+			if (null != GameObject.Find("MainGame") && null != GameObject.FindWithTag("Lines")) 
 			{
 				GameObject gmTemp =GameObject.FindWithTag("Lines").transform.GetChild(LineNo).gameObject;
 				gmTemp.SetActive(LineOn);
