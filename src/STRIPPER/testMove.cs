@@ -31,7 +31,6 @@ namespace STRIPPER
 
         public float moveY(float posY, float itemHeight, int DataLength = 20, float Acceleration = 0, float Elasticity = 5)
         {
-            posY = Acceleration;
             if (DataLength > 10)
             {
                 Acceleration -= Time.deltaTime * addSpeed;
@@ -43,6 +42,7 @@ namespace STRIPPER
             else if (DataLength <= 4)
             {
             }
+            posY += Acceleration;
 
             if (posY < -128)
             {
