@@ -496,9 +496,10 @@ public class View : MonoBehaviour
     /// </summary>
     public void BetText(bool isShow)
     {
-        GameObject go = GameObject.Find("InFocus").transform.FindChild("EFF_Bet").gameObject;
-        if (go == null)
+        Transform goTransform = GameObject.Find("InFocus").transform.FindChild("EFF_Bet");
+        if (goTransform == null)
             return;
+        GameObject go = goTransform.gameObject;
         if (SHModel.inst.BetString == string.Empty)
         {
             go.SetActive(false);
