@@ -23,8 +23,6 @@ public class testMove : MonoBehaviour {
     public float moveY(float posY,float itemHeight,int DataLength = 20, float Acceleration = 0,float Elasticity = 5)
     {
 
-        posY = Acceleration;
-
         if(DataLength > 10)
         {
             Acceleration -= Time.deltaTime * addSpeed;
@@ -37,6 +35,8 @@ public class testMove : MonoBehaviour {
         {
           
         }
+
+        posY += Acceleration;
 
         if(posY < -128 )
         {
