@@ -164,16 +164,16 @@ namespace G50
 		/// <summary>
 		/// Standalone entry: command-line arguments 1, 2 and 3 are the host, port and token,
 		/// because argument 0 is the executable path. With three or fewer arguments it logs the
-		/// failure and keeps yielding, since the array is read only once. Once connected it
-		/// restarts SetToken.
+		/// failure and stops. Once connected it restarts SetToken.
 		/// </summary>
 		internal IEnumerator StandaloneConnect()
 		{
 			string[] StandaloneParam = System.Environment.GetCommandLineArgs();
 
-			if(StandaloneParam.Length <= 3)Debug.Log("Environment Failed");
-
-			while(StandaloneParam.Length <= 3)yield return null;
+			if(StandaloneParam.Length <= 3){
+				Debug.Log("Environment Failed");
+				yield break;
+			}
 
 			Debug.Log("Environment Succeed");
 
