@@ -54,7 +54,7 @@ public class SeeMyBigTestButton : MonoBehaviour
 
     public void testAlertInfo(string testAlertName)
     {
-        Alert.inst.AlertEmbed("Panel_Info", true, null, null, null, null, null, null, true);
+        Alert.inst.AlertEmbed(testAlertName, true, null, null, null, null, null, null, true);
     }
 
     public void testDeleBigPic()
