@@ -277,7 +277,7 @@ namespace G49{
         public void WinLine(int LineNo, bool LineOn)
         {
             // The line is toggled only while an object named MainGame exists.
-            if (GameObject.FindWithTag("Lines").transform.GetChild(LineNo) != null && GameObject.Find("MainGame") != null)
+            if (GameObject.Find("MainGame") != null && GameObject.FindWithTag("Lines") != null)
             {
                 GameObject MyWinLine = GameObject.FindWithTag("Lines").transform.GetChild(LineNo).gameObject;
                 MyWinLine.SetActive(LineOn);

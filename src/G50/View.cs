@@ -250,7 +250,7 @@ namespace G50 {
         {
             // A line is toggled only while an object named "MainGame" exists. LineNo indexes the
             // children of the "Lines"-tagged object.
-            if (GameObject.FindWithTag("Lines").transform.GetChild(LineNo) != null && GameObject.Find("MainGame") != null)
+            if (GameObject.Find("MainGame") != null && GameObject.FindWithTag("Lines") != null)
             {
                 GameObject LineParent = GameObject.FindWithTag("Lines").transform.GetChild(LineNo).gameObject;
                 LineParent.SetActive(LineOn);
