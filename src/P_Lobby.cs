@@ -404,7 +404,7 @@ public class P_Lobby : MonoBehaviour
                         PlatformData.instance.VIP_LEVEL_UP_VALUES.Length - 1 : int.Parse(PlatformData.instance.VIPLV) + 1;
         VipinfoPerc.fillAmount = Convert.ToSingle(PlatformData.instance.VIPEXP) / PlatformData.instance.VIP_LEVEL_UP_VALUES[index];
         GoldeninfoTxt.text = PlatformData.instance.messageData.GetMessage("Lobby_GVIP") + "0";
-        GoldinfoTxt.text = gpoint.ToString("###,##");
+        GoldinfoTxt.text = gpoint.ToString("###,#0");
 
         //mail
         if (PlatformData.instance.getMailCount() > 0)

@@ -189,8 +189,8 @@ namespace G49{
         }
 
         public void addTotalMoney(long addMoney) {
-            // With "#,###", 1234567 shows as 1,234,567 and a total of 0 shows as an empty string.
-            P_GameCtrl.instance.playerUI.upDataCoinTxt((SPServerModel.inst._machineBonus.NowPoint + addMoney).ToString("#,###"));
+            // With "#,##0", 1234567 shows as 1,234,567 and a total of 0 shows as 0.
+            P_GameCtrl.instance.playerUI.upDataCoinTxt((SPServerModel.inst._machineBonus.NowPoint + addMoney).ToString("#,##0"));
             
         }
 
