@@ -2064,10 +2064,22 @@ public class Control : MonoBehaviour {
 		StopCoroutine ("DoSysMessage");
 		StopCoroutine ("ReadMarqueeXml");
 		StopCoroutine ("DoReadMarqueeXml");
+		StopCoroutine ("LoadMarqueeXml");
+		StartCoroutine ("LoadMarqueeXml");
+	}
+
+	IEnumerator LoadMarqueeXml() {
 		string url = ServerModel.inst.marqueeURL;
 		XmlDocument xml = new XmlDocument();
 		xml.XmlResolver = null;
-		xml.Load(url);
+		WWW www = new WWW(url);
+		yield return www;
+		if (!string.IsNullOrEmpty(www.error)) {
+			if (SHServerModel.inst._ServerMessage.XmlMessages != null)
+				StartCoroutine ("DoReadMarqueeXml");
+			yield break;
+		}
+		xml.LoadXml(www.text);
 		XmlNodeList xmlList = xml.SelectSingleNode ("ROOT").ChildNodes;
 		Debuger.Log (xmlList);
 		string[] MyMessage = new string[xmlList.Count];
@@ -2101,6 +2113,7 @@ public class Control : MonoBehaviour {
 
 	IEnumerator DoSysMessage() {
 		StopCoroutine ("ReadMarqueeXml");
+		StopCoroutine ("LoadMarqueeXml");
 		StopCoroutine ("DoReadMarqueeXml");
 
 		while (state != GameState.MainGame) {

@@ -704,12 +704,25 @@ namespace G49
       StopCoroutine("DoSysMessage");
       StopCoroutine("ReadMarqueeXml");
       StopCoroutine("DoReadMarqueeXml");
+      StopCoroutine("LoadMarqueeXml");
+      StartCoroutine("LoadMarqueeXml");
+    }
+
+    IEnumerator LoadMarqueeXml()
+    {
       var url = ServerModel.inst.marqueeURL;
 
       XmlDocument xmlDoc = new XmlDocument();
       XmlReaderSettings settings = new XmlReaderSettings();
       settings.ProhibitDtd = true;
-      using (XmlReader reader = XmlReader.Create(url, settings)) xmlDoc.Load(reader);
+      WWW www = new WWW(url);
+      yield return www;
+      if (!string.IsNullOrEmpty(www.error))
+      {
+        if (SPServerModel.inst._ServerMessage.XmlMessages != null) StartCoroutine("DoReadMarqueeXml");
+        yield break;
+      }
+      using (XmlReader reader = XmlReader.Create(new System.IO.StringReader(www.text), settings)) xmlDoc.Load(reader);
       XmlNodeList xmlNodeLists = xmlDoc.SelectSingleNode("ROOT").ChildNodes;
 
       Debuger.Log(xmlNodeLists);
@@ -738,6 +751,7 @@ namespace G49
     IEnumerator DoSysMessage()
     {
       StopCoroutine("ReadMarqueeXml");
+      StopCoroutine("LoadMarqueeXml");
       StopCoroutine("DoReadMarqueeXml");
       while (SPFakeSceneMgr.instance.sceneName != "MainGame") yield return null;
       string vOut = SPServerModel.inst._ServerMessage.SysMessage;

@@ -2590,12 +2590,25 @@ namespace STRIPPER
 			StopCoroutine("DoSysMessage");
 			StopCoroutine("ReadMarqueeXml");
 			StopCoroutine("DoReadMarqueeXml");
+			StopCoroutine("LoadMarqueeXml");
+			StartCoroutine("LoadMarqueeXml");
+		}
 
+		private IEnumerator LoadMarqueeXml()
+		{
 			string testXml_Url = global::ServerModel.inst.marqueeURL;
 			XmlDocument xmlDoc = new XmlDocument();//創建xml解析器對象
 			XmlReaderSettings xmlSettings = new XmlReaderSettings();
 			xmlSettings.ProhibitDtd = true;
-			using (XmlReader xmlReader = XmlReader.Create(testXml_Url, xmlSettings))
+			WWW www = new WWW(testXml_Url);
+			yield return www;
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				if (ServerModel.inst._ServerMessage.XmlMessages != null)
+					StartCoroutine("DoReadMarqueeXml");
+				yield break;
+			}
+			using (XmlReader xmlReader = XmlReader.Create(new System.IO.StringReader(www.text), xmlSettings))
 			{
 				xmlDoc.Load(xmlReader);//讀取xml文件
 			}
@@ -2639,6 +2652,7 @@ namespace STRIPPER
 		private IEnumerator DoSysMessage()
 		{
 			StopCoroutine("ReadMarqueeXml");
+			StopCoroutine("LoadMarqueeXml");
 			StopCoroutine("DoReadMarqueeXml");
 
 			string vOut = ServerModel.inst._ServerMessage.SysMessage;
