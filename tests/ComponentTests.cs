@@ -28,7 +28,8 @@ public class ComponentTests
 
     // Each game entered as a player does: the loading rings fill, the rays and the rainbow turn,
     // the question mark and the description buttons pulse, the alert layers sort above the game, the
-    // test strips scroll down one item, wrap and count it, and G49's reel pointer shakes as the symbols pass it.
+    // test strips scroll down one item, wrap and count it, and G49's reel pointer shakes as the
+    // symbols pass it.
     [Fact]
     public void DecorativeLoopsRunInTheGamesScenes()
     {

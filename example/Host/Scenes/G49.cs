@@ -265,8 +265,8 @@ namespace Host
 
         /// <summary>
         /// The main game's decorative loops: the rainbow turns, the description button pulses, a test
-        /// strip (symbol height 140) with 11 items scrolls down, wraps once and turns back up, and a pointer at reel 3's second row shakes as the
-        /// reel's symbols pass it (SpinTrigger).
+        /// strip (symbol height 140) with 11 items scrolls down, wraps once and turns back up, and a
+        /// pointer at reel 3's second row shakes as the reel's symbols pass it (SpinTrigger).
         /// </summary>
         static void Loops(Transform root, G49.SPMainGameUI ui, G49.SPMainGame game)
         {

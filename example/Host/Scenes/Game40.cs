@@ -323,7 +323,8 @@ namespace Host
 
         /// <summary>
         /// The game's decorative loops: the question mark pulses, light rays behind the effects turn,
-        /// the alert layer is drawn above the game, and a test strip (symbol height 140) with 11 items scrolls down, wraps once and turns back up.
+        /// the alert layer is drawn above the game, and a test strip (symbol height 140) with 11 items
+        /// scrolls down, wraps once and turns back up.
         /// </summary>
         static void Game40Loops(Transform main, Game_Item item, GameObject alert)
         {

@@ -212,8 +212,8 @@ namespace Host
 
         /// <summary>
         /// The game's decorative loops: light rays behind the effects turn, the description button
-        /// pulses, a test strip (symbol height 140) with 11 items scrolls down, wraps once and turns back up, and the NoNetwork loading screen's
-        /// ring fills.
+        /// pulses, a test strip (symbol height 140) with 11 items scrolls down, wraps once and turns
+        /// back up, and the NoNetwork loading screen's ring fills.
         /// </summary>
         static void StripperLoops(Transform main)
         {
