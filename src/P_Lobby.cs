@@ -702,6 +702,8 @@ public class P_Lobby : MonoBehaviour
     }
     void searchPlayerSucceed(string _playerList)
     {
+        if (_playerList.Equals(string.Empty))
+            return;
         string[] PlayerList = _playerList.Split('\n');
         for (int index = 0; index < PlayerList.Length; index++)
         {
@@ -1777,6 +1779,12 @@ public class P_Lobby : MonoBehaviour
     {
         for (int index = 1; index <= 3; index++)
         {
+            if (index > lRankData.Count)
+            {   //是否為空筆資料
+                rankObj.transform.FindChild("top" + index + "/info/name").GetComponent<Text>().text = string.Empty;
+                rankObj.transform.FindChild("top" + index + "/bg/picture").GetComponent<Image>().sprite = defaultImg;
+                continue;
+            }
             rankObj.transform.FindChild("top" + index + "/info/name").GetComponent<Text>().text = lRankData[index - 1].name;
             if (lRankData[index - 1].ID.Contains("@FB"))
             {
@@ -1846,6 +1854,12 @@ public class P_Lobby : MonoBehaviour
         showRankList(_rankIndex);
         for (int index = 1; index <= 3; index++)
         {
+            if (index > lRankData.Count)
+            {   //是否為空筆資料
+                rankObj.transform.FindChild("top" + index + "/info/name").GetComponent<Text>().text = string.Empty;
+                rankObj.transform.FindChild("top" + index + "/bg/picture").GetComponent<Image>().sprite = defaultImg;
+                continue;
+            }
             rankObj.transform.FindChild("top" + index + "/info/name").GetComponent<Text>().text = lRankData[index - 1].name;
             if (lRankData[index - 1].ID.Contains("@FB"))
             {

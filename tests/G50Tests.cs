@@ -129,7 +129,7 @@ public class G50Tests
     {
         G50Lobby("g50web");
         Click("LobbyRaceBtn");                                            // 1017 -> 1030 token
-        Wait(() => Harness.Logged("ssc.php?token=W"));
+        Wait(() => Harness.Logged("[OpenURL] https://web.gameportal.example/game/ssc.php?token=W"));
         Click("LobbyRankBtn");
         Click("LobbyPayBtn");
         Assert.True(Harness.Logged("type=rank&game=50") && Harness.Logged("value/value_online.php"));

@@ -248,7 +248,7 @@ namespace G50{
 				url = "http://www.gameportal.example/game_client/inGameTurnPage.php?type=rank&game=50";
 			}
 			if(type == "race"){
-				url = "http://web.gameportal.example/game/ssc.php?token="+G50ServerModel.inst.UrlToken;
+				url = "https://web.gameportal.example/game/ssc.php?token="+G50ServerModel.inst.UrlToken;
 			}
 			if(type == "store"){
 				url = "http://www.gameportal.example/value/value_online.php";
